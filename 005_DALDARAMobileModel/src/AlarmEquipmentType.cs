@@ -1,0 +1,11 @@
+namespace DALDARA.Mobile.Model
+{
+    public enum AlarmEquipmentType
+    {
+        RackEquipmentContainer,
+        RackEquipment,
+        FloorEquipment,
+        None,
+        Blade
+    }
+}

@@ -1,0 +1,11 @@
+namespace DALDARA.Mobile.Model
+{
+    public enum AlarmSeverity
+    {
+        Error,
+        Failure,
+        Critical,
+        Warning,
+        Informational
+    }
+}

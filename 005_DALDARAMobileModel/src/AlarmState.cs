@@ -1,0 +1,8 @@
+namespace DALDARA.Mobile.Model
+{
+    public enum AlarmState
+    {
+        Active,
+        Resolved
+    }
+}

@@ -1,0 +1,9 @@
+namespace DALDARA.Mobile.Model
+{
+    public enum BladeWidth
+    {
+        Unspecified = 0,
+        Single,
+        Double
+    }
+}

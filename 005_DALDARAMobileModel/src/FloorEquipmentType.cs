@@ -1,0 +1,8 @@
+namespace DALDARA.Mobile.Model
+{
+    public enum FloorEquipmentType
+    {
+        Unspecified = 0,
+        Rack = 1,
+    }
+}

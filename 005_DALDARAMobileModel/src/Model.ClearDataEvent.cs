@@ -1,0 +1,7 @@
+namespace DALDARA.Mobile.Model {
+    public class ClearDataEvent : DALDARA.Mobile.Foundation.IDispatchable {
+        public void DoAccomplish() {
+            ModelFacade.ClearData();
+        }
+    }
+}

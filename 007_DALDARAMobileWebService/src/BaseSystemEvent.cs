@@ -1,0 +1,19 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace DALDARA.Mobile.WebService {
+    [Serializable]
+    [GeneratedCode("wsdl", "2.0.50727.3038")]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    [XmlType(Namespace="http://events.event.services.dsmf.daldara.com")]
+    [XmlInclude(typeof(BaseModelWriteLockEvent))]
+    [XmlInclude(typeof(ModelWriteLockExpirationWarningEvent))]
+    [XmlInclude(typeof(ModelWriteLockReleasedEvent))]
+    [XmlInclude(typeof(ModelWriteLockObtainedEvent))]
+    public abstract class BaseSystemEvent : Event {
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace DALDARA.Mobile.WebService {
+    [Serializable]
+    [GeneratedCode("wsdl", "2.0.50727.3038")]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    [XmlType(Namespace="http://events.event.services.dsmf.daldara.com")]
+    public class ChangeEvent : BaseModelChangeEvent {
+        private BaseValueObject beforeValueObjectField;
+        
+        [XmlElement(IsNullable=true)]
+        public BaseValueObject beforeValueObject {
+            get {
+                return this.beforeValueObjectField;
+            }
+            set {
+                this.beforeValueObjectField = value;
+            }
+        }
+    }
+}
