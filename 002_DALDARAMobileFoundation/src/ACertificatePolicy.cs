@@ -29,7 +29,7 @@ namespace DALDARA.Mobile.Foundation
 		/// <summary>
 		/// Creates a new <see cref="ACertificatePolicy"/>
 		/// </summary>
-		protected ACertificatePolicy() : this(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), "Certificates.dat"))
+		protected ACertificatePolicy() : this(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Certificates.dat"))
 		{
 		}
 

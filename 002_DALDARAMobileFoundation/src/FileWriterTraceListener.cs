@@ -22,7 +22,7 @@ namespace DALDARA.Mobile.Foundation
 		/// Instantiates a new <see cref="FileWriterTraceListener"/>
 		/// </summary>
 		public FileWriterTraceListener()
-			: this(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), "ApplicationLog.txt"))
+			: this(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "ApplicationLog.txt"))
 		{
 		}
 

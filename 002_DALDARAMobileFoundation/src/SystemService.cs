@@ -52,9 +52,9 @@ namespace DALDARA.Mobile.Foundation
 			// missing the result stays 1000.
 			int result = 1000;
 
-			RegistryKey timeoutsKey = Registry.LocalMachine.OpenSubKey(@"\SYSTEM\CurrentControlSet\Control\Power\Timeouts");
-			object battSuspendTimeout = timeoutsKey.GetValue("BattSuspendTimeout");
-			object acSuspendTimeout = timeoutsKey.GetValue("ACSuspendTimeout");
+			RegistryKey timeoutsKey = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\Power\Timeouts");
+			object battSuspendTimeout = timeoutsKey?.GetValue("BattSuspendTimeout");
+			object acSuspendTimeout = timeoutsKey?.GetValue("ACSuspendTimeout");
 
 			//if we got back the value as an integer
 			if (battSuspendTimeout is int)

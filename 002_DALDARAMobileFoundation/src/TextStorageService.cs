@@ -29,7 +29,7 @@ namespace DALDARA.Mobile.Foundation
 		/// <returns>A <see cref="TextStorage"/></returns>
 		public static TextStorage LoadStorage()
 		{
-			string sPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			string sPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
 			return LoadStorage(Path.Combine(sPath, "ApplicationConfig.xml"));
 		}
