@@ -13,6 +13,9 @@ namespace DALDARA.Mobile.Controls
 		LowerLeft,
 		LowerRight,
 		Center,
+		TopLeft,
+		TopRight,
+		Bottom,
 	}
 }
 

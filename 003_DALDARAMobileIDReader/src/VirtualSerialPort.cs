@@ -65,8 +65,7 @@ namespace DALDARA.Mobile.IDReader
 			if (m_port == null)
 			{
 				m_port = new SerialPort(m_portName);
-				m_port.Open();
-				m_stream = m_port.BaseStream;
+				m_stream = TerminalStream.Open(m_port);
 			}
 
 			return m_stream;

@@ -487,7 +487,7 @@ namespace DALDARA.Mobile.Model
 
         public bool ValidateTagAssignability(TagItem tagItem)
         {
-            if (tagItem == null || tagItem.TagType == TagType.Quipzip)
+            if (tagItem == null || tagItem.TagType == TagType.Category)
             {
                 return false;
             }
@@ -542,7 +542,7 @@ namespace DALDARA.Mobile.Model
 
                 foreach (RackEquipment rackEquipment in rackEquipmentList)
                 {
-                    if (identifier != rackEquipment.Identifier && (rackEquipment.RackMountPosition == RackMountPosition.None))
+                    if (identifier != rackEquipment.Identifier && (rackEquipment.RackMountPosition == RackMountPosition.Front))
                     {
                         int startUPosition = rackEquipment.BottomUPosition - 1;
                         int endUPosition = rackEquipment.BottomUPosition + rackEquipment.UHeight - 1;

@@ -4,6 +4,8 @@ using DALDARA.Mobile.Foundation;
 
 namespace DALDARA.Mobile.Model
 {
+    using DALDARA.Mobile.Foundation;
+
     public static class IdentifiableRegistryCache
     {
         private const Int32 TABLE_SIZE = 4096;

@@ -222,7 +222,7 @@ namespace DALDARA.Mobile.Model {
         }
 
         public bool DeleteRackEquipmentContainerItem() {
-            if (Stage == EquipmentStage.Existing || Stage == EquipmentStage.Unspecified) {
+            if (Stage == EquipmentStage.Existing || Stage == EquipmentStage.New) {
                 DataSource.DeleteRackEquipmentContainerItem(this);
                 return true;
             }
@@ -287,7 +287,7 @@ namespace DALDARA.Mobile.Model {
         }
 
         public override bool DeleteEquipment() {
-            if (Stage == EquipmentStage.Existing || Stage == EquipmentStage.Unspecified) {
+            if (Stage == EquipmentStage.Existing || Stage == EquipmentStage.New) {
                 DataSource.DeleteRackEquipmentContainerItem(this);
                 return true;
             }
@@ -327,7 +327,7 @@ namespace DALDARA.Mobile.Model {
 
     public class RackEquipmentSortByUPos : IComparer<RackEquipment> {
         public Int32 Compare(RackEquipment x, RackEquipment y) {
-            if ((x.RackMountPosition == RackMountPosition.NotRequired) && (y.RackMountPosition == RackMountPosition.NotRequired)) {
+            if ((x.RackMountPosition == RackMountPosition.Front) && (y.RackMountPosition == RackMountPosition.Front)) {
                 return y.BottomUPosition - x.BottomUPosition;
             }
             else {

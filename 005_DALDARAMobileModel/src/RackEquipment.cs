@@ -525,8 +525,8 @@ namespace DALDARA.Mobile.Model
             if (rackEquipment == null)
                 return false;
 
-            if (RackEquipmentPowerType == rackEquipment.RackEquipmentPowerType || RackEquipmentPowerType == RackEquipmentPowerType.NotAPowerEquipment ||
-                rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.NotAPowerEquipment)
+            if (RackEquipmentPowerType == rackEquipment.RackEquipmentPowerType || RackEquipmentPowerType == RackEquipmentPowerType.Unspecified ||
+                rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.Unspecified)
                 return false;
 
             RackEquipment powerConsumer = (rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.PowerConsumer) ? rackEquipment : this;
@@ -543,11 +543,11 @@ namespace DALDARA.Mobile.Model
             if (rackEquipment == null)
                 return null;
 
-            if (powerPhase == PowerPhase.NotAPower)
+            if (powerPhase == PowerPhase.None)
                 return null;
 
-            if (RackEquipmentPowerType == rackEquipment.RackEquipmentPowerType || RackEquipmentPowerType == RackEquipmentPowerType.NotAPowerEquipment ||
-                rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.NotAPowerEquipment)
+            if (RackEquipmentPowerType == rackEquipment.RackEquipmentPowerType || RackEquipmentPowerType == RackEquipmentPowerType.Unspecified ||
+                rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.Unspecified)
                 return null;
 
             RackEquipment powerConsumer = (rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.PowerConsumer) ? rackEquipment : this;

@@ -191,7 +191,7 @@ namespace DALDARA.Mobile.Model
 
             foreach (WorkOrderTaskStatus taskStatus in taskStatusList)
             {
-                if ((taskStatus == WorkOrderTaskStatus.InProgress) || (taskStatus == WorkOrderTaskStatus.None))
+                if ((taskStatus == WorkOrderTaskStatus.InProgress) || (taskStatus == WorkOrderTaskStatus.NotStarted))
                     return WorkOrderStatus.InProgress;                
             }
 

@@ -284,7 +284,7 @@ namespace DALDARA.Mobile.SQLCompact
 			// The type of the last room decides where blades attach. The power type of the last
 			// rack item or container decides whether power cables are stored.
 			RoomType roomType = default(RoomType);
-			RackEquipmentPowerType rackEquipmentType = RackEquipmentPowerType.None;
+			RackEquipmentPowerType rackEquipmentType = RackEquipmentPowerType.Unspecified;
 
 			while( !xmlReader.EOF && !m_abortFlag.Abort )
 			{
@@ -302,7 +302,7 @@ namespace DALDARA.Mobile.SQLCompact
 						lastRoom = InsertRoom(encoding, ref roomType);
 						lastFloorEquipment = Guid.Empty;
 						lastRackEquipment = Guid.Empty;
-						rackEquipmentType = RackEquipmentPowerType.None;
+						rackEquipmentType = RackEquipmentPowerType.Unspecified;
 					}
 					else if( WebServiceDecoder.IsFloorEquipment(encoding) )
 					{
@@ -312,7 +312,7 @@ namespace DALDARA.Mobile.SQLCompact
 						lastFloorEquipment = InsertFloorEquipment(encoding, lastRoom);
 						lastRackEquipment = Guid.Empty;
 						lastRackEquipmentContainerItem = Guid.Empty;
-						rackEquipmentType = RackEquipmentPowerType.None;
+						rackEquipmentType = RackEquipmentPowerType.Unspecified;
 					}
 					else if( WebServiceDecoder.IsRackEquipment(encoding) && !WebServiceDecoder.IsRackEquipmentContainer(encoding) )
 					{
@@ -341,7 +341,7 @@ namespace DALDARA.Mobile.SQLCompact
 						// In a staging room, blades hang directly off the room. Elsewhere they
 						// belong to the last container, which is Guid.Empty if no container
 						// precedes them or the last one failed.
-						Guid rackEquipmentIdentifier = (roomType == RoomType.Staging) ? lastRoom : lastRackEquipmentContainer;
+						Guid rackEquipmentIdentifier = (roomType == RoomType.StoreRoom) ? lastRoom : lastRackEquipmentContainer;
 						InsertRackEquipmentContainerItemResult insertRackEquipmentContainerItemResult = InsertRackEquipmentContainerItem(encoding, rackEquipmentIdentifier);
 						lastRackEquipmentContainerItem = insertRackEquipmentContainerItemResult.Identifier;
 					}
@@ -1648,7 +1648,7 @@ namespace DALDARA.Mobile.SQLCompact
 			{
 				TraceEx.WriteException(ex, "Error writing rack equipment during synchronization");
 				m_issueCallback(SyncIssueType.ReceiveEquipment, new string[] { String.IsNullOrEmpty(label) ? modelName : label });
-				return new InsertRackEquipmentResult() { Identifier = Guid.Empty, RackEquipmentType = RackEquipmentPowerType.None };
+				return new InsertRackEquipmentResult() { Identifier = Guid.Empty, RackEquipmentType = RackEquipmentPowerType.Unspecified };
 			}
 		}
 
@@ -1732,7 +1732,7 @@ namespace DALDARA.Mobile.SQLCompact
 			{
 				TraceEx.WriteException(ex, "Error writing rack equipment during synchronization");
 				m_issueCallback(SyncIssueType.ReceiveEquipment, new string[] { String.IsNullOrEmpty(label) ? modelName : label });
-				return new InsertRackEquipmentContainerResult() { Identifier = Guid.Empty, RackEquipmentType = RackEquipmentPowerType.None };
+				return new InsertRackEquipmentContainerResult() { Identifier = Guid.Empty, RackEquipmentType = RackEquipmentPowerType.Unspecified };
 			}
 		}
 
@@ -1750,7 +1750,7 @@ namespace DALDARA.Mobile.SQLCompact
 					return BladeHeight.Half;
 				default:
 					TraceEx.WriteLine("Unknown Rack equipment height");
-					return BladeHeight.None;
+					return BladeHeight.Unspecified;
 			}
 		}
 
@@ -1809,7 +1809,7 @@ namespace DALDARA.Mobile.SQLCompact
 			{
 				TraceEx.WriteException(ex, "Error writing blade equipment during synchronization");
 				m_issueCallback(SyncIssueType.ReceiveEquipment, new string[] { String.IsNullOrEmpty(label) ? modelName : label });
-				return new InsertRackEquipmentContainerItemResult() { Identifier = Guid.Empty, RackEquipmentPowerType = RackEquipmentPowerType.None };
+				return new InsertRackEquipmentContainerItemResult() { Identifier = Guid.Empty, RackEquipmentPowerType = RackEquipmentPowerType.Unspecified };
 			}
 		}
 
@@ -1887,7 +1887,7 @@ namespace DALDARA.Mobile.SQLCompact
 		/// </summary>
 		private void InsertPowerCable(string encoding)
 		{
-			PowerPhase powerPhase = PowerPhase.A;
+			PowerPhase powerPhase = PowerPhase.None;
 			
 			try
 			{
@@ -1955,14 +1955,14 @@ namespace DALDARA.Mobile.SQLCompact
 				name = fields[3];
 				string description = fields[4];
 
-				m_insertCatalogTagRecord.SetGuid(0, (type == TagType.Standard) ? Guid.Empty : currentCategory);
+				m_insertCatalogTagRecord.SetGuid(0, (type == TagType.Category) ? Guid.Empty : currentCategory);
 				m_insertCatalogTagRecord.SetGuid(1, identifier);
 				m_insertCatalogTagRecord.SetByte(2, (byte) type);
 				m_insertCatalogTagRecord.SetString(3, name);
 				m_insertCatalogTagRecord.SetString(4, description);
 
 				m_insertCatalogTagResultSet.Insert(m_insertCatalogTagRecord);
-				return (type == TagType.Standard) ? identifier : currentCategory;
+				return (type == TagType.Category) ? identifier : currentCategory;
 			}
 			catch(Exception ex)
 			{
@@ -2381,22 +2381,22 @@ namespace DALDARA.Mobile.SQLCompact
 			switch( taskType )
 			{
 				case "WorkOrderAddTask":
-					return WorkOrderTaskType.Add;
+					return WorkOrderTaskType.AddTask;
 				case "WorkOrderConnectCableTask":
-					return WorkOrderTaskType.ConnectCable;
+					return WorkOrderTaskType.ConnectCableTask;
 				case "WorkOrderDisconnectCableTask":
-					return WorkOrderTaskType.DisconnectCable;
+					return WorkOrderTaskType.DisconnectCableTask;
 				case "WorkOrderMoveTask":
-					return WorkOrderTaskType.Move;
+					return WorkOrderTaskType.MoveTask;
 				case "WorkOrderRemoveTask":
-					return WorkOrderTaskType.Remove;
+					return WorkOrderTaskType.RemoveTask;
 				case "WorkOrderSystemTask":
-					return WorkOrderTaskType.System;
+					return WorkOrderTaskType.SystemTask;
 				case "WorkOrderUserTask":
-					return WorkOrderTaskType.User;	
+					return WorkOrderTaskType.UserTask;	
 			}
 
-			return WorkOrderTaskType.None;
+			return WorkOrderTaskType.UnknownTask;
 		}
 		#endregion
 

@@ -60,7 +60,7 @@ namespace DALDARA.Mobile.SQLCompact
 		ReceiveCatalogItem
 	}
 
-	internal delegate void SendIssueCallback(SyncIssueType issueType, string[] description);
+	internal delegate void SendIssueCallback(SyncIssueType issueType, params string[] description);
 
 	internal delegate void ReceiveIssueCallback(SyncIssueType issueType, string[] description);
 }

@@ -623,7 +623,7 @@ namespace DALDARA.Mobile.SQLCompact
             Guid rackEquipmentContainerId, BladePosition bladePosition,
             Guid identifier, string destinationName)
         {
-            string slotPos = (bladePosition.Slot == RackEquipmentContainerItemSlot.Lower) ? "LowerSlot" : "UpperSlot";
+            string slotPos = (bladePosition.Slot == RackEquipmentContainerItemSlot.LowerSlot) ? "LowerSlot" : "UpperSlot";
 
             using (StreamWriter w = new StreamWriter(m_changeFile, true))
             {
@@ -683,7 +683,7 @@ namespace DALDARA.Mobile.SQLCompact
             {
                 using (XmlWriter x = XmlWriter.Create(w, m_xmlSettings))
                 {
-                    string slotPos = (bladePosition.Slot == RackEquipmentContainerItemSlot.Lower) ? "LowerSlot" : "UpperSlot";
+                    string slotPos = (bladePosition.Slot == RackEquipmentContainerItemSlot.LowerSlot) ? "LowerSlot" : "UpperSlot";
 
                     x.WriteStartElement("MoveBlade");
                     x.WriteElementString("Id", equipment.Identifier.ToString());

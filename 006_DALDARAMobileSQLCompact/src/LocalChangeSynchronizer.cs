@@ -218,29 +218,29 @@ namespace DALDARA.Mobile.SQLCompact
         {
             try
             {
-                WorkOrderTask wot = null;
+                DALDARA.Mobile.WebService.WorkOrderTask wot = null;
                 WorkOrderTaskType type = (WorkOrderTaskType)Enum.Parse(typeof(WorkOrderTaskType), element["TaskType"].InnerText, false);
                 switch (type)
                 {
-                    case WorkOrderTaskType.Add:
+                    case WorkOrderTaskType.AddTask:
                         wot = new WorkOrderAddTask();
                         break;
-                    case WorkOrderTaskType.ConnectCable:
+                    case WorkOrderTaskType.ConnectCableTask:
                         wot = new WorkOrderConnectCableTask();
                         break;
-                    case WorkOrderTaskType.DisconnectCable:
+                    case WorkOrderTaskType.DisconnectCableTask:
                         wot = new WorkOrderDisconnectCableTask();
                         break;
-                    case WorkOrderTaskType.Move:
+                    case WorkOrderTaskType.MoveTask:
                         wot = new WorkOrderMoveTask();
                         break;
-                    case WorkOrderTaskType.Remove:
+                    case WorkOrderTaskType.RemoveTask:
                         wot = new WorkOrderRemoveTask();
                         break;
-                    case WorkOrderTaskType.System:
+                    case WorkOrderTaskType.SystemTask:
                         wot = new WorkOrderSystemTask();
                         break;
-                    case WorkOrderTaskType.User:
+                    case WorkOrderTaskType.UserTask:
                         wot = new WorkOrderUserTask();
                         break;
                 }
@@ -272,7 +272,7 @@ namespace DALDARA.Mobile.SQLCompact
             string woName = "";
             try
             {
-                WorkOrder wo = new WorkOrder();
+                DALDARA.Mobile.WebService.WorkOrder wo = new DALDARA.Mobile.WebService.WorkOrder();
                 wo.guid = element["Identifier"].InnerText;
                 wo.comment = element["Comment"].InnerText;
                 wo.status = ConvertToWebServiceVO.ConvertWorkOrderStatus((WorkOrderStatus)Enum.Parse(typeof(WorkOrderStatus), element["Status"].InnerText, false));
@@ -426,9 +426,9 @@ namespace DALDARA.Mobile.SQLCompact
                 bool isBlade = element["IsBlade"].InnerText == true.ToString();
                 if (isBlade)
                 {
-                    m_coreEditorService.moveBlade(equipmentIdentifier, destinationIdentifier, WebServiceEncoder.GetRackMountPosition(RackMountPosition.Top), 0);
+                    m_coreEditorService.moveBlade(equipmentIdentifier, destinationIdentifier, WebServiceEncoder.GetRackMountPosition(RackMountPosition.Front), 0);
                 } else {
-                    m_coreEditorService.moveRackEquipment(equipmentIdentifier, destinationIdentifier, WebServiceEncoder.GetRackMountPosition(RackMountPosition.Top), 1);
+                    m_coreEditorService.moveRackEquipment(equipmentIdentifier, destinationIdentifier, WebServiceEncoder.GetRackMountPosition(RackMountPosition.Front), 1);
                 }
             }
             catch (WebException)
@@ -480,7 +480,7 @@ namespace DALDARA.Mobile.SQLCompact
                 catalogName = element["CatalogName"].InnerText;
                 destinationName = element["DestinationName"].InnerText;
 
-                string identifier = m_coreEditorService.addRackEquipment(catalogIdentifier, destinationIdentifier, WebServiceEncoder.GetRackMountPosition(RackMountPosition.Top), 1);
+                string identifier = m_coreEditorService.addRackEquipment(catalogIdentifier, destinationIdentifier, WebServiceEncoder.GetRackMountPosition(RackMountPosition.Front), 1);
                 RackEquipment equipment = m_webServiceDecoder.GetRackEquipment(identifier);
                 ReplaceIdentifier(localIdentifier, equipment.Identifier.ToString());
             }

@@ -72,12 +72,12 @@ namespace DALDARA.Mobile.SQLCompact
             m_databaseAccessor.GetFilteredWorkOrders(workOrderFilter, workOrders);
         }
 
-        public void GetWorkOrderTasks(DALDARA.Mobile.Model.WorkOrder workOrder, ICollection<WorkOrderTask> tasks)
+        public void GetWorkOrderTasks(DALDARA.Mobile.Model.WorkOrder workOrder, ICollection<DALDARA.Mobile.Model.WorkOrderTask> tasks)
         {
             m_databaseAccessor.GetWorkOrderTasks(workOrder, tasks);
         }
 
-        public void UpdateWorkOrderTask(WorkOrderTask workOrderTask, WorkOrderTaskStatus status)
+        public void UpdateWorkOrderTask(DALDARA.Mobile.Model.WorkOrderTask workOrderTask, WorkOrderTaskStatus status)
         {
             try
             {
@@ -140,7 +140,7 @@ namespace DALDARA.Mobile.SQLCompact
 
             if (floorEquipment == null)
             {
-                throw new DataSourceException("Floor equipment could not be found in local database.", DataSourceStatus.RecordFileIsCorrupt);
+                throw new DataSourceException("Floor equipment could not be found in local database.", DataSourceStatus.MissingData);
             }
 
             return floorEquipment;
@@ -186,7 +186,7 @@ namespace DALDARA.Mobile.SQLCompact
 
             if (rackEquipment == null)
             {
-                throw new DataSourceException("Rack equipment could not be found in local database.", DataSourceStatus.RecordFileIsCorrupt);
+                throw new DataSourceException("Rack equipment could not be found in local database.", DataSourceStatus.MissingData);
             }
 
             return rackEquipment;
@@ -271,7 +271,7 @@ namespace DALDARA.Mobile.SQLCompact
             {
                 m_databaseAccessor.BeginTransaction();
 
-                BladePosition bladePosition = new BladePosition(1, RackEquipmentContainerItemSlot.Top, 8);
+                BladePosition bladePosition = new BladePosition(1, RackEquipmentContainerItemSlot.UpperSlot, 8);
 
                 RackEquipmentContainerItem RackEquipmentContainerItem = m_databaseAccessor.AddRackEquipmentContainerItem(catalogItem, destinationRoom.Identifier, bladePosition);
                 m_localChangeRecorder.AddRackEquipmentContainerItem(catalogItem, destinationRoom.Identifier, bladePosition, RackEquipmentContainerItem.Identifier ,destinationRoom.DisplayName);
@@ -407,7 +407,7 @@ namespace DALDARA.Mobile.SQLCompact
 
                 if (!m_databaseAccessor.ExecuteChange(equipment, true))
                 {
-                    throw new DataSourceException("Linked equipment could not be found when executing change.", DataSourceStatus.RecordFileIsCorrupt);
+                    throw new DataSourceException("Linked equipment could not be found when executing change.", DataSourceStatus.MissingData);
                 }
                 m_localChangeRecorder.ExecuteChange(equipment);
 
@@ -663,7 +663,7 @@ namespace DALDARA.Mobile.SQLCompact
 
             if (device == null)
             {
-                throw new DataSourceException("Device could not be found in local database.", DataSourceStatus.RecordFileIsCorrupt);
+                throw new DataSourceException("Device could not be found in local database.", DataSourceStatus.MissingData);
             }
 
             return device;

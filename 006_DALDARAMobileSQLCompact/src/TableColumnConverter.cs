@@ -15,22 +15,22 @@ namespace DALDARA.Mobile.SQLCompact
 				{
 					switch (q)
 					{
-						case RackMountPosition.Top:
+						case RackMountPosition.Front:
 							bitmask |= 0x01;
 							break;
-						case RackMountPosition.Middle:
+						case RackMountPosition.Rear:
 							bitmask |= 0x02;
 							break;
-						case RackMountPosition.Bottom:
+						case RackMountPosition.LeftRear:
 							bitmask |= 0x04;
 							break;
-						case RackMountPosition.Zero:
+						case RackMountPosition.RightRear:
 							bitmask |= 0x08;
 							break;
-						case RackMountPosition.Left:
+						case RackMountPosition.NotMounted:
 							bitmask |= 0x10;
 							break;
-						case RackMountPosition.Right:
+						case RackMountPosition.Top:
 							bitmask |= 0x20;
 							break;
 					}
@@ -43,17 +43,17 @@ namespace DALDARA.Mobile.SQLCompact
 		{
 			List<RackMountPosition> rackMountPositions = new List<RackMountPosition>();
 			if ((bitmask & 0x01) != 0)
-				rackMountPositions.Add(RackMountPosition.Top);
+				rackMountPositions.Add(RackMountPosition.Front);
 			if ((bitmask & 0x02) != 0)
-				rackMountPositions.Add(RackMountPosition.Middle);
+				rackMountPositions.Add(RackMountPosition.Rear);
 			if ((bitmask & 0x04) != 0)
-				rackMountPositions.Add(RackMountPosition.Bottom);
+				rackMountPositions.Add(RackMountPosition.LeftRear);
 			if ((bitmask & 0x08) != 0)
-				rackMountPositions.Add(RackMountPosition.Zero);
+				rackMountPositions.Add(RackMountPosition.RightRear);
 			if ((bitmask & 0x10) != 0)
-				rackMountPositions.Add(RackMountPosition.Left);
+				rackMountPositions.Add(RackMountPosition.NotMounted);
 			if ((bitmask & 0x20) != 0)
-				rackMountPositions.Add(RackMountPosition.Right);
+				rackMountPositions.Add(RackMountPosition.Top);
 			return rackMountPositions;
 		}
 
@@ -66,25 +66,25 @@ namespace DALDARA.Mobile.SQLCompact
 				{
 					switch (q)
 					{
-						case PowerPhase.LineN:
+						case PowerPhase.L1:
 							bitmask |= 0x01;
 							break;
-						case PowerPhase.Line2N:
+						case PowerPhase.L2:
 							bitmask |= 0x02;
 							break;
-						case PowerPhase.Line3N:
+						case PowerPhase.L3:
 							bitmask |= 0x04;
 							break;
-						case PowerPhase.Line4N:
+						case PowerPhase.L1_L2:
 							bitmask |= 0x08;
 							break;
-						case PowerPhase.Line12:
+						case PowerPhase.L1_L3:
 							bitmask |= 0x10;
 							break;
-						case PowerPhase.Line23:
+						case PowerPhase.L2_L3:
 							bitmask |= 0x20;
 							break;
-						case PowerPhase.Line31:
+						case PowerPhase.L1_L2_L3:
 							bitmask |= 0x40;
 							break;
 					}
@@ -97,19 +97,19 @@ namespace DALDARA.Mobile.SQLCompact
 		{
 			List<PowerPhase> rackMountPositions = new List<PowerPhase>();
 			if ((bitmask & 0x01) != 0)
-				rackMountPositions.Add(PowerPhase.LineN);
+				rackMountPositions.Add(PowerPhase.L1);
 			if ((bitmask & 0x02) != 0)
-				rackMountPositions.Add(PowerPhase.Line2N);
+				rackMountPositions.Add(PowerPhase.L2);
 			if ((bitmask & 0x04) != 0)
-				rackMountPositions.Add(PowerPhase.Line3N);
+				rackMountPositions.Add(PowerPhase.L3);
 			if ((bitmask & 0x08) != 0)
-				rackMountPositions.Add(PowerPhase.Line4N);
+				rackMountPositions.Add(PowerPhase.L1_L2);
 			if ((bitmask & 0x10) != 0)
-				rackMountPositions.Add(PowerPhase.Line12);
+				rackMountPositions.Add(PowerPhase.L1_L3);
 			if ((bitmask & 0x20) != 0)
-				rackMountPositions.Add(PowerPhase.Line23);
+				rackMountPositions.Add(PowerPhase.L2_L3);
 			if ((bitmask & 0x40) != 0)
-				rackMountPositions.Add(PowerPhase.Line31);
+				rackMountPositions.Add(PowerPhase.L1_L2_L3);
 			return rackMountPositions;
 		}
 	}

@@ -164,7 +164,7 @@ namespace DALDARA.Mobile.SQLCompact
                             SyncStepType.SendChanges);
                     }
 
-                    if (m_logOnResult.UserRole == UserRole.Worker)
+                    if (m_logOnResult.UserRole == UserRole.ReadWrite)
                     {
                         int currentSubStep = 0;
                         int maxSubSteps = localChangeSynchronizer.Count;

@@ -5,6 +5,7 @@ namespace DALDARA.Mobile.WebService {
     using System.Web.Services.Protocols;
     using System.ComponentModel;
     using System.Web.Services;
+    using DALDARA.Mobile.Model;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.3038")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

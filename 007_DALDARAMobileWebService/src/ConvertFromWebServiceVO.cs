@@ -17,14 +17,14 @@ namespace DALDARA.Mobile.WebService
 			switch (priority)
 			{
 				case 1:
-					return WorkOrderPriority.LOW;
+					return WorkOrderPriority.Low;
 				case 2:
-					return WorkOrderPriority.MEDIUM;
+					return WorkOrderPriority.Medium;
 				case 3:
-					return WorkOrderPriority.HIGH;
+					return WorkOrderPriority.High;
 				default:
 					TraceEx.WriteLine("Priority out of range");
-					return WorkOrderPriority.MEDIUM;
+					return WorkOrderPriority.Medium;
 			}
 		}
 
@@ -33,16 +33,16 @@ namespace DALDARA.Mobile.WebService
 			switch(status)
 			{
 				case 0:
-					return WorkOrderStatus.PENDING;
+					return WorkOrderStatus.NotStarted;
 				case 1:
-					return WorkOrderStatus.READY_FOR_EXECUTION;
+					return WorkOrderStatus.InProgress;
 				case 2:
-					return WorkOrderStatus.RUNNING;
+					return WorkOrderStatus.Completed;
 				case 3:
-					return WorkOrderStatus.COMPLETED;
+					return WorkOrderStatus.Canceled;
 				default:
 					TraceEx.WriteLine("Work order status out of range");
-					return WorkOrderStatus.PENDING;
+					return WorkOrderStatus.NotStarted;
 			}
 		}
 
@@ -51,16 +51,16 @@ namespace DALDARA.Mobile.WebService
 			switch(status)
 			{
 				case 0:
-					return WorkOrderTaskStatus.PENDING;
+					return WorkOrderTaskStatus.NotStarted;
 				case 1:
-					return WorkOrderTaskStatus.READY_FOR_EXECUTION;
+					return WorkOrderTaskStatus.InProgress;
 				case 2:
-					return WorkOrderTaskStatus.RUNNING;
+					return WorkOrderTaskStatus.Completed;
 				case 3:
-					return WorkOrderTaskStatus.COMPLETED;
+					return WorkOrderTaskStatus.Canceled;
 				default:
 					TraceEx.WriteLine("Work order task status out of range");
-					return WorkOrderTaskStatus.PENDING;
+					return WorkOrderTaskStatus.NotStarted;
 			}
 		}
 
@@ -72,8 +72,8 @@ namespace DALDARA.Mobile.WebService
 			string comment = workOrder.comment != null ? workOrder.comment.Replace("\n", "\r\n") : "";
 			string summary = workOrder.summary != null ? workOrder.summary : "";
 			DateTime neededByDate = workOrder.neededByDate != null ? ConvertDate(workOrder.neededByDate.Value) : DateTime.Now;
-			WorkOrderPriority priority = workOrder.priority != null ? ConvertWorkOrderPriority(workOrder.priority.Value) : WorkOrderPriority.MEDIUM;
-			WorkOrderStatus status = workOrder.status != null ? ConvertWorkOrderStatus(workOrder.status.Value) : WorkOrderStatus.PENDING;
+			WorkOrderPriority priority = workOrder.priority != null ? ConvertWorkOrderPriority(workOrder.priority.Value) : WorkOrderPriority.Medium;
+			WorkOrderStatus status = workOrder.status != null ? ConvertWorkOrderStatus(workOrder.status.Value) : WorkOrderStatus.NotStarted;
 
 			return new DALDARA.Mobile.Model.WorkOrder(guid, orderNumber, assignedTo, comment, summary, neededByDate, priority, status);
 		}
@@ -82,9 +82,9 @@ namespace DALDARA.Mobile.WebService
 		{
 			Guid guid = new Guid(workOrderTask.guid);
 			int orderNumber = workOrderTask.orderNumber != null ? workOrderTask.orderNumber.Value : 0;
-			WorkOrderTaskStatus status = workOrderTask.status != null ? ConvertWorkOrderTaskStatus(workOrderTask.status.Value) : WorkOrderTaskStatus.PENDING;
+			WorkOrderTaskStatus status = workOrderTask.status != null ? ConvertWorkOrderTaskStatus(workOrderTask.status.Value) : WorkOrderTaskStatus.NotStarted;
 
-			WorkOrderTaskType workOrderTaskType = WorkOrderTaskType.UNKNOWN;
+			WorkOrderTaskType workOrderTaskType = WorkOrderTaskType.UnknownTask;
 			string equipmentName = "";
 			string sourceItemName = "";
 			Guid sourceItemUUID = Guid.Empty;
@@ -96,7 +96,7 @@ namespace DALDARA.Mobile.WebService
 			WorkOrderAddTask workOrderAddTask = workOrderTask as WorkOrderAddTask;
 			if (workOrderAddTask != null)
 			{
-				workOrderTaskType = WorkOrderTaskType.ADD;
+				workOrderTaskType = WorkOrderTaskType.AddTask;
 				equipmentName = workOrderAddTask.equipmentName != null ? workOrderAddTask.equipmentName : "";
 				destinationItemName = workOrderAddTask.newItemName != null ? workOrderAddTask.newItemName : "";
 				destinationItemUUID = workOrderAddTask.newItemUUID != null ? new Guid(workOrderAddTask.newItemUUID) : Guid.Empty;
@@ -105,7 +105,7 @@ namespace DALDARA.Mobile.WebService
 			WorkOrderConnectCableTask workOrderConnectCableTask = workOrderTask as WorkOrderConnectCableTask;
 			if (workOrderConnectCableTask != null)
 			{
-				workOrderTaskType = WorkOrderTaskType.CONNECT_CABLE;
+				workOrderTaskType = WorkOrderTaskType.ConnectCableTask;
 				equipmentName = workOrderConnectCableTask.equipmentName != null ? workOrderConnectCableTask.equipmentName : "";
 				sourceItemName = workOrderConnectCableTask.cableSourceItemName != null ? workOrderConnectCableTask.cableSourceItemName : "";
 				sourceItemUUID = workOrderConnectCableTask.cableSourceItemUUID != null ? new Guid(workOrderConnectCableTask.cableSourceItemUUID) : Guid.Empty;
@@ -117,13 +117,13 @@ namespace DALDARA.Mobile.WebService
 			WorkOrderDisconnectCableTask workOrderDisconnectCableTask = workOrderTask as WorkOrderDisconnectCableTask;
 			if (workOrderDisconnectCableTask != null)
 			{
-				workOrderTaskType = WorkOrderTaskType.DISCONNECT_CABLE;
+				workOrderTaskType = WorkOrderTaskType.DisconnectCableTask;
 			}
 
 			WorkOrderMoveTask workOrderMoveTask = workOrderTask as WorkOrderMoveTask;
 			if (workOrderMoveTask != null)
 			{
-				workOrderTaskType = WorkOrderTaskType.MOVE;
+				workOrderTaskType = WorkOrderTaskType.MoveTask;
 				equipmentName = workOrderMoveTask.equipmentName != null ? workOrderMoveTask.equipmentName : "";
 				sourceItemName = workOrderMoveTask.sourceItemName != null ? workOrderMoveTask.sourceItemName : "";
 				sourceItemUUID = workOrderMoveTask.sourceItemUUID != null ? new Guid(workOrderMoveTask.sourceItemUUID) : Guid.Empty;
@@ -134,7 +134,7 @@ namespace DALDARA.Mobile.WebService
 			WorkOrderRemoveTask workOrderRemoveTask = workOrderTask as WorkOrderRemoveTask;
 			if (workOrderRemoveTask != null)
 			{
-				workOrderTaskType = WorkOrderTaskType.REMOVE;
+				workOrderTaskType = WorkOrderTaskType.RemoveTask;
 				equipmentName = workOrderRemoveTask.equipmentName != null ? workOrderRemoveTask.equipmentName : "";
 				sourceItemName = workOrderRemoveTask.removeItemName != null ? workOrderRemoveTask.removeItemName : "";
 				sourceItemUUID = workOrderRemoveTask.removeItemUUID != null ? new Guid(workOrderRemoveTask.removeItemUUID) : Guid.Empty;
@@ -143,18 +143,18 @@ namespace DALDARA.Mobile.WebService
 			WorkOrderSystemTask workOrderSystemTask = workOrderTask as WorkOrderSystemTask;
 			if (workOrderSystemTask != null)
 			{
-				workOrderTaskType = WorkOrderTaskType.SYSTEM;
+				workOrderTaskType = WorkOrderTaskType.SystemTask;
 				text = workOrderSystemTask.text != null ? workOrderSystemTask.text : "";
 			}
 
 			WorkOrderUserTask workOrderUserTask = workOrderTask as WorkOrderUserTask;
 			if (workOrderUserTask != null)
 			{
-				workOrderTaskType = WorkOrderTaskType.USER;
+				workOrderTaskType = WorkOrderTaskType.UserTask;
 				text = workOrderUserTask.text != null ? workOrderUserTask.text : "";
 			}
 
-			if (workOrderTaskType == WorkOrderTaskType.UNKNOWN)
+			if (workOrderTaskType == WorkOrderTaskType.UnknownTask)
 			{
 				TraceEx.WriteLine("Invalid or unknown work order task recieved from server");
 			}
@@ -185,11 +185,11 @@ namespace DALDARA.Mobile.WebService
 
 					// NOTE: getting empty string sometimes and we don't know why.
 					case "":
-						return PowerPhase.UNKNOWN;
+						return PowerPhase.None;
 				}
 			}
 			TraceEx.WriteLine("Unknown power phase");
-			return PowerPhase.UNKNOWN;
+			return PowerPhase.None;
 		}
 
 		public static AlarmState ConvertAlarmState(int alarmState)
@@ -197,12 +197,12 @@ namespace DALDARA.Mobile.WebService
 			switch (alarmState)
 			{
 				case 0:
-					return AlarmState.NORMAL;
+					return AlarmState.Active;
 				case 1:
-					return AlarmState.TRIGGERED;
+					return AlarmState.Resolved;
 				default:
 					TraceEx.WriteLine("Unknown alarm state");
-					return AlarmState.NORMAL;
+					return AlarmState.Active;
 			}
 		}
 
@@ -211,18 +211,18 @@ namespace DALDARA.Mobile.WebService
 			switch (alarmSeverity)
 			{
 				case 0:
-					return AlarmSeverity.NORMAL;
+					return AlarmSeverity.Error;
 				case 1:
-					return AlarmSeverity.INFORMATIONAL;
+					return AlarmSeverity.Failure;
 				case 2:
-					return AlarmSeverity.WARNING;
+					return AlarmSeverity.Critical;
 				case 3:
-					return AlarmSeverity.MINOR;
+					return AlarmSeverity.Warning;
 				case 4:
-					return AlarmSeverity.CRITICAL;
+					return AlarmSeverity.Informational;
 				default:
 					TraceEx.WriteLine("Unknown alarm severity");
-					return AlarmSeverity.NORMAL;
+					return AlarmSeverity.Error;
 			}
 		}
 
@@ -231,31 +231,31 @@ namespace DALDARA.Mobile.WebService
 			switch (equipmentType)
 			{
 				case 0:
-					return AlarmEquipmentType.RACK_OR_MORE;
+					return AlarmEquipmentType.RackEquipmentContainer;
 				case 1:
-					return AlarmEquipmentType.NAVIGATION;
+					return AlarmEquipmentType.RackEquipment;
 				case 2:
-					return AlarmEquipmentType.ROOM;
+					return AlarmEquipmentType.FloorEquipment;
 				case 3:
-					return AlarmEquipmentType.DIRECT_EQUIPMENT;
+					return AlarmEquipmentType.None;
 				default:
 					TraceEx.WriteLine("Unknown Equipment Type");
-					return AlarmEquipmentType.RACK_OR_MORE;
+					return AlarmEquipmentType.RackEquipmentContainer;
 			}
 		}
 
 		public static Alarm ConvertAlarm(AlarmVO alarm)
 		{
 			string alarmId = alarm.alarmId;
-			AlarmState alarmState = alarm.alarmState != null ? ConvertAlarmState(alarm.alarmState.Value) : AlarmState.NORMAL;
-			AlarmSeverity alarmSeverity = alarm.alarmSeverity != null ? ConvertAlarmSeverity(alarm.alarmSeverity.Value) : AlarmSeverity.NORMAL;
+			AlarmState alarmState = alarm.alarmState != null ? ConvertAlarmState(alarm.alarmState.Value) : AlarmState.Active;
+			AlarmSeverity alarmSeverity = alarm.alarmSeverity != null ? ConvertAlarmSeverity(alarm.alarmSeverity.Value) : AlarmSeverity.Error;
 			DateTime activeTime = alarm.activeTime != null ? ConvertDate(alarm.activeTime.Value) : DateTime.Now;
 			DateTime resolvedTime = alarm.resolvedTime != null ? ConvertDate(alarm.resolvedTime.Value) : DateTime.MinValue;
 			string description = alarm.description != null ? alarm.description : "";
 			string recommendedAction = alarm.recommendedAction != null ? alarm.recommendedAction : "";
 			string sensorID = alarm.sensorID != null ? alarm.sensorID : "";
 			string deviceId = alarm.deviceId != null ? alarm.deviceId : "";
-			AlarmEquipmentType equipmentIdType = alarm.equipmentIdType != null ? ConvertEquipmentType(alarm.equipmentIdType.Value) : AlarmEquipmentType.RACK_OR_MORE;
+			AlarmEquipmentType equipmentIdType = alarm.equipmentIdType != null ? ConvertEquipmentType(alarm.equipmentIdType.Value) : AlarmEquipmentType.RackEquipmentContainer;
 			Guid equipmentId = alarm.equipmentId != null ? new Guid(alarm.equipmentId) : Guid.Empty;
 
 			return new Alarm(alarmId, alarmState, alarmSeverity, activeTime, resolvedTime, description, recommendedAction, sensorID, deviceId, equipmentIdType, equipmentId);

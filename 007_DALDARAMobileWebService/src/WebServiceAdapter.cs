@@ -42,14 +42,14 @@ namespace DALDARA.Mobile.WebService
 					User user = loginService.loginUser(logOnIdentity.UserName, logOnIdentity.Password);
 					if (user == null)
 					{
-						throw new DataSourceException("user not authorized", DataSourceStatus.InvalidArguments);
+						throw new DataSourceException("user not authorized", DataSourceStatus.InvalidUser);
 					}
 
 					// parse user permissions
 					UserRole userRole;
 					if (!WebTools.GetUserRole(user, out userRole))
 					{
-						throw new DataSourceException("no permission to access application", DataSourceStatus.NotFullyFunctional);
+						throw new DataSourceException("no permission to access application", DataSourceStatus.NoPermission);
 					}
 
 					// check for active modules 
@@ -333,7 +333,7 @@ namespace DALDARA.Mobile.WebService
 		public RackEquipmentContainerItem AddRackEquipmentContainerItem(CatalogItem catalogItem, RackEquipment rackEquipmentContainer, BladePosition bladePosition)
 		{
 
-			var slot = bladePosition.Slot == RackEquipmentContainerItemSlot.Lower ? "LowerSlot" : "UpperSlot";
+			var slot = bladePosition.Slot == RackEquipmentContainerItemSlot.LowerSlot ? "LowerSlot" : "UpperSlot";
 			var blade = m_coreEditorWebService.addBlade(catalogItem.ItemId, rackEquipmentContainer.Identifier.ToString(), slot, bladePosition.Bay + 1);
 			var bladeObject = WebServiceDecoder.IsRackEquipmentContainerItem(blade) ? m_webServiceDecoder.GetRackEquipmentContainerItem(blade) : null;
 			return bladeObject;
@@ -824,7 +824,7 @@ namespace DALDARA.Mobile.WebService
 
 		public void MoveBlade(Equipment blade, Guid containerId, BladePosition bladePosition)
 		{
-			var slot = bladePosition.Slot == RackEquipmentContainerItemSlot.Lower ? "LowerSlot" : "UpperSlot";
+			var slot = bladePosition.Slot == RackEquipmentContainerItemSlot.LowerSlot ? "LowerSlot" : "UpperSlot";
 			m_coreEditorWebService.moveBlade(blade.Identifier.ToString(), containerId.ToString(), slot, bladePosition.Bay + 1);
 		}
 	}

@@ -85,11 +85,11 @@ namespace DALDARA.Mobile.WebService
 
             if (splitEncoding.Count > 19)
             {
-                rackEquipmentType = !String.IsNullOrEmpty(splitEncoding[19]) ? GetRackEquipmentType(splitEncoding[19]) : RackEquipmentType.Standard;
+                rackEquipmentType = !String.IsNullOrEmpty(splitEncoding[19]) ? GetRackEquipmentType(splitEncoding[19]) : RackEquipmentType.RackEquipment;
             }
             else
             {
-                rackEquipmentType = RackEquipmentType.Standard;
+                rackEquipmentType = RackEquipmentType.RackEquipment;
             }
 
             return new RackEquipment(identifier, powerType, rackEquipmentType, name, barCode, serialNumber, description,
@@ -124,7 +124,7 @@ namespace DALDARA.Mobile.WebService
             int bladeStartIndex = Int32.Parse(splitEncoding[20], CultureInfo.InvariantCulture);
             BladeEnclosureHeight bladeEnclosureHeight = GetSupportedBladeHeights(splitEncoding[21], splitEncoding[21]);
 
-            return new RackEquipment(identifier, powerType, RackEquipmentType.Container, name, barCode, serialNumber, description,
+            return new RackEquipment(identifier, powerType, RackEquipmentType.RackEquipmentContainer, name, barCode, serialNumber, description,
                 releaseCode, model, assetTag, deviceModelIdentifier, stage, rackMountPosition, heightUnits,
                 requiredDepth, powerRedundancy, powerDemand, availableRackMountPositions, powerPhases, bladeStartIndex, bladeEnclosureHeight, bladeNamingConvention);
         }
@@ -230,22 +230,22 @@ namespace DALDARA.Mobile.WebService
             long powerDemand = 1;
             int requiredDepth = 0;
             int requiredWidth = 0;
-            BladeEnclosureHeight bladeEnclosureHeight = BladeEnclosureHeight.None;
+            BladeEnclosureHeight bladeEnclosureHeight = BladeEnclosureHeight.Unspecified;
             string resourceProperties = string.Empty;
             string resourceBladeProperties = string.Empty;
-            BladeHeight bladeHeight = BladeHeight.None;
-            BladeWidth bladeWidth = BladeWidth.None;
+            BladeHeight bladeHeight = BladeHeight.Unspecified;
+            BladeWidth bladeWidth = BladeWidth.Unspecified;
             IList<CatalogProperty> catalogProperties = new List<CatalogProperty>();
 
             switch (rackEquipmentType)
             {
-                case RackEquipmentType.Blade:
+                case RackEquipmentType.RackEquipmentContainerItem:
                     resourceBladeProperties = splitEncoding[8];
                     bladeHeight = splitEncoding[9] == "F" ? BladeHeight.Full : BladeHeight.Half;
                     bladeWidth = splitEncoding[10] == "1" ? BladeWidth.Single : BladeWidth.Double;
                     resourceProperties = splitEncoding[11];
                     break;
-                case RackEquipmentType.Container:
+                case RackEquipmentType.RackEquipmentContainer:
                     availableRackMountPositions = GetAvailableRackMountPositions(splitEncoding[8]);
                     requiredDepth = Int32.Parse(splitEncoding[9], CultureInfo.InvariantCulture);
                     resourceBladeProperties = splitEncoding[10];
@@ -254,7 +254,7 @@ namespace DALDARA.Mobile.WebService
                     powerDemand = long.Parse(splitEncoding[14]);
                     resourceProperties = splitEncoding[15];
                     break;
-                case RackEquipmentType.Standard:
+                case RackEquipmentType.RackEquipment:
                     availableRackMountPositions = GetAvailableRackMountPositions(splitEncoding[8]);
                     powerDemand = long.Parse(splitEncoding[10]);
                     requiredDepth = int.Parse(splitEncoding[9], CultureInfo.InvariantCulture);
@@ -273,18 +273,18 @@ namespace DALDARA.Mobile.WebService
             CatalogItem catalogItem = null;
             switch (rackEquipmentType)
             {
-                case RackEquipmentType.Standard:
+                case RackEquipmentType.RackEquipment:
                     catalogItem = new CatalogItemRackEquipment(
                         catalogItemIdentifier, imageFileName, categoryName, description, model, rackEquipmentPowerType, 
                         rackEquipmentType, requiredDepth, powerDemand, availableRackMountPositions, catalogProperties);
                     break;
-                case RackEquipmentType.Container:
+                case RackEquipmentType.RackEquipmentContainer:
                     catalogItem = new CatalogItemBladeEnclosure(
                         catalogItemIdentifier, imageFileName, categoryName, description, model, 
                         rackEquipmentPowerType, rackEquipmentType, requiredDepth, powerDemand,
                         availableRackMountPositions, catalogProperties, requiredWidth, resourceBladeProperties, bladeEnclosureHeight);
                     break;
-                case RackEquipmentType.Blade:
+                case RackEquipmentType.RackEquipmentContainerItem:
                     catalogItem = new CatalogItemBlade(catalogItemIdentifier, imageFileName, categoryName, description, model,
                         rackEquipmentPowerType, rackEquipmentType, catalogProperties, bladeHeight, bladeWidth, resourceBladeProperties);
                     break;
@@ -312,14 +312,14 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "S":
-                    return RoomType.Standard;
+                    return RoomType.ServerRoom;
                 case "T":
-                    return RoomType.Technical;
+                    return RoomType.StoreRoom;
                 case "E":
-                    return RoomType.External;
+                    return RoomType.ElectricalRoom;
                 default:
                     TraceEx.WriteLine("Unknown room type");
-                    return RoomType.Technical;
+                    return RoomType.StoreRoom;
             }
         }
 
@@ -328,12 +328,12 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "U":
-                    return FloorEquipmentType.UPS;
+                    return FloorEquipmentType.Unspecified;
                 case "R":
-                    return FloorEquipmentType.CRAC;
+                    return FloorEquipmentType.Rack;
                 default:
                     TraceEx.WriteLine("Unknown floor equipment type");
-                    return FloorEquipmentType.UPS;
+                    return FloorEquipmentType.Unspecified;
             }
         }
 
@@ -342,27 +342,27 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "U":
-                    return RackEquipmentPowerType.Unpowered;
+                    return RackEquipmentPowerType.Unspecified;
                 case "C":
-                    return RackEquipmentPowerType.PowersSource;
-                case "D":
                     return RackEquipmentPowerType.PowerConsumer;
+                case "D":
+                    return RackEquipmentPowerType.PowerDistributor;
                 default:
                     TraceEx.WriteLine("Unknown Rack equipment type");
-                    return RackEquipmentPowerType.Unpowered;
+                    return RackEquipmentPowerType.Unspecified;
             }
         }
 
         public static BladeEnclosureHeight GetSupportedBladeHeights(string fullSupport, string halfSupport)
         {
-            if (fullSupport == "F" && halfSupport == "H") return BladeEnclosureHeight.Both;
-            if (fullSupport == "FH" && halfSupport == "FH") return BladeEnclosureHeight.Both;
-            if (fullSupport == "F") return BladeEnclosureHeight.OnlyFull;
-            if (halfSupport == "H") return BladeEnclosureHeight.OnlyHalf;
+            if (fullSupport == "F" && halfSupport == "H") return BladeEnclosureHeight.FullAndHalf;
+            if (fullSupport == "FH" && halfSupport == "FH") return BladeEnclosureHeight.FullAndHalf;
+            if (fullSupport == "F") return BladeEnclosureHeight.Full;
+            if (halfSupport == "H") return BladeEnclosureHeight.Half;
             
 
             TraceEx.WriteLine("Unknown Blade Enclosure support (full;half support): " + fullSupport + ";" + halfSupport);
-            return BladeEnclosureHeight.None;
+            return BladeEnclosureHeight.Unspecified;
         }
 
         public static BladeHeight GetRackEquipmentContainerItemHeight(string encoding)
@@ -375,7 +375,7 @@ namespace DALDARA.Mobile.WebService
                     return BladeHeight.Half;
                 default:
                     TraceEx.WriteLine("Unknown Rack equipment height");
-                    return BladeHeight.None;
+                    return BladeHeight.Unspecified;
             }
         }
 
@@ -384,14 +384,14 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "UpperSlot":
-                    return RackEquipmentContainerItemSlot.Top;
+                    return RackEquipmentContainerItemSlot.UpperSlot;
                 case "LowerSlot":
-                    return RackEquipmentContainerItemSlot.Bottom;
+                    return RackEquipmentContainerItemSlot.LowerSlot;
                 case "":
-                    return RackEquipmentContainerItemSlot.None;
+                    return RackEquipmentContainerItemSlot.Unspecified;
                 default:
                     TraceEx.WriteLine("Unknown Rack equipment Slot");
-                    return RackEquipmentContainerItemSlot.None;
+                    return RackEquipmentContainerItemSlot.Unspecified;
             }
 
 
@@ -407,7 +407,7 @@ namespace DALDARA.Mobile.WebService
                     return BladeWidth.Double;
                 default:
                     TraceEx.WriteLine("Unknown Rack equipment item width");
-                    return BladeWidth.None;
+                    return BladeWidth.Unspecified;
             }
         }
 
@@ -417,17 +417,17 @@ namespace DALDARA.Mobile.WebService
             {
 
                 case "BE":
-                    return RackEquipmentType.Container;
+                    return RackEquipmentType.RackEquipmentContainer;
                 case "F":
-                    return RackEquipmentType.Container;
+                    return RackEquipmentType.RackEquipmentContainer;
                 case "H":
-                    return RackEquipmentType.Container;
+                    return RackEquipmentType.RackEquipmentContainer;
                 case "FH":
-                    return RackEquipmentType.Container;
+                    return RackEquipmentType.RackEquipmentContainer;
                 case "BL":
-                    return RackEquipmentType.Blade;
+                    return RackEquipmentType.RackEquipmentContainerItem;
                 default:
-                    return RackEquipmentType.Standard;
+                    return RackEquipmentType.RackEquipment;
 
             }
             
@@ -438,14 +438,14 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "U":
-                    return RackEquipmentPowerType.Unpowered;
+                    return RackEquipmentPowerType.Unspecified;
                 case "C":
-                    return RackEquipmentPowerType.PowersSource;
-                case "D":
                     return RackEquipmentPowerType.PowerConsumer;
+                case "D":
+                    return RackEquipmentPowerType.PowerDistributor;
                 default:
                     TraceEx.WriteLine("Unknown RackEquipmentContainer type");
-                    return RackEquipmentPowerType.Unpowered;
+                    return RackEquipmentPowerType.Unspecified;
             }
         }
 
@@ -454,17 +454,17 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "N":
-                    return EquipmentStage.Ordered;
+                    return EquipmentStage.New;
                 case "E":
                     return EquipmentStage.Existing;
                 case "D":
-                    return EquipmentStage.Deleted;
+                    return EquipmentStage.PendingMoveDestination;
                 case "A":
-                    return EquipmentStage.Added;
+                    return EquipmentStage.PendingAdd;
                 case "S":
-                    return EquipmentStage.Moved;
+                    return EquipmentStage.PendingMoveSource;
                 case "R":
-                    return EquipmentStage.Replaced;
+                    return EquipmentStage.PendingDelete;
                 default:
                     TraceEx.WriteLine("Unknown equipment stage");
                     return EquipmentStage.Existing;
@@ -479,9 +479,9 @@ namespace DALDARA.Mobile.WebService
             int positions = Int32.Parse(encoding, CultureInfo.InvariantCulture);
             if((positions & 0x01) != 0) availablePositions.Add(RackMountPosition.Front);
             if((positions & 0x02) != 0) availablePositions.Add(RackMountPosition.Rear);
-            if((positions & 0x04) != 0) availablePositions.Add(RackMountPosition.Left);
-            if((positions & 0x08) != 0) availablePositions.Add(RackMountPosition.Right);
-            if((positions & 0x10) != 0) availablePositions.Add(RackMountPosition.Neutral);
+            if((positions & 0x04) != 0) availablePositions.Add(RackMountPosition.LeftRear);
+            if((positions & 0x08) != 0) availablePositions.Add(RackMountPosition.RightRear);
+            if((positions & 0x10) != 0) availablePositions.Add(RackMountPosition.NotMounted);
             if((positions & 0x20) != 0) availablePositions.Add(RackMountPosition.Top);
             
             return availablePositions;
@@ -496,16 +496,16 @@ namespace DALDARA.Mobile.WebService
                 case "B":
                     return RackMountPosition.Rear;
                 case "L":
-                    return RackMountPosition.Left;
+                    return RackMountPosition.LeftRear;
                 case "R":
-                    return RackMountPosition.Right;
+                    return RackMountPosition.RightRear;
                 case "N":
-                    return RackMountPosition.Neutral;
+                    return RackMountPosition.NotMounted;
                 case "T":
                     return RackMountPosition.Top;
                 default:
                     TraceEx.WriteLine("Unknown rack mount position");
-                    return RackMountPosition.Neutral;
+                    return RackMountPosition.NotMounted;
             }
         }
 
@@ -514,18 +514,18 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "":
-                    return PowerRedundancy.Unknown;
+                    return PowerRedundancy.None;
                 case "0":
-                    return PowerRedundancy.NR;
-                case "1":
                     return PowerRedundancy.N;
+                case "1":
+                    return PowerRedundancy.NPlusOne;
                 case "2":
-                    return PowerRedundancy.N1;
+                    return PowerRedundancy.TwoN;
                 case "3":
-                    return PowerRedundancy.N2;
+                    return PowerRedundancy.TwoNPlusOne;
                 default:
                     TraceEx.WriteLine("Unknown power redundancy");
-                    return PowerRedundancy.Unknown;
+                    return PowerRedundancy.None;
             }
         }
 
@@ -533,13 +533,13 @@ namespace DALDARA.Mobile.WebService
         {
             int phases = Int32.Parse(encoding, CultureInfo.InvariantCulture);
             List<PowerPhase> powerPhases = new List<PowerPhase>();
-            if ((phases & 0x01) != 0) powerPhases.Add(PowerPhase.A);
-            if ((phases & 0x02) != 0) powerPhases.Add(PowerPhase.B);
-            if ((phases & 0x04) != 0) powerPhases.Add(PowerPhase.C);
-            if ((phases & 0x08) != 0) powerPhases.Add(PowerPhase.D);
-            if ((phases & 0x10) != 0) powerPhases.Add(PowerPhase.E);
-            if ((phases & 0x20) != 0) powerPhases.Add(PowerPhase.F);
-            if ((phases & 0x40) != 0) powerPhases.Add(PowerPhase.G);
+            if ((phases & 0x01) != 0) powerPhases.Add(PowerPhase.L1);
+            if ((phases & 0x02) != 0) powerPhases.Add(PowerPhase.L2);
+            if ((phases & 0x04) != 0) powerPhases.Add(PowerPhase.L3);
+            if ((phases & 0x08) != 0) powerPhases.Add(PowerPhase.L1_L2);
+            if ((phases & 0x10) != 0) powerPhases.Add(PowerPhase.L1_L3);
+            if ((phases & 0x20) != 0) powerPhases.Add(PowerPhase.L2_L3);
+            if ((phases & 0x40) != 0) powerPhases.Add(PowerPhase.L1_L2_L3);
 
             return powerPhases;
         }
@@ -549,12 +549,12 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "K":
-                    return TagType.Keyword;
+                    return TagType.Tag;
                 case "C":
-                    return TagType.CableType;
+                    return TagType.Category;
                 default:
                     TraceEx.WriteLine("Unknown tag type");
-                    return TagType.Keyword;
+                    return TagType.Tag;
             }
         }
 
@@ -563,19 +563,19 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "0":
-                    return PowerPhase.A;
+                    return PowerPhase.L1;
                 case "1":
-                    return PowerPhase.B;
+                    return PowerPhase.L2;
                 case "2":
-                    return PowerPhase.C;
+                    return PowerPhase.L3;
                 case "3":
-                    return PowerPhase.D;
+                    return PowerPhase.L1_L2;
                 case "4":
-                    return PowerPhase.E;
+                    return PowerPhase.L1_L3;
                 case "5":
-                    return PowerPhase.F;
+                    return PowerPhase.L2_L3;
                 case "6":
-                    return PowerPhase.G;
+                    return PowerPhase.L1_L2_L3;
                 default:
                     TraceEx.WriteLine("Unknown power phase");
                     return PowerPhase.None;

@@ -40,7 +40,7 @@ namespace DALDARA.Mobile.WebService
 		public static bool GetUserRole(User user, out UserRole userRole)
 		{
 			bool success = false;
-			userRole = UserRole.SMART_PRO_READ_ONLY_USER;
+			userRole = UserRole.ReadOnly;
 
 			if (user != null && user.roles != null)
 			{
@@ -55,7 +55,7 @@ namespace DALDARA.Mobile.WebService
 								switch (permission.name)
 								{
 									case "PERM_SMA_READWRITE":
-										userRole = UserRole.SMART_PRO_USER;
+										userRole = UserRole.ReadWrite;
 										success = true;
 										break;
 									case "PERM_SMA_READONLY":

@@ -1,0 +1,33 @@
+using DALDARA.Mobile.Foundation;
+using System.Collections.Generic;
+using System;
+
+namespace DALDARA.Mobile.Model
+{
+    public class AlarmDeletedEvent : IDispatchable
+    {
+        public AlarmDeletedEvent(Alarm alarm)
+        {
+            if (alarm == null)
+            {
+                throw new ArgumentNullException("alarm");
+            }
+            m_alarm = alarm;
+        }
+
+        public void DoAccomplish()
+        {
+            ModelFacade.AlarmMonitor.AlarmDeleted(m_alarm);
+
+            IList<Alarm> alarms = IdentifiableRegistryCache.Find<Alarm>(m_alarm);
+            foreach (Alarm alarm in alarms)
+            {
+                alarm.Updated(m_alarm);
+                alarm.Deleted(m_alarm);
+            }
+        }
+
+        private Alarm m_alarm;
+
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+
+namespace DALDARA.Mobile.SQLCompact
+{
+	/// <summary>
+	/// The files of local mode, beside the program
+	/// </summary>
+	public static class SQLCompactFiles
+	{
+		/// <summary>
+		/// The local database, built by WebServiceSynchronizer
+		/// </summary>
+		public static string DatabaseFile
+		{
+			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalDatabase.sdf"); }
+		}
+
+		/// <summary>
+		/// The log of changes made in local mode, one XML element a line
+		/// </summary>
+		public static string ChangeLogFile
+		{
+			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalChanges.xml"); }
+		}
+	}
+}

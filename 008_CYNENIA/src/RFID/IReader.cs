@@ -1,0 +1,9 @@
+namespace CYNENIA.RFID
+{
+    /// <summary>
+    /// An RFID reader.
+    /// </summary>
+    public interface IReader
+    {
+    }
+}

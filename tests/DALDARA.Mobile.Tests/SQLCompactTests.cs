@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using DALDARA.Mobile.Foundation;
+using DALDARA.Mobile.Model;
+using DALDARA.Mobile.SQLCompact;
+using DALDARA.Mobile.StandInServer;
+using DALDARA.Mobile.WebService;
+using Xunit;
+
+namespace DALDARA.Mobile.Tests
+{
+	/// <summary>
+	/// Local mode: synchronization into the local database, local log on, the change log and its replay, against the stand-in server.
+	/// </summary>
+	[Collection("DataSource")]
+	public class SQLCompactTests
+	{
+		private static readonly Guid RoomA = new Guid("10000000-0000-0000-0000-000000000001");
+		private static readonly Guid StoreRoom = new Guid("10000000-0000-0000-0000-000000000002");
+
+		/// <summary>
+		/// Starts a server, logs on online for the log-on result and synchronizes both rooms, the catalogs and the work orders
+		/// </summary>
+		private static Server StartAndSynchronize(out LogOnIdentity identity, out LogOnResult result)
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			identity = new LogOnIdentity("127.0.0.1", port.ToString(), "admin", "admin", false);
+			Server server = Server.Start(port);
+			WebServiceAdapter online = new WebServiceAdapter();
+			result = online.LogOn(identity);
+			online.LogOff();
+			File.Delete(SQLCompactFiles.ChangeLogFile);
+			Assert.Empty(Synchronize(identity, result, false));
+			return server;
+		}
+
+		private static List<SyncIssueInfo> Synchronize(LogOnIdentity identity, LogOnResult result, bool sendChanges)
+		{
+			WebServiceSynchronizer synchronizer = new WebServiceSynchronizer();
+			List<SyncIssueInfo> issues = new List<SyncIssueInfo>();
+			SyncProgressType end = SyncProgressType.Step;
+			ManualResetEvent done = new ManualResetEvent(false);
+			Connection<SyncProgressInfo> progress = null;
+			Connection<SyncIssueInfo> issue = null;
+			Gui.Invoke(delegate
+			{
+				progress = synchronizer.OnProgressEvent.Connect(p =>
+				{
+					if (p.ProgressType == SyncProgressType.Error)
+						synchronizer.Abort();
+					if (p.ProgressType >= SyncProgressType.Success)
+					{
+						end = p.ProgressType;
+						done.Set();
+					}
+				});
+				issue = synchronizer.OnIssueEvent.Connect(issues.Add);
+			});
+			synchronizer.Start(identity, result, new SyncSelection(sendChanges, new Guid[] { RoomA, StoreRoom }, true, true), new WorkOrderFilter());
+			Assert.True(done.WaitOne(60000));
+			Assert.Equal(SyncProgressType.Success, end);
+			progress.Dispose();
+			issue.Dispose();
+			return issues;
+		}
+
+		private static List<string> Labels(Action<List<RackEquipment>> get)
+		{
+			List<RackEquipment> items = new List<RackEquipment>();
+			get(items);
+			return items.Select(i => i.Label).OrderBy(l => l).ToList();
+		}
+
+		[Fact]
+		public void SynchronizedDatabaseServesLocalLogOnAndRefusesWrongPassword()
+		{
+			LogOnIdentity identity;
+			LogOnResult result;
+			using (StartAndSynchronize(out identity, out result))
+			{
+				WebServiceAdapter online = new WebServiceAdapter();
+				online.LogOn(identity);
+				SQLCompactAdapter local = new SQLCompactAdapter();
+				LogOnResult localResult = local.LogOn(identity);
+				try
+				{
+					Assert.True(localResult.Success);
+					Assert.False(localResult.ConnectionAvailable);
+					Assert.Equal(UserRole.ReadWrite, localResult.UserRole);
+					Assert.Equal(result.CoreVersion, localResult.CoreVersion);
+
+					List<Room> rooms = new List<Room>();
+					local.GetRooms(rooms);
+					Assert.Equal(new[] { "Server Room A", "Store Room" }, rooms.Select(r => r.Label).OrderBy(l => l));
+					Room roomA = rooms.Single(r => r.Identifier == RoomA);
+					List<FloorEquipment> localFloor = new List<FloorEquipment>(), onlineFloor = new List<FloorEquipment>();
+					local.GetFloorEquipment(roomA, localFloor);
+					online.GetFloorEquipment(roomA, onlineFloor);
+					Assert.Equal(onlineFloor.Select(f => f.Label).OrderBy(l => l), localFloor.Select(f => f.Label).OrderBy(l => l));
+					FloorEquipment rack = localFloor.Single(f => f.Barcode == "RA01");
+					Assert.Equal(Labels(l => online.GetRackEquipment(rack, l)), Labels(l => local.GetRackEquipment(rack, l)));
+					Assert.Equal(Labels(l => online.GetRackEquipmentContainer(rack, l)), Labels(l => local.GetRackEquipmentContainer(rack, l)));
+					Assert.Equal("Web Server 1", local.GetRackEquipmentByBarcode("ws1").Label);
+					Assert.Equal("Enclosure 1", local.GetRackEquipmentByBarcode("BE1").Label);
+				}
+				finally
+				{
+					local.LogOff();
+					online.LogOff();
+				}
+
+				identity.Password = "wrong";
+				Assert.Equal(25028, Assert.Throws<SqlCeException>(() => new SQLCompactAdapter().LogOn(identity)).NativeError);
+				Gui.Invoke(() => Assert.False(ModelFacade.LogOn(identity, new SQLCompactAdapter()).Success));
+			}
+		}
+
+		[Fact]
+		public void LocalChangesAreLoggedAndReplayedAndRejectedOnesBecomeIssues()
+		{
+			LogOnIdentity identity;
+			LogOnResult result;
+			using (StartAndSynchronize(out identity, out result))
+			{
+				SQLCompactAdapter local = new SQLCompactAdapter();
+				local.LogOn(identity);
+				RackEquipment webServer = local.GetRackEquipmentByBarcode("WS1");
+				RackEquipment appServer = local.GetRackEquipmentByBarcode("AS2");
+				local.UpdateRackEquipment(webServer, "Web Server 1b", "WS1B", webServer.PowerRedundancy, webServer.UHeight);
+				local.UpdateRackEquipment(appServer, "App Server 2b", "AS2B", appServer.PowerRedundancy, appServer.UHeight);
+				Assert.Equal("Web Server 1b", local.GetRackEquipment(webServer.Identifier).Label);
+				local.LogOff();
+				string[] log = File.ReadAllLines(SQLCompactFiles.ChangeLogFile);
+				Assert.Equal(2, log.Length);
+				Assert.StartsWith("<UpdateRackEquipment>", log[0]);
+
+				WebServiceAdapter online = new WebServiceAdapter();
+				online.LogOn(identity);
+				online.DeleteRackEquipment(online.GetRackEquipmentByBarcode("AS2"));
+				List<SyncIssueInfo> issues = Synchronize(identity, result, true);
+
+				Assert.Equal("Web Server 1b", online.GetRackEquipmentByBarcode("WS1B").Label);
+				online.LogOff();
+				Assert.Equal(SyncIssueType.SendUpdateEquipment, Assert.Single(issues).IssueType);
+				Assert.False(File.Exists(SQLCompactFiles.ChangeLogFile));
+			}
+		}
+
+		[Fact]
+		public void ExecutingAPendingAddOfflineCompletesItsTask()
+		{
+			LogOnIdentity identity;
+			LogOnResult result;
+			using (StartAndSynchronize(out identity, out result))
+			{
+				SQLCompactAdapter local = new SQLCompactAdapter();
+				local.LogOn(identity);
+				try
+				{
+					RackEquipment storage = local.GetRackEquipmentByBarcode("ST1");
+					Assert.Equal(EquipmentStage.PendingAdd, storage.Stage);
+					local.ExecuteChange(storage);
+					Assert.Equal(EquipmentStage.Existing, local.GetRackEquipment(storage.Identifier).Stage);
+
+					List<DALDARA.Mobile.Model.WorkOrder> workOrders = new List<DALDARA.Mobile.Model.WorkOrder>();
+					local.GetFilteredWorkOrders(new WorkOrderFilter(), workOrders);
+					List<DALDARA.Mobile.Model.WorkOrderTask> tasks = new List<DALDARA.Mobile.Model.WorkOrderTask>();
+					local.GetWorkOrderTasks(workOrders.Single(w => w.OrderNumber == 1001), tasks);
+					Assert.Equal(WorkOrderTaskStatus.Completed, tasks.Single(t => t.TaskType == WorkOrderTaskType.AddTask).Status);
+					Assert.Contains("<ExecuteChange>", File.ReadAllText(SQLCompactFiles.ChangeLogFile));
+				}
+				finally
+				{
+					local.LogOff();
+				}
+			}
+		}
+	}
+}
