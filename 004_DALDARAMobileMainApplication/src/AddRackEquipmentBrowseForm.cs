@@ -105,7 +105,7 @@ namespace DALDARA.Mobile.MainApplication
 						catalogItems = catalogCategory.GetCatalogItems(new CatalogItemSortByModelName());
 						foreach (CatalogItem item in catalogItems)
 						{
-							if (item.RackEquipmentType == RackEquipmentType.Blade && ((CatalogItemBlade)item).Family == m_rackEquipmentContainer.Family && !catalogItemsFamily.Contains(item))
+							if (item.RackEquipmentType == RackEquipmentType.RackEquipmentContainerItem && ((CatalogItemBlade)item).Family == m_rackEquipmentContainer.Family && !catalogItemsFamily.Contains(item))
 							{
 								catalogItemsFamily.Add(item);
 							}
@@ -212,7 +212,7 @@ namespace DALDARA.Mobile.MainApplication
 					}
 					foreach (CatalogItem catalogItem in catalogItems)
 					{
-						if (catalogItem.RackEquipmentType != RackEquipmentType.Blade)
+						if (catalogItem.RackEquipmentType != RackEquipmentType.RackEquipmentContainerItem)
 						{
 							c_listBrowse.Items.Add(new CatalogItemSelectionListItem(catalogItem));
 						}

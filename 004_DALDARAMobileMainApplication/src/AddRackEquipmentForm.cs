@@ -69,12 +69,12 @@ namespace DALDARA.Mobile.MainApplication
                     }
                     else
                     {
-                        if (m_addRackEquipmentRecord.BladeEnclosure.RackEquipmentType == RackEquipmentType.BladeEnclosure)
+                        if (m_addRackEquipmentRecord.BladeEnclosure.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                         {
                             // select blades without family
                             foreach (CatalogItem catalogItem in recentItems)
                             {
-                                if (catalogItem.RackEquipmentType == RackEquipmentType.Blade &&
+                                if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipmentContainerItem &&
                                     string.IsNullOrEmpty(((CatalogItemBlade)catalogItem).Family) &&
                                     !moreRecentItems.Contains(catalogItem))
                                 {
@@ -103,7 +103,7 @@ namespace DALDARA.Mobile.MainApplication
                 {
                     foreach (CatalogItem catalogItem in recentItems)
                     {
-                        if (catalogItem.RackEquipmentType != RackEquipmentType.Blade)
+                        if (catalogItem.RackEquipmentType != RackEquipmentType.RackEquipmentContainerItem)
                         {
                             c_listRecently.Items.Add(new CatalogItemSelectionListItem(catalogItem));
                         }
@@ -143,12 +143,12 @@ namespace DALDARA.Mobile.MainApplication
                     Footer = m_catalogItem.PartNumber;
                 }
 
-                if (m_catalogItem.RackEquipmentType == RackEquipmentType.Chassis ||
-                    m_catalogItem.RackEquipmentType == RackEquipmentType.Blade)
+                if (m_catalogItem.RackEquipmentType == RackEquipmentType.RackEquipment ||
+                    m_catalogItem.RackEquipmentType == RackEquipmentType.RackEquipmentContainerItem)
                 {
                     Image = Resources.ImgEquipmentStageExisting;
                 }
-                else if (m_catalogItem.RackEquipmentType == RackEquipmentType.BladeEnclosure)
+                else if (m_catalogItem.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                 {
                     Image = Resources.ImgEquipmentContainerStageExisting;
                 }

@@ -59,7 +59,7 @@ namespace DALDARA.Mobile.MainApplication
                     {
                         foreach (CatalogItem catalogItem in catalogItems)
                         {
-                            if (catalogItem.RackEquipmentType == RackEquipmentType.Blade)
+                            if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipmentContainerItem)
                             {
                                 if (((CatalogItemBlade)catalogItem).Family == m_rackEquipment.Family)
                                 {
@@ -80,12 +80,12 @@ namespace DALDARA.Mobile.MainApplication
                     }
                     else
                     {
-                        if (m_rackEquipment.RackEquipmentType == RackEquipmentType.PDU)
+                        if (m_rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                         {
                             foreach (CatalogItem catalogItem in catalogItems)
                             {
                                 CatalogItemBlade catalogItemBlade = catalogItem as CatalogItemBlade;
-                                if (catalogItemBlade != null && catalogItemBlade.RackEquipmentType == RackEquipmentType.Blade && string.IsNullOrEmpty(catalogItemBlade.Family))
+                                if (catalogItemBlade != null && catalogItemBlade.RackEquipmentType == RackEquipmentType.RackEquipmentContainerItem && string.IsNullOrEmpty(catalogItemBlade.Family))
                                 {
                                     if (!filteredCatalogItems.Contains(catalogItem))
                                     {
@@ -105,15 +105,15 @@ namespace DALDARA.Mobile.MainApplication
                         {
                             foreach (CatalogItem catalogItem in catalogItems)
                             {
-                                if (catalogItem.RackEquipmentType == RackEquipmentType.Server)
+                                if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipment)
                                 {
                                     c_listResults.Items.Add(new CatalogItemSelectionListItem(catalogItem));
                                 }
-                                if (catalogItem.RackEquipmentType == RackEquipmentType.PDU)
+                                if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                                 {
                                     c_listResults.Items.Add(new CatalogItemSelectionListItem(catalogItem));
                                 }
-                                if (catalogItem.RackEquipmentType == RackEquipmentType.Blade)
+                                if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipmentContainerItem)
                                 {
                                     c_listResults.Items.Add(new CatalogItemSelectionListItem(catalogItem));
                                 }
@@ -127,11 +127,11 @@ namespace DALDARA.Mobile.MainApplication
                     {
                         foreach (CatalogItem catalogItem in catalogItems)
                         {
-                            if (catalogItem.RackEquipmentType == RackEquipmentType.Server)
+                            if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipment)
                             {
                                 c_listResults.Items.Add(new CatalogItemSelectionListItem(catalogItem));
                             }
-                            if (catalogItem.RackEquipmentType == RackEquipmentType.PDU)
+                            if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                             {
                                 c_listResults.Items.Add(new CatalogItemSelectionListItem(catalogItem));
                             }
@@ -141,15 +141,15 @@ namespace DALDARA.Mobile.MainApplication
                     {
                         foreach (CatalogItem catalogItem in catalogItems)
                         {
-                            if (catalogItem.RackEquipmentType == RackEquipmentType.Server)
+                            if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipment)
                             {
                                 c_listResults.Items.Add(new CatalogItemSelectionListItem(catalogItem));
                             }
-                            if (catalogItem.RackEquipmentType == RackEquipmentType.PDU)
+                            if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                             {
                                 c_listResults.Items.Add(new CatalogItemSelectionListItem(catalogItem));
                             }
-                            if (catalogItem.RackEquipmentType == RackEquipmentType.Blade)
+                            if (catalogItem.RackEquipmentType == RackEquipmentType.RackEquipmentContainerItem)
                             {
                                 c_listResults.Items.Add(new CatalogItemSelectionListItem(catalogItem));
                             }

@@ -122,15 +122,15 @@ namespace DALDARA.Mobile.MainApplication
         {
             switch ( alarmServerity )
             {
-                case AlarmSeverity.Critical:
+                case AlarmSeverity.Error:
                     return Properties.Resources.StrError;
-                case AlarmSeverity.Major:
+                case AlarmSeverity.Failure:
                     return Properties.Resources.StrFailure;
-                case AlarmSeverity.Minor:
+                case AlarmSeverity.Critical:
                     return Properties.Resources.StrCritical;
                 case AlarmSeverity.Warning:
                     return Properties.Resources.StrWarning;
-                case AlarmSeverity.Notice:
+                case AlarmSeverity.Informational:
                     return Properties.Resources.StrInformational;
                 default:
                     return string.Empty;
@@ -163,7 +163,7 @@ namespace DALDARA.Mobile.MainApplication
 
         void c_mnuGoToEquipment_Click(object sender, EventArgs e)
         {
-            if (m_alarm.AlarmEquipmentType == AlarmEquipmentType.FloorEquipmentRackContainer && m_alarm.EquipmentId != Guid.Empty)
+            if (m_alarm.AlarmEquipmentType == AlarmEquipmentType.RackEquipmentContainer && m_alarm.EquipmentId != Guid.Empty)
             {
                 //get the rack container
                 RackEquipment equipmentContainer = null;
@@ -174,7 +174,7 @@ namespace DALDARA.Mobile.MainApplication
 
                 if (equipmentContainer != null)
                 {
-                    if (equipmentContainer.GetParentRoom().RoomType == RoomType.Virtual)
+                    if (equipmentContainer.GetParentRoom().RoomType == RoomType.StoreRoom)
                     {
                         using (RackEquipmentDetailsForm dialog = 
                             new RackEquipmentDetailsForm( equipmentContainer, null, null ))
@@ -193,7 +193,7 @@ namespace DALDARA.Mobile.MainApplication
                     }
                 }
             }
-            else if (m_alarm.AlarmEquipmentType == AlarmEquipmentType.Rack && m_alarm.EquipmentId != Guid.Empty)
+            else if (m_alarm.AlarmEquipmentType == AlarmEquipmentType.RackEquipment && m_alarm.EquipmentId != Guid.Empty)
             {
                 RackEquipment rackEquipment = null;
                 using (new WaitCursor())
@@ -204,7 +204,7 @@ namespace DALDARA.Mobile.MainApplication
                 if (rackEquipment != null)
                 {
                     Room fixedRoom = rackEquipment.GetParentRoom();
-                    if (fixedRoom.RoomType == RoomType.Virtual)
+                    if (fixedRoom.RoomType == RoomType.StoreRoom)
                     {
                         using( RackEquipmentDetailsForm dialog = new RackEquipmentDetailsForm( rackEquipment, null, fixedRoom ) )
                         {
@@ -236,7 +236,7 @@ namespace DALDARA.Mobile.MainApplication
                     }
                 }
             }
-            else if (m_alarm.AlarmEquipmentType == AlarmEquipmentType.RackContainerItem && m_alarm.EquipmentId != Guid.Empty)
+            else if (m_alarm.AlarmEquipmentType == AlarmEquipmentType.Blade && m_alarm.EquipmentId != Guid.Empty)
             {
                 RackEquipmentContainerItem rackEquipmentContainerItem = null;
                 using (new WaitCursor())
@@ -247,7 +247,7 @@ namespace DALDARA.Mobile.MainApplication
                 if (rackEquipmentContainerItem != null)
                 {
                     Room room = rackEquipmentContainerItem.GetParentRoom();
-                    if( room.RoomType == RoomType.Virtual )
+                    if( room.RoomType == RoomType.StoreRoom )
                     {
                         using (RackEquipmentContainerItemDetailsForm dialog = new RackEquipmentContainerItemDetailsForm(rackEquipmentContainerItem, null, null, room))
                         {
@@ -267,12 +267,12 @@ namespace DALDARA.Mobile.MainApplication
 
 		void c_mnuMenu_Click(object sender, EventArgs e)
 		{
-			c_mnuContextMenu.Show( this, ContextLocation.BottomRight );
+			c_mnuContextMenu.Show( this, ContextLocation.LowerRight );
 		}
 
 		void c_mnuContextMenu_Popup(object sender, EventArgs e)
 		{
-			c_mnuEquipment.Enabled = ( m_alarm.AlarmEquipmentType != AlarmEquipmentType.Room ) && ( m_alarm.EquipmentId != Guid.Empty );
+			c_mnuEquipment.Enabled = ( m_alarm.AlarmEquipmentType != AlarmEquipmentType.None ) && ( m_alarm.EquipmentId != Guid.Empty );
 		}
 
         private Alarm m_alarm;

@@ -78,7 +78,7 @@ namespace DALDARA.Mobile.MainApplication
                 {
                     return Resources.StrUnknown;
                 }
-                else if (m_rackEquipment.RackMountPosition != RackMountPosition.None)
+                else if (m_rackEquipment.RackMountPosition != RackMountPosition.Front)
                 {
                     return UIHelpers.RackMountPositionToString(m_rackEquipment.RackMountPosition);
                 }
@@ -197,8 +197,8 @@ namespace DALDARA.Mobile.MainApplication
                         if (DialogResult.Yes == MessageBox.Show(Resources.StrScanSameAsParent, Resources.StrMessageBoxHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1))
                         {
                             FocusAuditListViewItem(AddRackEquipment(new RackEquipment(Guid.Empty,
-                                                                                       RackEquipmentPowerType.None,
-                                                                                       RackEquipmentType.Item,
+                                                                                       RackEquipmentPowerType.Unspecified,
+                                                                                       RackEquipmentType.RackEquipment,
                                                                                        m_floorEquipment.Label,
                                                                                        String.Empty,
                                                                                        String.Empty,
@@ -207,11 +207,11 @@ namespace DALDARA.Mobile.MainApplication
                                                                                        m_floorEquipment.ModelName,
                                                                                        String.Empty,
                                                                                        Guid.Empty,
-                                                                                       EquipmentStage.Procured,
+                                                                                       EquipmentStage.Existing,
                                                                                        RackMountPosition.Front,
                                                                                        1,
                                                                                        1,
-                                                                                       PowerRedundancy.Disabled,
+                                                                                       PowerRedundancy.None,
                                                                                        0,
                                                                                        new List<RackMountPosition>(),
                                                                                        new List<PowerPhase>()), AuditResult.Misplaced));
@@ -231,8 +231,8 @@ namespace DALDARA.Mobile.MainApplication
                                 else
                                 {
                                     FocusAuditListViewItem(AddRackEquipment(new RackEquipment(Guid.Empty,
-                                                                                                                RackEquipmentPowerType.None,
-                                                                                                                RackEquipmentType.Item,
+                                                                                                                RackEquipmentPowerType.Unspecified,
+                                                                                                                RackEquipmentType.RackEquipment,
                                                                                                                 floorEquipment.Label,
                                                                                                                 String.Empty,
                                                                                                                 String.Empty,
@@ -241,11 +241,11 @@ namespace DALDARA.Mobile.MainApplication
                                                                                                                 floorEquipment.ModelName,
                                                                                                                 String.Empty,
                                                                                                                 Guid.Empty,
-                                                                                                                EquipmentStage.Procured,
+                                                                                                                EquipmentStage.Existing,
                                                                                                                 RackMountPosition.Front,
                                                                                                                 1,
                                                                                                                 1,
-                                                                                                                PowerRedundancy.Disabled,
+                                                                                                                PowerRedundancy.None,
                                                                                                                 0,
                                                                                                                 new List<RackMountPosition>(),
                                                                                                                 new List<PowerPhase>()), AuditResult.Misplaced));
@@ -254,8 +254,8 @@ namespace DALDARA.Mobile.MainApplication
                             else
                             {
                                 FocusAuditListViewItem(AddRackEquipment(new RackEquipment(Guid.Empty,
-                                                                                            RackEquipmentPowerType.None,
-                                                                                            RackEquipmentType.Item,
+                                                                                            RackEquipmentPowerType.Unspecified,
+                                                                                            RackEquipmentType.RackEquipment,
                                                                                             floorEquipment.Label,
                                                                                             String.Empty,
                                                                                             String.Empty,
@@ -264,11 +264,11 @@ namespace DALDARA.Mobile.MainApplication
                                                                                             floorEquipment.ModelName,
                                                                                             String.Empty,
                                                                                             Guid.Empty,
-                                                                                            EquipmentStage.Procured,
+                                                                                            EquipmentStage.Existing,
                                                                                             RackMountPosition.Front,
                                                                                             1,
                                                                                             1,
-                                                                                            PowerRedundancy.Disabled,
+                                                                                            PowerRedundancy.None,
                                                                                             0,
                                                                                             new List<RackMountPosition>(),
                                                                                             new List<PowerPhase>()), AuditResult.Misplaced));
@@ -284,8 +284,8 @@ namespace DALDARA.Mobile.MainApplication
                             else
                             {
                                 FocusAuditListViewItem(AddRackEquipment(new RackEquipment(Guid.Empty,
-                                                                                            RackEquipmentPowerType.None,
-                                                                                            RackEquipmentType.Item,
+                                                                                            RackEquipmentPowerType.Unspecified,
+                                                                                            RackEquipmentType.RackEquipment,
                                                                                             Resources.StrUnknown,
                                                                                             String.Empty,
                                                                                             String.Empty,
@@ -294,11 +294,11 @@ namespace DALDARA.Mobile.MainApplication
                                                                                             Resources.StrUnknown,
                                                                                             String.Empty,
                                                                                             Guid.Empty,
-                                                                                            EquipmentStage.Procured,
+                                                                                            EquipmentStage.Existing,
                                                                                             RackMountPosition.Front,
                                                                                             1,
                                                                                             1,
-                                                                                            PowerRedundancy.Disabled,
+                                                                                            PowerRedundancy.None,
                                                                                             0,
                                                                                             new List<RackMountPosition>(),
                                                                                             new List<PowerPhase>()), AuditResult.NotExisting));

@@ -231,14 +231,14 @@ namespace DALDARA.Mobile.MainApplication
             c_boxRowName.Items.Add( new RowMenuItem( DALDARA.Mobile.MainApplication.Properties.Resources.StrAll ) );
 			c_boxRowName.SelectedIndex = 0;
 
-			if ( m_parentRoom.RoomType != RoomType.DataCenter )
+			if ( m_parentRoom.RoomType != RoomType.StoreRoom )
 			{
 				Configurator c = new Configurator();
 				m_showRacksOnly = c.LoadShowRacksOnlyFilterSetting();
 				c_mnuMain.MenuItems.Remove( c_mnuMainAdd );
 			}
 
-			if ( parentRoom.RoomType == RoomType.DataCenter )
+			if ( parentRoom.RoomType == RoomType.StoreRoom )
 			{
 				c_mnuMain.MenuItems.Remove( c_mnuFilter );
 				c_lbRows.Visible = false;
@@ -380,23 +380,23 @@ namespace DALDARA.Mobile.MainApplication
 				switch ( rackEquipment.Stage )
 				{
 					case EquipmentStage.PendingMoveDestination:
-						return ( rackEquipment.RackEquipmentType == RackEquipmentType.DeviceContainer )
+						return ( rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer )
 							? DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentContainerStagePendingMoveDestination
 							: DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentStagePendingMoveDestination;
 					case EquipmentStage.PendingAdd:
-						return ( rackEquipment.RackEquipmentType == RackEquipmentType.DeviceContainer )
+						return ( rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer )
 							? DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentContainerStagePendingAdd
 							: DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentStagePendingAdd;
 					case EquipmentStage.PendingMoveSource:
-						return ( rackEquipment.RackEquipmentType == RackEquipmentType.DeviceContainer )
+						return ( rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer )
 							? DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentContainerStagePendingMoveSource
 							: DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentStagePendingMoveSource;
 					case EquipmentStage.PendingDelete:
-						return ( rackEquipment.RackEquipmentType == RackEquipmentType.DeviceContainer )
+						return ( rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer )
 							? DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentContainerStagePendingDelete
 							: DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentStagePendingDelete;
 					default:
-						return ( rackEquipment.RackEquipmentType == RackEquipmentType.DeviceContainer )
+						return ( rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer )
 							? DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentContainerStageExisting
 							: DALDARA.Mobile.MainApplication.Properties.Resources.ImgEquipmentStageExisting;
 				}
@@ -489,7 +489,7 @@ namespace DALDARA.Mobile.MainApplication
 
 				if ( rackEquipment != null )
 				{
-					if ( rackEquipment.RackEquipmentType == RackEquipmentType.Device )
+					if ( rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipment )
 					{
 						RackEquipmentDetailsForm rackEquipmentDetailsForm = new RackEquipmentDetailsForm( rackEquipment,
 						                                                                                  rackEquipment.GetParentFloorEquipment(),
@@ -507,7 +507,7 @@ namespace DALDARA.Mobile.MainApplication
 							}
 						}
 					}
-					else if ( rackEquipment.RackEquipmentType == RackEquipmentType.DeviceContainer )
+					else if ( rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer )
 					{
 						using ( RackEquipmentContainerView rackEquipmentContainerView 
 						        = new RackEquipmentContainerView( rackEquipment, 
@@ -547,8 +547,8 @@ namespace DALDARA.Mobile.MainApplication
 						{
 							RackEquipment newRackEquip
 								= new RackEquipment( Guid.Empty,
-								                     RackEquipmentPowerType.Normal,
-								                     RackEquipmentType.Device,
+								                     RackEquipmentPowerType.Unspecified,
+								                     RackEquipmentType.RackEquipment,
 								                     "", // modelName
 								                     "", // displayNam
 								                     "", // desc
@@ -558,7 +558,7 @@ namespace DALDARA.Mobile.MainApplication
 								                     "", // asset
 								                     Guid.Empty, // rackId
 								                     EquipmentStage.Existing,
-								                     RackMountPosition.FullDepth,
+								                     RackMountPosition.Front,
 								                     1, // uposition
 								                     1, // uheight
 								                     PowerRedundancy.None,
@@ -649,7 +649,7 @@ namespace DALDARA.Mobile.MainApplication
 
 				IList< FloorEquipment > floorEquipmentList = new List< FloorEquipment >();
 
-                if ( m_parentRoom.RoomType == RoomType.DataCenter )
+                if ( m_parentRoom.RoomType == RoomType.StoreRoom )
                 {
                     floorEquipmentList = m_parentRoom.GetFloorEquipment( new FloorEquipmentSortByDisplayName() );
                     UpdateRowMenuItemList( floorEquipmentList );
@@ -687,7 +687,7 @@ namespace DALDARA.Mobile.MainApplication
                     }
 				}
 
-				if ( m_parentRoom.RoomType == RoomType.DataCenter && !m_showRacksOnly )
+				if ( m_parentRoom.RoomType == RoomType.StoreRoom && !m_showRacksOnly )
 				{
 					IList< RackEquipment > rackEquipmentLIst = m_parentRoom.GetRackEquipment( new RackEquipmentSortByDisplayName() );
 					IList< RackEquipment > rackEquipmentContainerList = m_parentRoom.GetRackEquipmentContainer( null );
@@ -872,7 +872,7 @@ namespace DALDARA.Mobile.MainApplication
 																	 rackEquipmentContainerItemSelectionListItem.RackEquipmentContainerItem.PartNumber,
 																	 rackEquipmentContainerItemSelectionListItem.RackEquipmentContainerItem.Manufacturer,
 																	 rackEquipmentContainerItemSelectionListItem.RackEquipmentContainerItem.BladeEquipmentPowerType,
-																	 RackEquipmentType.DeviceContainerItem,
+																	 RackEquipmentType.RackEquipmentContainerItem,
 																	 null,
 																	 rackEquipmentContainerItemSelectionListItem.RackEquipmentContainerItem.BladeHeight,
 																	 rackEquipmentContainerItemSelectionListItem.RackEquipmentContainerItem.BladeWidth,

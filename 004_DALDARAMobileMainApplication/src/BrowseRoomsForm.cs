@@ -210,7 +210,7 @@ namespace DALDARA.Mobile.MainApplication
                             }
                         }
                     }
-                    else if (rackEquipment.RackEquipmentType == RackEquipmentType.Enclosure)
+                    else if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                     {
                         RackEquipmentContainerView rackEquipmentContainerView = new RackEquipmentContainerView(rackEquipment, rackEquipment.GetParentFloorEquipment(), rackEquipment.GetParentRoom());
 
@@ -258,7 +258,7 @@ namespace DALDARA.Mobile.MainApplication
                     {
                         if (MessageBox.Show(string.Format(CultureInfo.CurrentCulture, Resources.StrEquipmentBarcodeNotFoundAddFormat, idData), Resources.StrMessageBoxHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                         {
-                            RackEquipment newRackEquipment = new RackEquipment(Guid.Empty, RackEquipmentPowerType.VariableDcInput, RackEquipmentType.RackEquipment, string.Empty, string.Empty, string.Empty, idData, string.Empty, string.Empty, string.Empty, Guid.Empty, EquipmentStage.Audited, RackMountPosition.Rear, 1, 1, PowerRedundancy.Unknown, 0L, new List<RackMountPosition>(), new List<PowerPhase>());
+                            RackEquipment newRackEquipment = new RackEquipment(Guid.Empty, RackEquipmentPowerType.Unspecified, RackEquipmentType.RackEquipment, string.Empty, string.Empty, string.Empty, idData, string.Empty, string.Empty, string.Empty, Guid.Empty, EquipmentStage.Existing, RackMountPosition.Rear, 1, 1, PowerRedundancy.None, 0L, new List<RackMountPosition>(), new List<PowerPhase>());
                             AddRackEquipmentForm form = new AddRackEquipmentForm(null, null, newRackEquipment, null);
 
                             try
@@ -318,14 +318,14 @@ namespace DALDARA.Mobile.MainApplication
         {
             RoomSelectionListItem item = c_listRooms.FocusedItem as RoomSelectionListItem;
             this.c_mnuOpen.Enabled = item != null;
-            this.c_mnuSeperator1.Enabled = item != null && item.Room.RoomType == RoomType.Store;
-            this.c_mnuAdd.Enabled = item != null && item.Room.RoomType == RoomType.Store;
+            this.c_mnuSeperator1.Enabled = item != null && item.Room.RoomType == RoomType.StoreRoom;
+            this.c_mnuAdd.Enabled = item != null && item.Room.RoomType == RoomType.StoreRoom;
         }
 
         private void c_mnuAdd_Click(object sender, EventArgs e)
         {
             RoomSelectionListItem item = c_listRooms.FocusedItem as RoomSelectionListItem;
-            if ((item != null) && (item.Room.RoomType == RoomType.Store))
+            if ((item != null) && (item.Room.RoomType == RoomType.StoreRoom))
             {
                 using (AddRackEquipmentForm form = new AddRackEquipmentForm(item.Room, null, null, null))
                 {
@@ -382,13 +382,13 @@ namespace DALDARA.Mobile.MainApplication
             {
                 switch (room.RoomType)
                 {
-                    case RoomType.Normal:
+                    case RoomType.ServerRoom:
                         return Resources.ImgRoom;
 
-                    case RoomType.Store:
+                    case RoomType.StoreRoom:
                         return Resources.ImgRoomStore;
 
-                    case RoomType.Electrical:
+                    case RoomType.ElectricalRoom:
                         return Resources.ImgRoomElectrical;
                 }
                 return Resources.ImgRoom;

@@ -84,14 +84,14 @@ namespace DALDARA.Mobile.MainApplication
 
 			if (rackEquipment != null)
 			{
-				if (rackEquipment.RackEquipmentType == RackEquipmentType.Item)
+				if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipment)
 				{
 					using (RackEquipmentDetailsForm detailsForm = new RackEquipmentDetailsForm(rackEquipment, rackEquipment.GetParentFloorEquipment(), rackEquipment.GetParentRoom()))
 					{
 						ShowDialogForm(detailsForm);
 					}
 				}
-				else if (rackEquipment.RackEquipmentType == RackEquipmentType.Container)
+				else if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
 				{
 					using (RackEquipmentContainerView view = new RackEquipmentContainerView(rackEquipment, rackEquipment.GetParentFloorEquipment(), rackEquipment.GetParentRoom()))
 					{
@@ -221,7 +221,7 @@ namespace DALDARA.Mobile.MainApplication
 
 		private void c_mnuMenu_Click(object sender, EventArgs e)
 		{
-			c_contextMenu.Show(this, ContextLocation.BottomLeft);
+			c_contextMenu.Show(this, ContextLocation.LowerLeft);
 		}
 
 		private void c_mnuTags_Click(object sender, EventArgs e)

@@ -52,7 +52,7 @@ namespace DALDARA.Mobile.MainApplication
 			try
 			{
 				// Get help path
-				string helpPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), HELP_ROOT);
+				string helpPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), HELP_ROOT);
 
 				// Get language path
 				string languagePath = GetLanguagePath(helpPath);

@@ -52,11 +52,11 @@ namespace DALDARA.Mobile.MainApplication
             {
                 switch (room.RoomType)
                 {
-                    case RoomType.Room:
+                    case RoomType.ServerRoom:
                         return Resources.ImgRoom;
-                    case RoomType.Store:
+                    case RoomType.StoreRoom:
                         return Resources.ImgRoomStore;
-                    case RoomType.Electrical:
+                    case RoomType.ElectricalRoom:
                         return Resources.ImgRoomElectrical;
                     default:
                         return Resources.ImgRoom;

@@ -39,7 +39,7 @@ namespace DALDARA.Mobile.MainApplication
       c_boxRowName.Items.Add(new RowMenuItem(Properties.Resources.StrAll));
       c_boxRowName.SelectedIndex = 0;
 
-      if (parentRoom.RoomType == RoomType.MovableRack)
+      if (parentRoom.RoomType == RoomType.StoreRoom)
       {
         //Hide the dropdown box and lable, they aren't needed for movable Racks
         c_lbRows.Visible = false;

@@ -66,7 +66,7 @@ namespace DALDARA.Mobile.MainApplication
 
         private void c_mnuMenu_Click(object sender, EventArgs e)
         {
-            c_contextForm.Show(this, ContextLocation.Bottom | ContextLocation.Right);
+            c_contextForm.Show(this, ContextLocation.LowerRight);
         }
 
         private void c_mnuOk_Click(object sender, EventArgs e)

@@ -135,7 +135,7 @@ namespace DALDARA.Mobile.MainApplication
 			}
 			if (rackEquipment != null)
 			{
-				if (rackEquipment.RackEquipmentType == RackEquipmentType.Device)
+				if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipment)
 				{
 					//Show rack equipment details
 					using (RackEquipmentDetailsForm form = new RackEquipmentDetailsForm(rackEquipment, rackEquipment.GetParentFloorEquipment(), rackEquipment.GetParentRoom()))
@@ -143,7 +143,7 @@ namespace DALDARA.Mobile.MainApplication
 						ShowDialogForm(form);
 					}
 				}
-				else if (rackEquipment.RackEquipmentType == RackEquipmentType.Enclosure)
+				else if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
 				{
 					//Show rack equipment container content
 					using (RackEquipmentContainerView form = new RackEquipmentContainerView(rackEquipment, rackEquipment.GetParentFloorEquipment(), rackEquipment.GetParentRoom()))
@@ -179,8 +179,8 @@ namespace DALDARA.Mobile.MainApplication
 				//Create empty device
 				RackEquipment newRackEquipment = new RackEquipment(
 					Guid.Empty, 
-					RackEquipmentPowerType.ac,
-					RackEquipmentType.Device,
+					RackEquipmentPowerType.Unspecified,
+					RackEquipmentType.RackEquipment,
 					"",
 					"",
 					"",
@@ -189,11 +189,11 @@ namespace DALDARA.Mobile.MainApplication
 					"",
 					"",
 					Guid.Empty,
-					EquipmentStage.InUse,
+					EquipmentStage.Existing,
 					RackMountPosition.Front,
 					1, 
 					1,
-					PowerRedundancy.AC,
+					PowerRedundancy.None,
 					0,
 					new List<RackMountPosition>(),
 					new List<PowerPhase>()
@@ -347,7 +347,7 @@ namespace DALDARA.Mobile.MainApplication
 
 		private void c_mnuMenu_Click(object sender, EventArgs e)
 		{
-			c_contextForm.Show(this, Controls.ContextLocation.Bottom);
+			c_contextForm.Show(this, DALDARA.Mobile.Controls.ContextLocation.Bottom);
 		}
 
 		private void c_mnuAbout_Click(object sender, EventArgs e)

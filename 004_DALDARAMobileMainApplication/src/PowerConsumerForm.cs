@@ -55,8 +55,8 @@ namespace DALDARA.Mobile.MainApplication
 
                 m_newPowerPhase = m_powerCable != null
                     ? m_powerCable.PowerPhase
-                    : PowerPhase.NONE;
-                this.Footer = m_newPowerPhase == PowerPhase.NONE
+                    : PowerPhase.None;
+                this.Footer = m_newPowerPhase == PowerPhase.None
                     ? Properties.Resources.StrNotConnected
                     : string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrPhaseFormat, m_newPowerPhase.ToString());
             }
@@ -73,7 +73,7 @@ namespace DALDARA.Mobile.MainApplication
 
             public PowerPhase OriginalPowerPhase
             {
-                get { return m_powerCable == null ? PowerPhase.NONE : m_powerCable.PowerPhase; }
+                get { return m_powerCable == null ? PowerPhase.None : m_powerCable.PowerPhase; }
             }
 
             public PowerPhase NewPowerPhase
@@ -85,7 +85,7 @@ namespace DALDARA.Mobile.MainApplication
                 set
                 {
                     m_newPowerPhase = value;
-                    this.Footer = m_newPowerPhase == PowerPhase.NONE
+                    this.Footer = m_newPowerPhase == PowerPhase.None
                         ? Properties.Resources.StrNotConnected
                         : string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrPhaseFormat, m_newPowerPhase.ToString());
                 }
@@ -121,11 +121,11 @@ namespace DALDARA.Mobile.MainApplication
                 {
                     s_powerRedundancyDictionary = new Dictionary<PowerRedundancy,PowerRedundancyMenuItem>();
 
-                    s_powerRedundancyDictionary.Add(PowerRedundancy.NONE, new PowerRedundancyMenuItem(PowerRedundancy.NONE));
+                    s_powerRedundancyDictionary.Add(PowerRedundancy.None, new PowerRedundancyMenuItem(PowerRedundancy.None));
                     s_powerRedundancyDictionary.Add(PowerRedundancy.N, new PowerRedundancyMenuItem(PowerRedundancy.N));
-                    s_powerRedundancyDictionary.Add(PowerRedundancy.N1, new PowerRedundancyMenuItem(PowerRedundancy.N1));
-                    s_powerRedundancyDictionary.Add(PowerRedundancy._2N, new PowerRedundancyMenuItem(PowerRedundancy._2N));
-                    s_powerRedundancyDictionary.Add(PowerRedundancy._2N1, new PowerRedundancyMenuItem(PowerRedundancy._2N1));
+                    s_powerRedundancyDictionary.Add(PowerRedundancy.NPlusOne, new PowerRedundancyMenuItem(PowerRedundancy.NPlusOne));
+                    s_powerRedundancyDictionary.Add(PowerRedundancy.TwoN, new PowerRedundancyMenuItem(PowerRedundancy.TwoN));
+                    s_powerRedundancyDictionary.Add(PowerRedundancy.TwoNPlusOne, new PowerRedundancyMenuItem(PowerRedundancy.TwoNPlusOne));
                 }
                 return s_powerRedundancyDictionary[powerRedundancy];
             }
@@ -146,9 +146,9 @@ namespace DALDARA.Mobile.MainApplication
                 switch (powerRedundancy)
                 {
                     case PowerRedundancy.N: return "N";
-                    case PowerRedundancy.N1: return "N+1";
-                    case PowerRedundancy._2N: return "2N";
-                    case PowerRedundancy._2N1: return "2N+1";
+                    case PowerRedundancy.NPlusOne: return "N+1";
+                    case PowerRedundancy.TwoN: return "2N";
+                    case PowerRedundancy.TwoNPlusOne: return "2N+1";
                     default: return "";
                 }
             }
@@ -162,9 +162,9 @@ namespace DALDARA.Mobile.MainApplication
             m_parentFloorEquipment = parentFloorEquipment;
 
             c_boxPowerRedundancy.Items.Add(PowerRedundancyMenuItem.GetInstance(PowerRedundancy.N));
-            c_boxPowerRedundancy.Items.Add(PowerRedundancyMenuItem.GetInstance(PowerRedundancy.N1));
-            c_boxPowerRedundancy.Items.Add(PowerRedundancyMenuItem.GetInstance(PowerRedundancy._2N));
-            c_boxPowerRedundancy.Items.Add(PowerRedundancyMenuItem.GetInstance(PowerRedundancy._2N1));
+            c_boxPowerRedundancy.Items.Add(PowerRedundancyMenuItem.GetInstance(PowerRedundancy.NPlusOne));
+            c_boxPowerRedundancy.Items.Add(PowerRedundancyMenuItem.GetInstance(PowerRedundancy.TwoN));
+            c_boxPowerRedundancy.Items.Add(PowerRedundancyMenuItem.GetInstance(PowerRedundancy.TwoNPlusOne));
 
             m_rackEquipmentUpdatedConnection = m_rackEquipment.OnUpdated.Connect(HandleRackEquipmentUpdated);
             m_rackEquipmentAddedToFloorEquipmentConnection = m_rackEquipment.OnAddedToFloorEquipment.Connect(HandleEquipmentAddedToRack);
@@ -282,7 +282,7 @@ namespace DALDARA.Mobile.MainApplication
                 c_listPower.BeginUpdate();
                 c_listPower.Items.Clear();
 
-                if (m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.CONSUMER)
+                if (m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.PowerConsumer)
                 {
                     List<PowerCable> powerCables = new List<PowerCable>(m_rackEquipment.GetPowerCables());
 
@@ -356,7 +356,7 @@ namespace DALDARA.Mobile.MainApplication
 
         private void c_mnuNotConnected_Click(object sender, EventArgs e)
         {
-            SetPowerPhase(PowerPhase.NONE);
+            SetPowerPhase(PowerPhase.None);
         }
 
         private void c_mnuL1_Click(object sender, EventArgs e)
@@ -401,11 +401,11 @@ namespace DALDARA.Mobile.MainApplication
                 PowerRedundancyMenuItem powerRedundancyMenuItem = c_boxPowerRedundancy.SelectedItem as PowerRedundancyMenuItem;
                 if (powerRedundancyMenuItem != null && powerRedundancyMenuItem.PowerRedundancy != m_rackEquipment.PowerRedundancy)
                 {
-                    if (m_rackEquipment.RackEquipmentType == RackEquipmentType.EQUIPMENT)
+                    if (m_rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipment)
                     {
                         m_rackEquipment.UpdateEquipment(powerRedundancyMenuItem.PowerRedundancy);
                     }
-                    else if (m_rackEquipment.RackEquipmentType == RackEquipmentType.CONTAINER)
+                    else if (m_rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                     {
                         m_rackEquipment.UpdateRackEquipmentContainer(powerRedundancyMenuItem.PowerRedundancy);
                     }
@@ -417,7 +417,7 @@ namespace DALDARA.Mobile.MainApplication
                     {
                         if (item.PowerCable != null)
                             item.PowerCable.DisconnectPowerConnection();
-                        if (item.NewPowerPhase != PowerPhase.NONE)
+                        if (item.NewPowerPhase != PowerPhase.None)
                             m_rackEquipment.ConnectPowerConnection(item.PowerDistributor, item.NewPowerPhase);
                     }
                 }

@@ -336,7 +336,7 @@ namespace DALDARA.Mobile.MainApplication
 				c_listPower.BeginUpdate();
 				c_listPower.Items.Clear();
 
-				if (m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.EquipmentPowerInput)
+				if (m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.PowerDistributor)
 				{
 					// Create a List of existing PowerCables.
 					List<PowerCable> powerCables = new List<PowerCable>(m_rackEquipment.GetPowerCables());

@@ -599,16 +599,16 @@ namespace DALDARA.Mobile.MainApplication
 				case EquipmentStage.Existing:
 					c_txtStage.Text = Properties.Resources.StrStageExisting;
 					break;
-				case EquipmentStage.Delete:
+				case EquipmentStage.PendingDelete:
 					c_txtStage.Text = Properties.Resources.StrStageDelete;
 					break;
-				case EquipmentStage.MoveDestination:
+				case EquipmentStage.PendingMoveDestination:
 					c_txtStage.Text = Properties.Resources.StrStageMoveDestination;
 					break;
-				case EquipmentStage.Add:
+				case EquipmentStage.PendingAdd:
 					c_txtStage.Text = Properties.Resources.StrStageAdd;
 					break;
-				case EquipmentStage.MoveSource:
+				case EquipmentStage.PendingMoveSource:
 					c_txtStage.Text = Properties.Resources.StrStageMoveSource;
 					break;
 				case EquipmentStage.New:
@@ -745,8 +745,8 @@ namespace DALDARA.Mobile.MainApplication
 				}
 			}
 
-			c_mnuDestination.Enabled = (m_rackEquipmentContainerItem.Stage == EquipmentStage.MoveSource);
-			c_mnuSource.Enabled = (m_rackEquipmentContainerItem.Stage == EquipmentStage.MoveDestination);
+			c_mnuDestination.Enabled = (m_rackEquipmentContainerItem.Stage == EquipmentStage.PendingMoveSource);
+			c_mnuSource.Enabled = (m_rackEquipmentContainerItem.Stage == EquipmentStage.PendingMoveDestination);
 
 			c_mnuNetwork.Enabled = false;
 		}
@@ -781,8 +781,8 @@ namespace DALDARA.Mobile.MainApplication
 				{
 					m_rackEquipmentContainerItem.ExecuteChange();
 
-					if (m_rackEquipmentContainerItem.Stage == EquipmentStage.MoveDestination ||
-						m_rackEquipmentContainerItem.Stage == EquipmentStage.Delete)
+					if (m_rackEquipmentContainerItem.Stage == EquipmentStage.PendingMoveDestination ||
+						m_rackEquipmentContainerItem.Stage == EquipmentStage.PendingDelete)
 				{
 					this.DialogResult = DialogResult.Cancel;
 				}
@@ -801,8 +801,8 @@ namespace DALDARA.Mobile.MainApplication
 				{
 					m_rackEquipmentContainerItem.CancelChange();
 
-				if (m_rackEquipmentContainerItem.Stage == EquipmentStage.MoveDestination ||
-					m_rackEquipmentContainerItem.Stage == EquipmentStage.Add)
+				if (m_rackEquipmentContainerItem.Stage == EquipmentStage.PendingMoveDestination ||
+					m_rackEquipmentContainerItem.Stage == EquipmentStage.PendingAdd)
 				{
 					this.DialogResult = DialogResult.Cancel;
 				}

@@ -48,7 +48,7 @@ namespace DALDARA.Mobile.MainApplication
                 m_rackEquipmentContainerUpdatedConnection = m_bladeEquipment.OnUpdated.Connect(this.HandleUpdated);
                 this.Image = GetImage(m_bladeEquipment);
 
-                var footer=m_bladeEquipment.BayPositionNumber + bayCount * ((m_bladeEquipment.Slot == RackEquipmentContainerItemSlot.Right) ? 1 : 0);
+                var footer=m_bladeEquipment.BayPositionNumber + bayCount * ((m_bladeEquipment.Slot == RackEquipmentContainerItemSlot.LowerSlot) ? 1 : 0);
                 this.Footer = footer.ToString();
 
             }
@@ -81,13 +81,13 @@ namespace DALDARA.Mobile.MainApplication
             {
                 switch (rackEquipment.Stage)
                 {
-                    case EquipmentStage.PendingMove_Destination:
+                    case EquipmentStage.PendingMoveDestination:
                         return Resources.ImgEquipmentStagePendingMoveDestination;
 
                     case EquipmentStage.PendingAdd:
                         return Resources.ImgEquipmentStagePendingAdd;
 
-                    case EquipmentStage.PendingMove_Source:
+                    case EquipmentStage.PendingMoveSource:
                         return Resources.ImgEquipmentStagePendingMoveSource;
 
                     case EquipmentStage.PendingDelete:
@@ -166,7 +166,7 @@ namespace DALDARA.Mobile.MainApplication
 
             if (floorEquipment != null)
             {
-                if (floorEquipment.FloorEquipmentType == FloorEquipmentType.RackContainer)
+                if (floorEquipment.FloorEquipmentType == FloorEquipmentType.Rack)
                 {
                     DisconnectEventHandlers();
                     m_floorEquipment = floorEquipment;
@@ -188,14 +188,14 @@ namespace DALDARA.Mobile.MainApplication
 
                 if (rackEquipment != null)
                 {
-                    if (rackEquipment.RackEquipmentType == RackEquipmentType.ITEquipment)
+                    if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipment)
                     {
                         using (var form = new RackEquipmentDetailsForm(rackEquipment, rackEquipment.GetParentFloorEquipment(), rackEquipment.GetParentRoom()))
                         {
                             ShowDialogForm(form);
                         }
                     }
-                    else if (rackEquipment.RackEquipmentType == RackEquipmentType.RackContainer)
+                    else if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                     {
                         using (var form = new RackEquipmentContainerView(rackEquipment, rackEquipment.GetParentFloorEquipment(), rackEquipment.GetParentRoom()))
                         {
@@ -222,7 +222,7 @@ namespace DALDARA.Mobile.MainApplication
                     {
                         if (MessageBox.Show(string.Format(System.Globalization.CultureInfo.CurrentCulture, Properties.Resources.StrEquipmentBarcodeNotFoundAddFormat, idData), Properties.Resources.StrMessageBoxHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                         {
-                            var addRackEquipment = new DALDARA.Mobile.Model.RackEquipment(Guid.Empty, RackEquipmentPowerType.ITEquipment, RackEquipmentType.ITEquipment, "", "", "", idData, "", "", "", Guid.Empty, EquipmentStage.Existing, RackMountPosition.Cabinet, 1, 1, PowerRedundancy.None, 0, new List<RackMountPosition>(), new List<PowerPhase>());
+                            var addRackEquipment = new DALDARA.Mobile.Model.RackEquipment(Guid.Empty, RackEquipmentPowerType.Unspecified, RackEquipmentType.RackEquipment, "", "", "", idData, "", "", "", Guid.Empty, EquipmentStage.Existing, RackMountPosition.Front, 1, 1, PowerRedundancy.None, 0, new List<RackMountPosition>(), new List<PowerPhase>());
                             using (var form = new AddRackEquipmentForm(m_parentRoom, m_floorEquipment, addRackEquipment, null))
                             {
                                 ShowDialogForm(form);
@@ -322,7 +322,7 @@ namespace DALDARA.Mobile.MainApplication
 
         private void c_mnuMenu_Click(object sender, EventArgs e)
         {
-            c_contextForm.Show(this, ContextLocation.BottomLeft);
+            c_contextForm.Show(this, ContextLocation.LowerLeft);
         }
 
         private void c_mnuDetails_Click(object sender, EventArgs e)
@@ -365,11 +365,11 @@ namespace DALDARA.Mobile.MainApplication
                 c_mnuMove.Enabled = !UIHelpers.IsPendingEquipmentStage(selectedBladeItem.BladeEquipment.Stage);
                 c_mnuDelete.Enabled = !UIHelpers.IsPendingEquipmentStage(selectedBladeItem.BladeEquipment.Stage);
                 c_mnuSeperator1.Enabled = !UIHelpers.IsPendingEquipmentStage(selectedBladeItem.BladeEquipment.Stage);
-                if (m_rackEquipment.Stage == EquipmentStage.Existing || m_rackEquipment.Stage == EquipmentStage.Reserved)
+                if (m_rackEquipment.Stage == EquipmentStage.Existing || m_rackEquipment.Stage == EquipmentStage.New)
                 {
-                    c_mnuExecuteChange.Enabled = selectedBladeItem.BladeEquipment.Stage != EquipmentStage.Existing && selectedBladeItem.BladeEquipment.Stage != EquipmentStage.Reserved;
-                    c_mnuCancelChange.Enabled = selectedBladeItem.BladeEquipment.Stage != EquipmentStage.Existing && selectedBladeItem.BladeEquipment.Stage != EquipmentStage.Reserved;
-                    c_mnuAdd.Enabled = selectedBladeItem.BladeEquipment.Stage == EquipmentStage.Existing || selectedBladeItem.BladeEquipment.Stage == EquipmentStage.Reserved;
+                    c_mnuExecuteChange.Enabled = selectedBladeItem.BladeEquipment.Stage != EquipmentStage.Existing && selectedBladeItem.BladeEquipment.Stage != EquipmentStage.New;
+                    c_mnuCancelChange.Enabled = selectedBladeItem.BladeEquipment.Stage != EquipmentStage.Existing && selectedBladeItem.BladeEquipment.Stage != EquipmentStage.New;
+                    c_mnuAdd.Enabled = selectedBladeItem.BladeEquipment.Stage == EquipmentStage.Existing || selectedBladeItem.BladeEquipment.Stage == EquipmentStage.New;
                     c_mnuSeperator1.Enabled = true;
                 }
                 else
@@ -499,7 +499,7 @@ namespace DALDARA.Mobile.MainApplication
 
         private void c_contextForm_Popup(object sender, EventArgs e)
         {
-            c_mnuPower.Enabled = m_rackEquipment.RackEquipmentPowerType != RackEquipmentPowerType.None && m_rackEquipment.PowerPhaseVoltageBits != 0;
+            c_mnuPower.Enabled = m_rackEquipment.RackEquipmentPowerType != RackEquipmentPowerType.Unspecified && m_rackEquipment.PowerPhaseVoltageBits != 0;
 
 
             c_mnuAdd.Enabled = !UIHelpers.IsPendingEquipmentStage(m_rackEquipment.Stage);
@@ -508,8 +508,8 @@ namespace DALDARA.Mobile.MainApplication
             c_mnuDel.Enabled = !UIHelpers.IsPendingEquipmentStage(m_rackEquipment.Stage);
             c_mnuEx.Enabled = UIHelpers.IsPendingEquipmentStage(m_rackEquipment.Stage);
             c_mnuCan.Enabled = UIHelpers.IsPendingEquipmentStage(m_rackEquipment.Stage);
-            c_mnuDestination.Enabled = m_rackEquipment.Stage == EquipmentStage.PendingMove_Source;
-            c_mnuSource.Enabled = m_rackEquipment.Stage == EquipmentStage.PendingMove_Destination;
+            c_mnuDestination.Enabled = m_rackEquipment.Stage == EquipmentStage.PendingMoveSource;
+            c_mnuSource.Enabled = m_rackEquipment.Stage == EquipmentStage.PendingMoveDestination;
 
         }
 
@@ -570,7 +570,7 @@ namespace DALDARA.Mobile.MainApplication
                 if (DialogResult.Yes == MessageBox.Show(UIHelpers.ExecuteChangeString(m_rackEquipment), Resources.StrMessageBoxHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2))
                 {
                     m_rackEquipment.ExecuteChange();
-                    if (m_rackEquipment.Stage == EquipmentStage.PendingMove_Destination || m_rackEquipment.Stage == EquipmentStage.PendingDelete)
+                    if (m_rackEquipment.Stage == EquipmentStage.PendingMoveDestination || m_rackEquipment.Stage == EquipmentStage.PendingDelete)
                     {
                         this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                     }
@@ -585,7 +585,7 @@ namespace DALDARA.Mobile.MainApplication
                 if (DialogResult.Yes == MessageBox.Show(UIHelpers.CancelChangeString(m_rackEquipment), Resources.StrMessageBoxHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2))
                 {
                     m_rackEquipment.CancelChange();
-                    if (m_rackEquipment.Stage == EquipmentStage.PendingMove_Destination || m_rackEquipment.Stage == EquipmentStage.PendingAdd)
+                    if (m_rackEquipment.Stage == EquipmentStage.PendingMoveDestination || m_rackEquipment.Stage == EquipmentStage.PendingAdd)
                     {
                         this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                     }

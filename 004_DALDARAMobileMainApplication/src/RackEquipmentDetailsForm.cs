@@ -553,9 +553,9 @@ namespace DALDARA.Mobile.MainApplication
 			c_txtManufacturer.Text = m_rackEquipment.Manufacturer;
 			c_txtPartNumber.Text = m_rackEquipment.PartNumber;
 			c_txtModelName.Text = m_rackEquipment.ModelName;
-			c_txtMountPosition.Text = m_parentFloorEquipment == null ? "" : (m_rackEquipment.RackMountPosition == RackMountPosition.None ? String.Format(CultureInfo.CurrentCulture, "U-{0} {1}", m_rackEquipment.BottomUPosition.ToString(CultureInfo.CurrentCulture), Properties.Resources.StrFront) : UIHelpers.RackMountPositionToString(m_rackEquipment.RackMountPosition));
+			c_txtMountPosition.Text = m_parentFloorEquipment == null ? "" : (m_rackEquipment.RackMountPosition == RackMountPosition.Front ? String.Format(CultureInfo.CurrentCulture, "U-{0} {1}", m_rackEquipment.BottomUPosition.ToString(CultureInfo.CurrentCulture), Properties.Resources.StrFront) : UIHelpers.RackMountPositionToString(m_rackEquipment.RackMountPosition));
 			c_txtUHeight.Text = m_rackEquipment.UHeight.ToString(CultureInfo.CurrentCulture);
-            if (m_rackEquipment.RackEquipmentType == RackEquipmentType.BladeEnclosure)
+            if (m_rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
             {
                 c_txtBaysNumber.Text = m_rackEquipment.BayCount.ToString();
                 c_txtHeight.Text = UIHelpers.RackEquipmentContainerHeightToString(m_rackEquipment.BladeEnclosureHeight);
@@ -567,11 +567,11 @@ namespace DALDARA.Mobile.MainApplication
 					c_txtStage.Text = Properties.Resources.StrStageNew;
 					break;
 
-				case EquipmentStage.Add:
+				case EquipmentStage.PendingAdd:
 					c_txtStage.Text = Properties.Resources.StrStageAdd;
 					break;
 
-				case EquipmentStage.Delete:
+				case EquipmentStage.PendingDelete:
 					c_txtStage.Text = Properties.Resources.StrStageDelete;
 					break;
 
@@ -579,11 +579,11 @@ namespace DALDARA.Mobile.MainApplication
 					c_txtStage.Text = Properties.Resources.StrStageExisting;
 					break;
 
-				case EquipmentStage.MoveDestination:
+				case EquipmentStage.PendingMoveDestination:
 					c_txtStage.Text = Properties.Resources.StrStageMoveDestination;
 					break;
 
-				case EquipmentStage.MoveSource:
+				case EquipmentStage.PendingMoveSource:
 					c_txtStage.Text = Properties.Resources.StrStageMoveSource;
 					break;
 			}
@@ -775,7 +775,7 @@ namespace DALDARA.Mobile.MainApplication
 		{
 			c_panelPage1.Visible = !(c_panelPage1.Visible);
 			c_panelPage2.Visible = !(c_panelPage2.Visible);
-            if (m_rackEquipment.RackEquipmentType == RackEquipmentType.BladeEnclosure)
+            if (m_rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
             {
                 c_lblBaysNumber.Visible = true;
                 c_txtBaysNumber.Visible = true;
@@ -793,7 +793,7 @@ namespace DALDARA.Mobile.MainApplication
 		/// <param name="e"></param>
 		private void c_mnuMenu_Click (object sender, EventArgs e)
 		{
-			c_contextForm.Show(this, DALDARA.Mobile.Controls.ContextLocation.BottomLeft);
+			c_contextForm.Show(this, DALDARA.Mobile.Controls.ContextLocation.LowerLeft);
 		}
 
 		/// <summary>
@@ -804,9 +804,9 @@ namespace DALDARA.Mobile.MainApplication
 		/// <param name="e"></param>
 		private void c_contextForm_Popup(object sender, EventArgs e)
 		{
-			c_mnuPower.Enabled = !(m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.None) && m_rackEquipment.PowerPhaseVoltageBits != 0;
-			c_mnuDestination.Enabled = m_rackEquipment.Stage == EquipmentStage.MoveSource;
-			c_mnuSource.Enabled = m_rackEquipment.Stage == EquipmentStage.MoveDestination;
+			c_mnuPower.Enabled = !(m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.Unspecified) && m_rackEquipment.PowerPhaseVoltageBits != 0;
+			c_mnuDestination.Enabled = m_rackEquipment.Stage == EquipmentStage.PendingMoveSource;
+			c_mnuSource.Enabled = m_rackEquipment.Stage == EquipmentStage.PendingMoveDestination;
 			c_mnuMove.Enabled = !UIHelpers.IsPendingEquipmentStage(m_rackEquipment.Stage);
 			c_mnuDelete.Enabled = !UIHelpers.IsPendingEquipmentStage(m_rackEquipment.Stage);
 			c_mnuExecute.Enabled = UIHelpers.IsPendingEquipmentStage(m_rackEquipment.Stage);
@@ -855,7 +855,7 @@ namespace DALDARA.Mobile.MainApplication
 		/// <param name="e"></param>
 		private void c_mnuPower_Click(object sender, EventArgs e)
 		{
-			if (m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.Consumer)
+			if (m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.PowerConsumer)
 			{
 				using (PowerConsumerForm form = new PowerConsumerForm(m_rackEquipment, m_parentFloorEquipment))
 				{
@@ -863,7 +863,7 @@ namespace DALDARA.Mobile.MainApplication
 				}
 				return;
 			}
-			if (m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.Distributor)
+			if (m_rackEquipment.RackEquipmentPowerType == RackEquipmentPowerType.PowerDistributor)
 			{
 				using (PowerDistributorForm form = new PowerDistributorForm(m_rackEquipment, m_parentFloorEquipment))
 				{
@@ -927,7 +927,7 @@ namespace DALDARA.Mobile.MainApplication
 					MessageBoxDefaultButton.Button2 ))
 			{
 				m_rackEquipment.ExecuteChange();
-				if (m_rackEquipment.Stage == EquipmentStage.MoveDestination || m_rackEquipment.Stage == EquipmentStage.Delete)
+				if (m_rackEquipment.Stage == EquipmentStage.PendingMoveDestination || m_rackEquipment.Stage == EquipmentStage.PendingDelete)
 					DialogResult = DialogResult.Cancel;
 			}
 		}
@@ -948,7 +948,7 @@ namespace DALDARA.Mobile.MainApplication
 					MessageBoxDefaultButton.Button2 ))
 			{
 				m_rackEquipment.CancelChange();
-				if (m_rackEquipment.Stage == EquipmentStage.MoveDestination || m_rackEquipment.Stage == EquipmentStage.Add)
+				if (m_rackEquipment.Stage == EquipmentStage.PendingMoveDestination || m_rackEquipment.Stage == EquipmentStage.PendingAdd)
 					DialogResult = DialogResult.Cancel;
 			}
 		}

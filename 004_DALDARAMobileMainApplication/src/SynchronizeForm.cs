@@ -84,7 +84,7 @@ namespace DALDARA.Mobile.MainApplication
                     c_listRooms.Enabled = false;
                     c_scrollRooms.Enabled = false;
 
-                    if ((ModelFacade.LogOnResult == null) || (ModelFacade.LogOnResult.UserRole == UserRole.None))
+                    if ((ModelFacade.LogOnResult == null) || (ModelFacade.LogOnResult.UserRole == UserRole.ReadOnly))
                     {
                         c_checkSend.Checked = false;
                         c_checkSend.Enabled = false;
@@ -96,7 +96,7 @@ namespace DALDARA.Mobile.MainApplication
                     c_checkWorkOrders.Checked = m_syncSelections.ReceiveWorkOrders;
                     c_checkProductCatalog.Checked = m_syncSelections.ReceiveProductCatalog;
 
-                    if ((ModelFacade.LogOnResult == null) || (ModelFacade.LogOnResult.UserRole == UserRole.None))
+                    if ((ModelFacade.LogOnResult == null) || (ModelFacade.LogOnResult.UserRole == UserRole.ReadOnly))
                     {
                         c_checkSend.Checked = false;
                         c_checkSend.Enabled = false;
@@ -154,7 +154,7 @@ namespace DALDARA.Mobile.MainApplication
         {
             switch (progressInfo.ProgressType)
             {
-                case SyncProgressType.NewTask:
+                case SyncProgressType.Step:
                     c_advancementBar.Maximum = 1;
                     c_advancementBar.Value = 0;
 
@@ -162,7 +162,7 @@ namespace DALDARA.Mobile.MainApplication
                     
                     break;
 
-                case SyncProgressType.StepIncrement:
+                case SyncProgressType.StepProgress:
                     c_advancementBar.Maximum = progressInfo.Max;
                     c_advancementBar.Value = progressInfo.Current;
                     c_advancementBar.Refresh();
@@ -184,7 +184,7 @@ namespace DALDARA.Mobile.MainApplication
                     }
                     break;
 
-                case SyncProgressType.Complete:
+                case SyncProgressType.Success:
                     c_timerSleepReset.Enabled = false;
 
                     c_advancementBar.Value = c_advancementBar.Maximum;
@@ -197,11 +197,11 @@ namespace DALDARA.Mobile.MainApplication
 
                     break;
 
-                case SyncProgressType.Abort:
-                case SyncProgressType.Cancel:
+                case SyncProgressType.Failed:
+                case SyncProgressType.Aborted:
                     c_timerSleepReset.Enabled = false;
 
-                    if (progressInfo.ProgressType == SyncProgressType.Abort)
+                    if (progressInfo.ProgressType == SyncProgressType.Failed)
                     {
                         MessageBox.Show(Resources.StrSynchronizeError, Resources.StrMessageBoxHeader, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                     }
@@ -244,11 +244,11 @@ namespace DALDARA.Mobile.MainApplication
 
             switch (syncStepType)
             {
-                case SyncStepType.SendSummary:
+                case SyncStepType.SendChanges:
                     description = Resources.StrSendingChanges;
                     break;
 
-                case SyncStepType.ReceiveRoomData:
+                case SyncStepType.ReceiveRoom:
                     string roomName = "";
 
                     if (m_roomNames.Count > 0)
@@ -260,7 +260,7 @@ namespace DALDARA.Mobile.MainApplication
                     description = string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.StrReceivingFormat, roomName);
                     break;
 
-                case SyncStepType.ReceivePictures:
+                case SyncStepType.ReceiveTagCatalog:
                     description = string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.StrReceivingTags);
                     break;
 
@@ -271,7 +271,7 @@ namespace DALDARA.Mobile.MainApplication
                 case SyncStepType.ReceiveWorkOrders:
                     description = Resources.StrReceivingWorkOrders;
                     break;
-                case SyncStepType.Finalize:
+                case SyncStepType.Finalizing:
                     description = Resources.StrFinalizing;
                     break;
             }
@@ -394,13 +394,13 @@ namespace DALDARA.Mobile.MainApplication
             {
                 switch (room.RoomType)
                 {
-                    case RoomType.Office:
+                    case RoomType.ServerRoom:
                         return Resources.ImgRoom;
 
-                    case RoomType.FacilityStore:
+                    case RoomType.StoreRoom:
                         return Resources.ImgRoomStore;
 
-                    case RoomType.ElectricalClosest:
+                    case RoomType.ElectricalRoom:
                         return Resources.ImgRoomElectrical;
 
                     default:

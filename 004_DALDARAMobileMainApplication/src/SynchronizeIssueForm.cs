@@ -23,7 +23,7 @@ namespace DALDARA.Mobile.MainApplication
 			{
 				switch(syncInfo.IssueType)
 				{
-					case SyncIssueType.SendUpdateTask:
+					case SyncIssueType.SendUpdateWorkOrderTask:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendUpdateTaskFormat, syncInfo.Details);
 						break;
 
@@ -39,23 +39,23 @@ namespace DALDARA.Mobile.MainApplication
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendUpdateEquipmentFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendDelete:
+					case SyncIssueType.SendDeleteEquipment:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendDeleteFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendExecute:
+					case SyncIssueType.SendExecuteChange:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendExecuteFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendCancel:
+					case SyncIssueType.SendCancelChange:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendCancelFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendMove:
+					case SyncIssueType.SendMoveEquipment:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendMoveFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendAdd:
+					case SyncIssueType.SendAddEquipment:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendAddFormat, syncInfo.Details);
 						break;
 
@@ -63,11 +63,11 @@ namespace DALDARA.Mobile.MainApplication
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendAddCatalogPropertiesFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendAddProperty:
+					case SyncIssueType.SendAddCustomProperty:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendAddPropertyFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendDeleteProperty:
+					case SyncIssueType.SendDeleteCustomProperty:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendDeletePropertyFormat, syncInfo.Details);
 						break;
 						
@@ -75,15 +75,15 @@ namespace DALDARA.Mobile.MainApplication
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendAssignTagFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendUnAssignTag:
+					case SyncIssueType.SendUnassignTag:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendUnAssignTagFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendConnectPower:
+					case SyncIssueType.SendConnectPowerConnection:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendConnectPowerFormat, syncInfo.Details);
 						break;
 
-					case SyncIssueType.SendDisconnectPower:
+					case SyncIssueType.SendDisconnectPowerConnection:
 						builder.AppendFormat(CultureInfo.CurrentCulture, Resources.StrSynchronizeIssueSendDisconnectPowerFormat, syncInfo.Details);
 						break;
 
@@ -161,7 +161,7 @@ namespace DALDARA.Mobile.MainApplication
 
 		private void c_mnuSave_Click(object sender, EventArgs e)
 		{
-			string trace = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase), "SynchronizeLog.txt");
+			string trace = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SynchronizeLog.txt");
 			TextFile.Truncate(trace, 250);
 			using(StreamWriter writer = new StreamWriter(trace, true))
 			{

@@ -50,9 +50,9 @@ namespace DALDARA.Mobile.MainApplication
         {
             switch (rackEquipmentContainerItemSlot)
             {
-                case RackEquipmentContainerItemSlot.Upper:
+                case RackEquipmentContainerItemSlot.UpperSlot:
                     return Resources.StrUpperSlot;
-                case RackEquipmentContainerItemSlot.Lower:
+                case RackEquipmentContainerItemSlot.LowerSlot:
                     return Resources.StrLowerSlot;
                 default:
                     return Resources.StrNotMounted;
@@ -161,15 +161,15 @@ namespace DALDARA.Mobile.MainApplication
         {
             switch (severity)
             {
-                case AlarmSeverity.Information:
+                case AlarmSeverity.Informational:
                     return Resources.ImgAlarmInfo;
                 case AlarmSeverity.Warning:
                     return Resources.ImgAlarmWarning;
-                case AlarmSeverity.Urgent:
-                    return Resources.ImgAlarmCritical;
                 case AlarmSeverity.Critical:
                     return Resources.ImgAlarmCritical;
-                case AlarmSeverity.Emergency:
+                case AlarmSeverity.Failure:
+                    return Resources.ImgAlarmCritical;
+                case AlarmSeverity.Error:
                     return Resources.ImgAlarmCritical;
                 default:
                     return null;
@@ -180,15 +180,15 @@ namespace DALDARA.Mobile.MainApplication
         {
             switch (severity)
             {
-                case AlarmSeverity.Information:
+                case AlarmSeverity.Informational:
                     return Resources.IconAlarmInfo;
                 case AlarmSeverity.Warning:
                     return Resources.IconAlarmWarning;
-                case AlarmSeverity.Urgent:
-                    return Resources.IconAlarmCritical;
                 case AlarmSeverity.Critical:
                     return Resources.IconAlarmCritical;
-                case AlarmSeverity.Emergency:
+                case AlarmSeverity.Failure:
+                    return Resources.IconAlarmCritical;
+                case AlarmSeverity.Error:
                     return Resources.IconAlarmCritical;
                 default:
                     return null;

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using DALDARA.Mobile.Controls;
 using DALDARA.Mobile.Foundation;
-using DALDARA.Mobile.Foundation.Utilities;
 using DALDARA.Mobile.MainApplication.Properties;
 using DALDARA.Mobile.Model;
 

@@ -24,7 +24,7 @@ namespace DALDARA.Mobile.MainApplication
                     s_workOrderStatusDictionary = new Dictionary<WorkOrderStatus, WorkOrderStatusMenuItem>();
                     s_workOrderStatusDictionary.Add(WorkOrderStatus.NotStarted, new WorkOrderStatusMenuItem(WorkOrderStatus.NotStarted));
                     s_workOrderStatusDictionary.Add(WorkOrderStatus.InProgress, new WorkOrderStatusMenuItem(WorkOrderStatus.InProgress));
-                    s_workOrderStatusDictionary.Add(WorkOrderStatus.Complete, new WorkOrderStatusMenuItem(WorkOrderStatus.Complete));
+                    s_workOrderStatusDictionary.Add(WorkOrderStatus.Completed, new WorkOrderStatusMenuItem(WorkOrderStatus.Completed));
                     s_workOrderStatusDictionary.Add(WorkOrderStatus.Canceled, new WorkOrderStatusMenuItem(WorkOrderStatus.Canceled));
                 }
 
@@ -47,7 +47,7 @@ namespace DALDARA.Mobile.MainApplication
                 {
                     case WorkOrderStatus.NotStarted: return Properties.Resources.StrNotStarted;
                     case WorkOrderStatus.InProgress: return Properties.Resources.StrInProgress;
-                    case WorkOrderStatus.Complete: return Properties.Resources.StrComplete;
+                    case WorkOrderStatus.Completed: return Properties.Resources.StrComplete;
                     default: return Properties.Resources.StrCanceled;
                 }
             }
@@ -102,13 +102,13 @@ namespace DALDARA.Mobile.MainApplication
             {
                 switch (m_task.TaskType)
                 {
-                    case WorkOrderTaskType.Add: { return string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrWorkOrderAddTaskFormat, m_task.ItemName, m_task.DestinationItemLocation); }
-                    case WorkOrderTaskType.Connect: { return string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrWorkOrderConnectCableTaskFormat, m_task.DestinationItemLocation, m_task.SourceItemLocation, m_task.PowerPhase); }
-                    case WorkOrderTaskType.Disconnect: { return "Disconnect Cable"; }
-                    case WorkOrderTaskType.Move: { return string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrWorkOrderMoveTaskFormat, m_task.ItemName, m_task.SourceItemLocation, m_task.DestinationItemLocation); }
-                    case WorkOrderTaskType.Remove: { return string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrWorkOrderRemoveTaskFormat, m_task.ItemName, m_task.SourceItemLocation); }
-                    case WorkOrderTaskType.Note:
-                    case WorkOrderTaskType.Other: { return m_task.Text; }
+                    case WorkOrderTaskType.AddTask: { return string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrWorkOrderAddTaskFormat, m_task.ItemName, m_task.DestinationItemLocation); }
+                    case WorkOrderTaskType.ConnectCableTask: { return string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrWorkOrderConnectCableTaskFormat, m_task.DestinationItemLocation, m_task.SourceItemLocation, m_task.PowerPhase); }
+                    case WorkOrderTaskType.DisconnectCableTask: { return "Disconnect Cable"; }
+                    case WorkOrderTaskType.MoveTask: { return string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrWorkOrderMoveTaskFormat, m_task.ItemName, m_task.SourceItemLocation, m_task.DestinationItemLocation); }
+                    case WorkOrderTaskType.RemoveTask: { return string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrWorkOrderRemoveTaskFormat, m_task.ItemName, m_task.SourceItemLocation); }
+                    case WorkOrderTaskType.SystemTask:
+                    case WorkOrderTaskType.UserTask: { return m_task.Text; }
                     default: { return ""; }
                 }
             }
@@ -132,7 +132,7 @@ namespace DALDARA.Mobile.MainApplication
                 {
                     case WorkOrderTaskStatus.NotStarted: { return Properties.Resources.ImgWorkOrderStatusNotStarted; }
                     case WorkOrderTaskStatus.InProgress: { return Properties.Resources.ImgWorkOrderStatusInProgress; }
-                    case WorkOrderTaskStatus.Complete: { return Properties.Resources.ImgWorkOrderStatusComplete; }
+                    case WorkOrderTaskStatus.Completed: { return Properties.Resources.ImgWorkOrderStatusComplete; }
                     default: { return Properties.Resources.ImgWorkOrderStatusCanceled; }
                 }
             }
@@ -152,7 +152,7 @@ namespace DALDARA.Mobile.MainApplication
 
             c_boxStatus.Items.Add(WorkOrderStatusMenuItem.GetInstance(WorkOrderStatus.NotStarted));
             c_boxStatus.Items.Add(WorkOrderStatusMenuItem.GetInstance(WorkOrderStatus.InProgress));
-            c_boxStatus.Items.Add(WorkOrderStatusMenuItem.GetInstance(WorkOrderStatus.Complete));
+            c_boxStatus.Items.Add(WorkOrderStatusMenuItem.GetInstance(WorkOrderStatus.Completed));
             c_boxStatus.Items.Add(WorkOrderStatusMenuItem.GetInstance(WorkOrderStatus.Canceled));
 
             m_updatedConnection = m_workOrder.OnUpdated.Connect(HandleWorkOrderUpdated);
@@ -210,14 +210,14 @@ namespace DALDARA.Mobile.MainApplication
 
                 if (rackEquipment != null)
                 {
-                    if (rackEquipment.RackEquipmentType == RackEquipmentType.Equipment)
+                    if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipment)
                     {
                         using (RackEquipmentDetailsForm form = new RackEquipmentDetailsForm(rackEquipment, rackEquipment.GetParentFloorEquipment(), rackEquipment.GetParentRoom()))
                         {
                             ShowDialogForm(form);
                         }
                     }
-                    else if (rackEquipment.RackEquipmentType == RackEquipmentType.Enclosure)
+                    else if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                     {
                         using (RackEquipmentContainerView form = new RackEquipmentContainerView(rackEquipment, rackEquipment.GetParentFloorEquipment(), rackEquipment.GetParentRoom()))
                         {
@@ -247,7 +247,7 @@ namespace DALDARA.Mobile.MainApplication
                     {
                         if (MessageBox.Show(string.Format(CultureInfo.CurrentCulture, Properties.Resources.StrEquipmentBarcodeNotFoundAddFormat, idData), Properties.Resources.StrMessageBoxHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                         {
-                            RackEquipment rackEquip = new RackEquipment(Guid.Empty, RackEquipmentPowerType.DC, RackEquipmentType.Equipment, "", "", "", idData, "", "", "", Guid.Empty, EquipmentStage.Existing, RackMountPosition.Free, 1, 1, PowerRedundancy.N, 0, new List<RackMountPosition>(), new List<PowerPhase>());
+                            RackEquipment rackEquip = new RackEquipment(Guid.Empty, RackEquipmentPowerType.Unspecified, RackEquipmentType.RackEquipment, "", "", "", idData, "", "", "", Guid.Empty, EquipmentStage.Existing, RackMountPosition.Front, 1, 1, PowerRedundancy.N, 0, new List<RackMountPosition>(), new List<PowerPhase>());
                             using (AddRackEquipmentForm form = new AddRackEquipmentForm(null, null, rackEquip, null))
                             {
                                 ShowDialogForm(form);
@@ -371,7 +371,7 @@ namespace DALDARA.Mobile.MainApplication
                 {
                     if (m_rackEquip.Stage == EquipmentStage.Existing)
                     {
-                        SetTaskStatus(WorkOrderTaskStatus.Complete);
+                        SetTaskStatus(WorkOrderTaskStatus.Completed);
                     }
                     else
                     {
@@ -385,7 +385,7 @@ namespace DALDARA.Mobile.MainApplication
             }
             else
             {
-                SetTaskStatus(WorkOrderTaskStatus.Complete);
+                SetTaskStatus(WorkOrderTaskStatus.Completed);
             }
         }
 
@@ -457,7 +457,7 @@ namespace DALDARA.Mobile.MainApplication
             if (rackEquipmentContainerItem != null)
             {
                 Room room = rackEquipmentContainerItem.GetParentRoom();
-                if (room.RoomType == RoomType.MainDistribution)
+                if (room.RoomType == RoomType.StoreRoom)
                 {
                     using (RackEquipmentContainerItemDetailsForm detailsForm = new RackEquipmentContainerItemDetailsForm(rackEquipmentContainerItem, null, null, room))
                     {
@@ -478,13 +478,13 @@ namespace DALDARA.Mobile.MainApplication
                 if (rackEquipment != null)
                 {
                     Room room = rackEquipment.GetParentRoom();
-                    if (room.RoomType == RoomType.MainDistribution)
+                    if (room.RoomType == RoomType.StoreRoom)
                     {
-                        if (rackEquipment.RackEquipmentType == RackEquipmentType.Equipment)
+                        if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipment)
                         {
                             using (RackEquipmentDetailsForm form = new RackEquipmentDetailsForm(rackEquipment, null, room)) { ShowDialogForm(form); }
                         }
-                        else if (rackEquipment.RackEquipmentType == RackEquipmentType.Enclosure)
+                        else if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                         {
                             using (RackEquipmentContainerView view = new RackEquipmentContainerView(rackEquipment, null, room)) { ShowDialogForm(view); }
                         }
@@ -492,14 +492,14 @@ namespace DALDARA.Mobile.MainApplication
                     else
                     {
                         FloorEquipment floorEquipment = rackEquipment.GetParentFloorEquipment();
-                        if (rackEquipment.RackEquipmentType == RackEquipmentType.Equipment)
+                        if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipment)
                         {
                             using (RackEquipmentDetailsForm form = new RackEquipmentDetailsForm(rackEquipment, floorEquipment, room)) 
                             { 
                                 ShowDialogForm(form); 
                             }
                         }
-                        else if (rackEquipment.RackEquipmentType == RackEquipmentType.Enclosure)
+                        else if (rackEquipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer)
                         {
                             using (RackEquipmentContainerView view = new RackEquipmentContainerView(rackEquipment, floorEquipment, room)) 
                             { 

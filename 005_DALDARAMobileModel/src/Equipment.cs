@@ -247,6 +247,43 @@ namespace DALDARA.Mobile.Model
         }
 
         /// <summary>
+        /// Moves the equipment into a room, outside any rack (a store room).
+        /// </summary>
+        public bool MoveEquipment(Room destinationRoom)
+        {
+            if (destinationRoom != null && (Stage == EquipmentStage.Existing || Stage == EquipmentStage.New))
+            {
+                DataSource.MoveRackEquipment(this, destinationRoom);
+                return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Adds the catalog properties chosen for newly added equipment.
+        /// </summary>
+        public void AddCatalogProperties(ICollection<CatalogProperty> catalogProperties)
+        {
+            DataSource.AddCatalogProperties(this, catalogProperties);
+        }
+
+        /// <summary>
+        /// Gets the connector routes of this equipment, optionally sorted.
+        /// </summary>
+        public IList<ConnectorRoute> GetConnectorRoutes(IComparer<ConnectorRoute> comparison)
+        {
+            List<ConnectorRoute> routes = DataSource.GetConnectorRoutes(this) ?? new List<ConnectorRoute>();
+
+            if (comparison != null)
+            {
+                routes.Sort(comparison);
+            }
+
+            return routes.AsReadOnly();
+        }
+
+        /// <summary>
         /// Executes the pending change (add, delete or move) of this equipment.
         /// </summary>
         public void ExecuteChange()

@@ -56,7 +56,7 @@ namespace DALDARA.Mobile.Tests
 					// The connection path of ConnectionsForm, on the pty that Mono's SerialPort refuses.
 					BluetoothSerialPort port = (BluetoothSerialPort)Activator.CreateInstance(typeof(VirtualSerialPort), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { AppEnd }, null);
 					Assert.True(IDReadController.CyneniaBluetoothReader.Start(port));
-					WaitForEventThread();
+					WaitForEventThread((Reader)typeof(CyneniaBluetoothReader).GetField("m_reader", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(IDReadController.CyneniaBluetoothReader));
 					byte[] data = Encoding.ASCII.GetBytes(scan + "\r\n");
 					device.Write(data, 0, data.Length);
 					device.Flush();
@@ -77,16 +77,19 @@ namespace DALDARA.Mobile.Tests
 			{
 				BlockingCollection<DataPacket> others = new BlockingCollection<DataPacket>();
 				reader.Received += (sender, e) => others.Add(e.DataPacket);
-				WaitForEventThread();
+				WaitForEventThread(reader);
 				Task<byte[]> deviceSide = Task.Run(() =>
 				{
 					byte[] command = ReadFrame(fromApp);
+					// Reader.Execute notes its command only after sending it, so a device answers with a delay.
+					Thread.Sleep(50);
 					// A scan and the reply to another command come first; neither is the reply.
 					byte[] scan = Encoding.ASCII.GetBytes("SCAN\r\n");
 					device.Write(scan, 0, scan.Length);
 					new CYNENIAPacket(0x01, 0x10, 0x00, new byte[0]).WriteToAndSend(device);
 					new CYNENIAPacket(0x01, 0x01, 0x00, new byte[] { 0x05, 0x02, 0x01, 0x03, 0x00, 0x01 }).WriteToAndSend(device);
 					ReadFrame(fromApp);
+					Thread.Sleep(50);
 					new CYNENIAPacket(0x01, 0xB0, 0xFF, new byte[] { 0x03 }).WriteToAndSend(device);
 					return command;
 				});
@@ -105,9 +108,13 @@ namespace DALDARA.Mobile.Tests
 		/// <summary>
 		/// The Reader starts its event thread after its receiver; a packet that comes first is lost.
 		/// </summary>
-		private static void WaitForEventThread()
+		private static void WaitForEventThread(Reader reader)
 		{
-			Thread.Sleep(200);
+			FieldInfo waitEvent = typeof(Reader).GetField("mWaitEvent", BindingFlags.Instance | BindingFlags.NonPublic);
+			while (waitEvent.GetValue(reader) == null)
+			{
+				Thread.Sleep(10);
+			}
 		}
 
 		private static byte[] ReadFrame(Stream device)

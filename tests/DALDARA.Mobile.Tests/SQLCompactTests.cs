@@ -73,6 +73,16 @@ namespace DALDARA.Mobile.Tests
 			return issues;
 		}
 
+		/// <summary>
+		/// Logs off local mode and empties the alarm list its alarm listener filled, for the tests that follow
+		/// </summary>
+		private static void LogOff(SQLCompactAdapter local)
+		{
+			local.LogOff();
+			MainDispatcher.Dispatch(new AlarmCollectionEvent(new List<Alarm>()));
+			Gui.Invoke(delegate { });
+		}
+
 		private static List<string> Labels(Action<List<RackEquipment>> get)
 		{
 			List<RackEquipment> items = new List<RackEquipment>();
@@ -114,7 +124,7 @@ namespace DALDARA.Mobile.Tests
 				}
 				finally
 				{
-					local.LogOff();
+					LogOff(local);
 					online.LogOff();
 				}
 
@@ -138,7 +148,7 @@ namespace DALDARA.Mobile.Tests
 				local.UpdateRackEquipment(webServer, "Web Server 1b", "WS1B", webServer.PowerRedundancy, webServer.UHeight);
 				local.UpdateRackEquipment(appServer, "App Server 2b", "AS2B", appServer.PowerRedundancy, appServer.UHeight);
 				Assert.Equal("Web Server 1b", local.GetRackEquipment(webServer.Identifier).Label);
-				local.LogOff();
+				LogOff(local);
 				string[] log = File.ReadAllLines(SQLCompactFiles.ChangeLogFile);
 				Assert.Equal(2, log.Length);
 				Assert.StartsWith("<UpdateRackEquipment>", log[0]);
@@ -180,7 +190,7 @@ namespace DALDARA.Mobile.Tests
 				}
 				finally
 				{
-					local.LogOff();
+					LogOff(local);
 				}
 			}
 		}

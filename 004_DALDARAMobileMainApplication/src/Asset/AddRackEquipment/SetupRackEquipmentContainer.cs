@@ -303,7 +303,7 @@ namespace DALDARA.Mobile.MainApplication.Asset.AddRackEquipment
             foreach (BladePosition blade in availablePositions)
             {
                 // Get number of positions in each slot
-                int sum = equipmentContainer.BayCount * ((blade.Slot == RackEquipmentContainerItemSlot.Slot1) ? 0 : 1);                
+                int sum = equipmentContainer.BayCount * ((blade.Slot == RackEquipmentContainerItemSlot.UpperSlot) ? 0 : 1);                
                 int offset = (sum + (blade.Bay + 1));
                 String text = offset.ToString();
 
@@ -342,18 +342,18 @@ namespace DALDARA.Mobile.MainApplication.Asset.AddRackEquipment
             {
                 for (int x = blade.BayPositionNumber - 1; x < blade.BayPositionNumber - 1 + blade.BladeWidth.AsInt(); x++)
                 {
-                    if (blade.BladeHeight == BladeHeight.BladeHeight1)
+                    if (blade.BladeHeight == BladeHeight.Full)
                     {
                         bladePositionsTaken[x, 0] = true;
                         bladePositionsTaken[x, 1] = true;
                     }
-                    else if (blade.BladeHeight == BladeHeight.BladeHeight2)
+                    else if (blade.BladeHeight == BladeHeight.Half)
                     {
-                        if (blade.Slot == RackEquipmentContainerItemSlot.Slot1)
+                        if (blade.Slot == RackEquipmentContainerItemSlot.UpperSlot)
                         {
                             bladePositionsTaken[x, 0] = true;
                         }
-                        else if (blade.Slot == RackEquipmentContainerItemSlot.Slot2)
+                        else if (blade.Slot == RackEquipmentContainerItemSlot.LowerSlot)
                         {
                             bladePositionsTaken[x, 1] = true;
                         }
@@ -368,7 +368,7 @@ namespace DALDARA.Mobile.MainApplication.Asset.AddRackEquipment
                 {
                     if (IsBladePositionAvailable(bladePositionsTaken, x, y, bladeWidthToAdd.AsInt(), bladeHeightToAdd.AsInt(), equipment.BayCount))
                     {
-                        retVal.Add(new BladePosition(x, (y==0)?RackEquipmentContainerItemSlot.Slot1:RackEquipmentContainerItemSlot.Slot2, equipment.BayCount));
+                        retVal.Add(new BladePosition(x, (y==0)?RackEquipmentContainerItemSlot.UpperSlot:RackEquipmentContainerItemSlot.LowerSlot, equipment.BayCount));
                     }
                 }
             }
@@ -461,9 +461,9 @@ namespace DALDARA.Mobile.MainApplication.Asset.AddRackEquipment
             foreach (RackEquipment equipment in parentFloorEquipment.GetRackEquipment(null))
             {
                 // Compare family of blade to family of enclosure. 
-                if (equipment.RackEquipmentType == RackEquipmentType.BladeEnclosure && equipment.Family == family)
+                if (equipment.RackEquipmentType == RackEquipmentType.RackEquipmentContainer && equipment.Family == family)
                 {
-                    if (equipment.Stage == EquipmentStage.Permanent || equipment.Stage == EquipmentStage.Provisional)
+                    if (equipment.Stage == EquipmentStage.Existing || equipment.Stage == EquipmentStage.New)
                     {
                         var item = new EquipmentContainerMenuItem(equipment);
                         c_boxRackMountPos.Items.Add(item);

@@ -1,0 +1,21 @@
+#!/bin/bash
+# Starts the stand-in server on 127.0.0.1 and the program; stops the server when the program exits.
+# Usage: ./start.sh [port] [--https] [--data file]   (port 8080 by default)
+set -e
+cd "$(dirname "$0")"
+PORT=8080
+if [[ "$1" =~ ^[0-9]+$ ]]; then PORT=$1; shift; fi
+APP=004_DALDARAMobileMainApplication/bin/Debug/net48/DALDARA.Mobile.MainApplication.exe
+SERVER=stubs/Server/bin/Debug/net48/DALDARA.Mobile.StandInServer.exe
+if [ ! -f "$APP" ] || [ ! -f "$SERVER" ] || [ -n "$(find 00?_* stubs \( -name '*.cs' -o -name '*.resx' \) -newer "$APP" -not -path '*/obj/*' -print -quit)" ]; then
+	dotnet build DALDARA.Mobile.slnx
+fi
+export MONO_XMLSERIALIZER_THS=no
+mono "$SERVER" "$PORT" "$@" </dev/null &
+SERVER_PID=$!
+trap 'kill $SERVER_PID 2>/dev/null' EXIT
+if [ -z "$DISPLAY" ]; then
+	xvfb-run -a -s "-screen 0 640x480x24" mono "$APP"
+else
+	mono "$APP"
+fi

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DALDARA.Mobile.MainApplication;
+using DALDARA.Mobile.MainApplication.Properties;
+using DALDARA.Mobile.Model;
+using DALDARA.Mobile.StandInServer;
+using Xunit;
+
+namespace DALDARA.Mobile.Tests
+{
+	/// <summary>
+	/// The program's log-on form and main window against the stand-in server.
+	/// </summary>
+	[Collection("DataSource")]
+	public class MainApplicationTests
+	{
+		private static Server Start(out int port, string dataFile = null)
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			return Server.Start(port, false, dataFile);
+		}
+
+		private static T Field<T>(object form, string name)
+		{
+			return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+		}
+
+		/// <summary>
+		/// Fills in the log-on form and presses its OK soft key.
+		/// </summary>
+		private static void LogOn(LogOnForm form, int port, string password)
+		{
+			Field<TextBox>(form, "c_txtServer").Text = "127.0.0.1";
+			Field<TextBox>(form, "c_txtPort").Text = port.ToString();
+			Field<TextBox>(form, "c_txtUsername").Text = "admin";
+			Field<TextBox>(form, "c_txtPassword").Text = password;
+			Field<MenuItem>(form, "c_mnuOk").PerformClick();
+		}
+
+		[Fact]
+		public void LogOnFormLogsOnAndRefusesAWrongPassword()
+		{
+			int port;
+			List<DataSourceStatus> errors = new List<DataSourceStatus>();
+			using (Start(out port))
+			using (DataSource.OnDataError.Connect(errors.Add))
+			{
+				Gui.Invoke(delegate
+				{
+					using (LogOnForm form = new LogOnForm())
+					{
+						LogOn(form, port, "wrong");
+						Assert.Equal(DialogResult.None, form.DialogResult);
+						LogOn(form, port, "admin");
+						Assert.Equal(DialogResult.OK, form.DialogResult);
+					}
+					Assert.Equal(UserRole.ReadWrite, ModelFacade.LogOnResult.UserRole);
+					ModelFacade.LogOff();
+				});
+				Gui.Invoke(delegate { });
+				DataSourceStatus status = Assert.Single(errors);
+				Assert.NotNull(Resources.ResourceManager.GetString("StrDataError" + status));
+			}
+		}
+
+		[Fact]
+		public void MainFormHidesWorkOrdersAndAuditWithoutTheChangeModule()
+		{
+			string data = Path.GetTempFileName();
+			File.WriteAllText(data, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "data.xml"))
+				.Replace("<module name=\"change\" version=\"1.0\" />", ""));
+			int port;
+			using (Start(out port, data))
+			{
+				Gui.Invoke(delegate
+				{
+					// MainForm opens the log-on form as a modal dialog when it loads; a timer fills it in.
+					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+					timer.Tick += delegate
+					{
+						foreach (Form open in Application.OpenForms)
+						{
+							if (open is LogOnForm)
+							{
+								timer.Stop();
+								LogOn((LogOnForm)open, port, "admin");
+								return;
+							}
+						}
+					};
+					timer.Start();
+					using (MainForm form = new MainForm())
+					{
+						form.Show();
+						Assert.False(ModelFacade.LogOnResult.ChangeFeatureEnabled);
+						Assert.False(Field<Control>(form, "c_btnWorkOrders").Visible);
+						Assert.False(Field<Control>(form, "c_btnAudit").Visible);
+						Assert.False(Field<Control>(form, "c_btnSynchronize").Visible);
+						Assert.True(Field<Control>(form, "c_btnAssetManagment").Visible);
+						Assert.True(Field<Control>(form, "c_btnAdd").Visible);
+						Assert.True(Field<Control>(form, "c_btnAlarms").Visible);
+						form.Close();
+					}
+				});
+			}
+			File.Delete(data);
+		}
+	}
+}
