@@ -78,7 +78,7 @@ namespace DALDARA.Mobile.MainApplication
             string uri = m_device.GetDeviceUri();
             if (!string.IsNullOrEmpty(uri))
             {
-                Process.Start(uri, "");
+                Process.Start("xdg-open", uri);
             }
         }
     }

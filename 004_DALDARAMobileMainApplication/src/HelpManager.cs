@@ -59,7 +59,7 @@ namespace DALDARA.Mobile.MainApplication
 
 				// Get the page to open.
 				string topicPage = GetTopicPage(helpTopic);
-				string path = Path.Combine(languagePath, topicPage);
+				string path = Path.Combine(languagePath, topicPage.Replace('\\', Path.DirectorySeparatorChar));
 				
 				// If the help page doesn't exists but a zip file does, unzip it.
 				if (!File.Exists(path))
@@ -70,7 +70,7 @@ namespace DALDARA.Mobile.MainApplication
 				// If there is a page to open, open it.
 				if (File.Exists(path))
 				{
-					Process.Start(path, "");
+					Process.Start("xdg-open", "\"" + path + "\"");
 					return true;
 				}
 			}
@@ -94,7 +94,7 @@ namespace DALDARA.Mobile.MainApplication
 				string name = cultureInfo.Name;
 				string path = Path.Combine(helpPath, name);
 
-				if (Directory.Exists(path) || File.Exists(path + ".zip"))
+				if (name.Length > 0 && (Directory.Exists(path) || File.Exists(path + ".zip")))
 				{
 					return path;
 				}
