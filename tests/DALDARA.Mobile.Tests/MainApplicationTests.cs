@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DALDARA.Mobile.Controls;
 using DALDARA.Mobile.MainApplication;
 using DALDARA.Mobile.MainApplication.Properties;
 using DALDARA.Mobile.Model;
@@ -39,6 +40,7 @@ namespace DALDARA.Mobile.Tests
 		/// </summary>
 		private static void LogOn(LogOnForm form, int port, string password)
 		{
+			Field<CheckButton>(form, "c_chkSsl").Checked = false;
 			Field<TextBox>(form, "c_txtServer").Text = "127.0.0.1";
 			Field<TextBox>(form, "c_txtPort").Text = port.ToString();
 			Field<TextBox>(form, "c_txtUsername").Text = "admin";
