@@ -13,7 +13,8 @@ if [ ! -f "$APP" ] || [ ! -f "$SERVER" ] || [ -n "$(find 00?_* stubs \( -name '*
 	dotnet build DALDARA.Mobile.slnx
 fi
 export MONO_XMLSERIALIZER_THS=no
-mono "$SERVER" "$PORT" "$@" </dev/null &
+# The server keeps the terminal as its console: type "alarm ..." or "resolve ..." there.
+mono "$SERVER" "$PORT" "$@" <&0 &
 SERVER_PID=$!
 trap 'kill $SERVER_PID 2>/dev/null' EXIT
 if [ -z "$DISPLAY" ]; then
