@@ -1,7 +1,5 @@
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DALDARA.Mobile.Controls;
@@ -21,18 +19,10 @@ namespace DALDARA.Mobile.Tests
 	[Collection("DataSource")]
 	public class CertificateTests
 	{
-		private static T Field<T>(object form, string name)
-		{
-			return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-		}
-
 		[Fact]
 		public void UnknownCertificateIsAskedForOnceAndKeptPermanently()
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			int port = TestSupport.FreePort();
 			ICertificatePolicy previous = ServicePointManager.CertificatePolicy;
 			ServicePointManager.CertificatePolicy = CertificatePolicy.Instance;
 			int asked = 0;
@@ -46,7 +36,7 @@ namespace DALDARA.Mobile.Tests
 					if (open != null)
 					{
 						asked++;
-						open.Invoke(new MethodInvoker(delegate { Field<MenuItem>(open, "c_mnuOk").PerformClick(); }));
+						open.Invoke(new MethodInvoker(delegate { TestSupport.Field<MenuItem>(open, "c_mnuOk").PerformClick(); }));
 					}
 				}
 			});
@@ -59,12 +49,12 @@ namespace DALDARA.Mobile.Tests
 					{
 						using (LogOnForm form = new LogOnForm())
 						{
-							Field<CheckButton>(form, "c_chkSsl").Checked = true;
-							Field<TextBox>(form, "c_txtServer").Text = "127.0.0.1";
-							Field<TextBox>(form, "c_txtPort").Text = port.ToString();
-							Field<TextBox>(form, "c_txtUsername").Text = "admin";
-							Field<TextBox>(form, "c_txtPassword").Text = "admin";
-							Field<MenuItem>(form, "c_mnuOk").PerformClick();
+							TestSupport.Field<CheckButton>(form, "c_chkSsl").Checked = true;
+							TestSupport.Field<TextBox>(form, "c_txtServer").Text = "127.0.0.1";
+							TestSupport.Field<TextBox>(form, "c_txtPort").Text = port.ToString();
+							TestSupport.Field<TextBox>(form, "c_txtUsername").Text = "admin";
+							TestSupport.Field<TextBox>(form, "c_txtPassword").Text = "admin";
+							TestSupport.Field<MenuItem>(form, "c_mnuOk").PerformClick();
 							Assert.Equal(DialogResult.OK, form.DialogResult);
 						}
 						ModelFacade.LogOff();

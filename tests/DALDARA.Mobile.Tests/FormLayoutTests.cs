@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Windows.Forms;
@@ -60,10 +58,7 @@ namespace DALDARA.Mobile.Tests
 		[Fact]
 		public void EveryFormOpensWithItsControlsInsideItsClientArea()
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			int port = TestSupport.FreePort();
 			LogOnIdentity identity = new LogOnIdentity("127.0.0.1", port.ToString(), "admin", "admin", false);
 			using (Server.Start(port))
 			{

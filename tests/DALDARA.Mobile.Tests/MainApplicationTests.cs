@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DALDARA.Mobile.Controls;
@@ -23,16 +20,8 @@ namespace DALDARA.Mobile.Tests
 	{
 		private static Server Start(out int port, string dataFile = null)
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			port = TestSupport.FreePort();
 			return Server.Start(port, false, dataFile);
-		}
-
-		private static T Field<T>(object form, string name)
-		{
-			return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
 		}
 
 		/// <summary>
@@ -40,12 +29,12 @@ namespace DALDARA.Mobile.Tests
 		/// </summary>
 		private static void LogOn(LogOnForm form, int port, string password)
 		{
-			Field<CheckButton>(form, "c_chkSsl").Checked = false;
-			Field<TextBox>(form, "c_txtServer").Text = "127.0.0.1";
-			Field<TextBox>(form, "c_txtPort").Text = port.ToString();
-			Field<TextBox>(form, "c_txtUsername").Text = "admin";
-			Field<TextBox>(form, "c_txtPassword").Text = password;
-			Field<MenuItem>(form, "c_mnuOk").PerformClick();
+			TestSupport.Field<CheckButton>(form, "c_chkSsl").Checked = false;
+			TestSupport.Field<TextBox>(form, "c_txtServer").Text = "127.0.0.1";
+			TestSupport.Field<TextBox>(form, "c_txtPort").Text = port.ToString();
+			TestSupport.Field<TextBox>(form, "c_txtUsername").Text = "admin";
+			TestSupport.Field<TextBox>(form, "c_txtPassword").Text = password;
+			TestSupport.Field<MenuItem>(form, "c_mnuOk").PerformClick();
 		}
 
 		[Fact]
@@ -104,12 +93,12 @@ namespace DALDARA.Mobile.Tests
 					{
 						form.Show();
 						Assert.False(ModelFacade.LogOnResult.ChangeFeatureEnabled);
-						Assert.False(Field<Control>(form, "c_btnWorkOrders").Visible);
-						Assert.False(Field<Control>(form, "c_btnAudit").Visible);
-						Assert.False(Field<Control>(form, "c_btnSynchronize").Visible);
-						Assert.True(Field<Control>(form, "c_btnAssetManagment").Visible);
-						Assert.True(Field<Control>(form, "c_btnAdd").Visible);
-						Assert.True(Field<Control>(form, "c_btnAlarms").Visible);
+						Assert.False(TestSupport.Field<Control>(form, "c_btnWorkOrders").Visible);
+						Assert.False(TestSupport.Field<Control>(form, "c_btnAudit").Visible);
+						Assert.False(TestSupport.Field<Control>(form, "c_btnSynchronize").Visible);
+						Assert.True(TestSupport.Field<Control>(form, "c_btnAssetManagment").Visible);
+						Assert.True(TestSupport.Field<Control>(form, "c_btnAdd").Visible);
+						Assert.True(TestSupport.Field<Control>(form, "c_btnAlarms").Visible);
 						form.Close();
 					}
 				});

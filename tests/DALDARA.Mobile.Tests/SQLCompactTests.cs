@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using DALDARA.Mobile.Foundation;
 using DALDARA.Mobile.Model;
@@ -29,10 +27,7 @@ namespace DALDARA.Mobile.Tests
 		/// </summary>
 		private static Server StartAndSynchronize(out LogOnIdentity identity, out LogOnResult result)
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			int port = TestSupport.FreePort();
 			identity = new LogOnIdentity("127.0.0.1", port.ToString(), "admin", "admin", false);
 			Server server = Server.Start(port);
 			WebServiceAdapter online = new WebServiceAdapter();

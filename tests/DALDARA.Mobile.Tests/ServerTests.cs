@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using DALDARA.Mobile.Model;
 using DALDARA.Mobile.StandInServer;
@@ -19,10 +18,7 @@ namespace DALDARA.Mobile.Tests
 	{
 		private static Server Start(out LogOnIdentity identity)
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			int port = TestSupport.FreePort();
 			identity = new LogOnIdentity("127.0.0.1", port.ToString(), "admin", "admin", false);
 			return Server.Start(port);
 		}

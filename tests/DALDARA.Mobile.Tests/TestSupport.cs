@@ -1,0 +1,27 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+
+namespace DALDARA.Mobile.Tests
+{
+	/// <summary>
+	/// What several test classes need: a free loopback port for the stand-in server, and a form's
+	/// private control by its field name
+	/// </summary>
+	internal static class TestSupport
+	{
+		public static int FreePort()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			return port;
+		}
+
+		public static T Field<T>(object form, string name)
+		{
+			return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+		}
+	}
+}
