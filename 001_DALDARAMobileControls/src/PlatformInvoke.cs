@@ -164,9 +164,19 @@ namespace DALDARA.Mobile.Controls
 
 		private static int Invoke(IntPtr procedure, IntPtr hwnd, uint msg, uint wParam, int lParam)
 		{
-			Delegate windowProcedure = Marshal.GetDelegateForFunctionPointer(procedure, typeof(WindowProcedure));
+			Delegate windowProcedure;
+
+			// Looked up once per procedure, since every message of a hooked window comes through here.
+			if (!s_procedures.TryGetValue(procedure, out windowProcedure))
+			{
+				windowProcedure = Marshal.GetDelegateForFunctionPointer(procedure, typeof(WindowProcedure));
+				s_procedures.Add(procedure, windowProcedure);
+			}
+
 			return (int)windowProcedure.DynamicInvoke(hwnd, msg, wParam, lParam);
 		}
+
+		private static readonly Dictionary<IntPtr, Delegate> s_procedures = new Dictionary<IntPtr, Delegate>();
 
 		/// <summary>
 		/// Stands for the control's own window procedure

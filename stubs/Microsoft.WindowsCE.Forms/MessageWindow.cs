@@ -28,7 +28,7 @@ namespace Microsoft.WindowsCE.Forms
 		}
 	}
 
-	public class MessageWindow : IDisposable
+	public class MessageWindow
 	{
 		public MessageWindow()
 		{
@@ -38,7 +38,7 @@ namespace Microsoft.WindowsCE.Forms
 			{
 				s_windows[m_control.Handle] = this;
 			}
-			ShellBalloon.Register();
+			ShellBalloon.Register(m_control);
 		}
 
 		public IntPtr Hwnd
@@ -65,15 +65,6 @@ namespace Microsoft.WindowsCE.Forms
 			}
 			Message copy = m;
 			window.m_control.BeginInvoke(new MethodInvoker(delegate { window.WndProc(ref copy); }));
-		}
-
-		public void Dispose()
-		{
-			lock (s_windows)
-			{
-				s_windows.Remove(m_control.Handle);
-			}
-			m_control.Dispose();
 		}
 
 		private static readonly Dictionary<IntPtr, MessageWindow> s_windows = new Dictionary<IntPtr, MessageWindow>();

@@ -29,16 +29,15 @@ namespace Microsoft.WindowsCE.Forms
 		private static readonly Dictionary<int, ShellBalloon> s_balloons = new Dictionary<int, ShellBalloon>();
 
 		/// <summary>
-		/// Registers the shell with the device once, from the GUI thread
+		/// Registers the shell with the device once, with a control of the GUI thread
 		/// </summary>
-		internal static void Register()
+		internal static void Register(Control gui)
 		{
 			if (s_callback != null)
 			{
 				return;
 			}
-			s_gui = new Control();
-			s_gui.CreateControl();
+			s_gui = gui;
 			s_callback = OnShell;
 			try
 			{
