@@ -18,7 +18,8 @@ mono "$SERVER" "$PORT" "$@" <&0 &
 SERVER_PID=$!
 trap 'kill $SERVER_PID 2>/dev/null' EXIT
 if [ -z "$DISPLAY" ]; then
-	xvfb-run -a -s "-screen 0 640x480x24" mono "$APP"
+	# openbox marks the active window, so forms are activated (and take scans) as on a desktop.
+	xvfb-run -a -s "-screen 0 640x480x24" sh -c 'openbox >/dev/null 2>&1 & exec mono "$0"' "$APP"
 else
 	mono "$APP"
 fi

@@ -10,4 +10,5 @@ cd "$(dirname "$0")"
 # unloads its domain while one is running.
 export MONO_XMLSERIALIZER_THS=no
 dotnet build DALDARA.Mobile.slnx -nologo -v quiet
-xvfb-run -a dotnet test tests/DALDARA.Mobile.Tests --no-build -nologo
+# A window manager in the Xvfb session marks the active window, so forms are activated as on a desktop.
+xvfb-run -a sh -c 'openbox >/dev/null 2>&1 & exec dotnet test tests/DALDARA.Mobile.Tests --no-build -nologo'

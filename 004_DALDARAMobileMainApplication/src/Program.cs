@@ -22,6 +22,7 @@ namespace DALDARA.Mobile.MainApplication
 		{
 			MainDispatcher.Start();
 			Trace.Listeners.Add(new FileWriterTraceListener());
+			Trace.AutoFlush = true;
 			ServicePointManager.CertificatePolicy = CertificatePolicy.Instance;
 			s_dataErrorConnection = DataSource.OnDataError.Connect(HandleDataError);
 

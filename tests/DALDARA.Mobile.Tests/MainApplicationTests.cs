@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using DALDARA.Mobile.Controls;
+using DALDARA.Mobile.IDReader;
 using DALDARA.Mobile.MainApplication;
 using DALDARA.Mobile.MainApplication.Properties;
 using DALDARA.Mobile.Model;
@@ -104,6 +105,54 @@ namespace DALDARA.Mobile.Tests
 				});
 			}
 			File.Delete(data);
+		}
+
+		[Fact]
+		public void AScanOnTheActivatedMainWindowOpensTheMatchingEquipment()
+		{
+			int port;
+			using (Start(out port))
+			{
+				Gui.Invoke(delegate
+				{
+					string opened = null;
+					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+					timer.Tick += delegate
+					{
+						foreach (Form open in Application.OpenForms)
+						{
+							if (open is LogOnForm)
+							{
+								LogOn((LogOnForm)open, port, "admin");
+								return;
+							}
+							if (open is FloorEquipmentDetailsForm)
+							{
+								opened = open.Text;
+								open.Close();
+								return;
+							}
+						}
+					};
+					timer.Start();
+					using (MainForm form = new MainForm())
+					{
+						bool activated = false;
+						form.Activated += delegate { activated = true; };
+						form.Deactivate += delegate { activated = false; };
+						form.Show();
+						// the window manager activates the window once the log-on form has closed
+						for (DateTime end = DateTime.Now.AddSeconds(10); !activated && DateTime.Now < end; Thread.Sleep(10))
+						{
+							Application.DoEvents();
+						}
+						IDReadController.OnReadId.Fire("CRAC1");
+						timer.Stop();
+						form.Close();
+					}
+					Assert.Equal("Details: CRAC 1", opened);
+				});
+			}
 		}
 	}
 }
