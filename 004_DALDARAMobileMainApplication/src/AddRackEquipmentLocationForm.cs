@@ -237,6 +237,7 @@ namespace DALDARA.Mobile.MainApplication
 
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AddRackEquipmentLocationForm));
             this.c_mnuMain = new MainMenu();
             this.c_mnuLocation = new MenuItem();
             this.c_mnuOk = new MenuItem();
@@ -257,12 +258,12 @@ namespace DALDARA.Mobile.MainApplication
             // 
             // c_mnuLocation
             // 
-            this.c_mnuLocation.Text = "Location";
+            resources.ApplyResources(this.c_mnuLocation, "c_mnuLocation");
             this.c_mnuLocation.Click += new EventHandler(this.c_mnuLocation_Click);
             // 
             // c_mnuOk
             // 
-            this.c_mnuOk.Text = "OK";
+            resources.ApplyResources(this.c_mnuOk, "c_mnuOk");
             this.c_mnuOk.Click += new EventHandler(this.c_mnuOk_Click);
             // 
             // c_contextLocation
@@ -272,47 +273,41 @@ namespace DALDARA.Mobile.MainApplication
             // 
             // c_mnuRack
             // 
-            this.c_mnuRack.Text = "Rack...";
+            resources.ApplyResources(this.c_mnuRack, "c_mnuRack");
             this.c_mnuRack.Click += new EventHandler(this.c_mnuRack_Click);
             // 
             // c_mnuRoom
             // 
-            this.c_mnuRoom.Text = "Store room...";
+            resources.ApplyResources(this.c_mnuRoom, "c_mnuRoom");
             this.c_mnuRoom.Click += new EventHandler(this.c_mnuRoom_Click);
             // 
             // c_lblLocation
             // 
-            this.c_lblLocation.Location = new System.Drawing.Point(3, 30);
+            resources.ApplyResources(this.c_lblLocation, "c_lblLocation");
             this.c_lblLocation.Name = "c_lblLocation";
-            this.c_lblLocation.Size = new System.Drawing.Size(234, 16);
-            this.c_lblLocation.Text = "Location:";
             // 
             // c_txtLocation
             // 
-            this.c_txtLocation.Location = new System.Drawing.Point(3, 48);
+            resources.ApplyResources(this.c_txtLocation, "c_txtLocation");
             this.c_txtLocation.Name = "c_txtLocation";
             this.c_txtLocation.ReadOnly = true;
-            this.c_txtLocation.Size = new System.Drawing.Size(234, 21);
             this.c_txtLocation.TabStop = false;
             // 
             // c_setupRack
             // 
-            this.c_setupRack.Location = new System.Drawing.Point(3, 75);
+            resources.ApplyResources(this.c_setupRack, "c_setupRack");
             this.c_setupRack.Name = "c_setupRack";
-            this.c_setupRack.Size = new System.Drawing.Size(168, 100);
             // 
             // c_setupContainer
             // 
-            this.c_setupContainer.Location = new System.Drawing.Point(3, 75);
+            resources.ApplyResources(this.c_setupContainer, "c_setupContainer");
             this.c_setupContainer.Name = "c_setupContainer";
-            this.c_setupContainer.Size = new System.Drawing.Size(168, 150);
             // 
             // c_rackControl
             // 
             this.c_rackControl.ActivateItems = false;
-            this.c_rackControl.Location = new System.Drawing.Point(177, 75);
+            resources.ApplyResources(this.c_rackControl, "c_rackControl");
             this.c_rackControl.Name = "c_rackControl";
-            this.c_rackControl.Size = new System.Drawing.Size(60, 187);
             this.c_rackControl.TabStop = false;
             // 
             // AddRackEquipmentLocationForm
@@ -320,7 +315,7 @@ namespace DALDARA.Mobile.MainApplication
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.BackColor = System.Drawing.Color.Gainsboro;
-            this.ClientSize = new System.Drawing.Size(240, 268);
+            resources.ApplyResources(this, "$this");
             this.Controls.Add(this.c_lblLocation);
             this.Controls.Add(this.c_txtLocation);
             this.Controls.Add(this.c_setupRack);

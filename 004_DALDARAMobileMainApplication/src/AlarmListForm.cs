@@ -179,6 +179,7 @@ namespace DALDARA.Mobile.MainApplication
 
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AlarmListForm));
             this.c_mnuMain = new MainMenu();
             this.c_mnuMenu = new MenuItem();
             this.c_scrollAlarms = new VerticalScrollBar();
@@ -196,25 +197,23 @@ namespace DALDARA.Mobile.MainApplication
             // 
             // c_mnuMenu
             // 
-            this.c_mnuMenu.Text = "Menu";
+            resources.ApplyResources(this.c_mnuMenu, "c_mnuMenu");
             this.c_mnuMenu.Click += new EventHandler(this.c_mnuMenu_Click);
             // 
             // c_scrollAlarms
             // 
-            this.c_scrollAlarms.Location = new System.Drawing.Point(221, 30);
+            resources.ApplyResources(this.c_scrollAlarms, "c_scrollAlarms");
             this.c_scrollAlarms.Name = "c_scrollAlarms";
-            this.c_scrollAlarms.Size = new System.Drawing.Size(16, 232);
             this.c_scrollAlarms.TabStop = false;
             this.c_scrollAlarms.Value = 0;
             // 
             // c_listAlarms
             // 
+            resources.ApplyResources(this.c_listAlarms, "c_listAlarms");
             this.c_listAlarms.CheckBoxes = false;
             this.c_listAlarms.ContextMenu = this.c_contextAlarmList;
-            this.c_listAlarms.Location = new System.Drawing.Point(3, 30);
             this.c_listAlarms.Name = "c_listAlarms";
             this.c_listAlarms.SelectedIndex = -1;
-            this.c_listAlarms.Size = new System.Drawing.Size(218, 232);
             this.c_listAlarms.TabStop = false;
             this.c_listAlarms.TransparentImageColor = System.Drawing.Color.White;
             this.c_listAlarms.VerticalScrollBar = this.c_scrollAlarms;
@@ -228,7 +227,7 @@ namespace DALDARA.Mobile.MainApplication
             // 
             // c_mnuOpen
             // 
-            this.c_mnuOpen.Text = "Open";
+            resources.ApplyResources(this.c_mnuOpen, "c_mnuOpen");
             this.c_mnuOpen.Click += new EventHandler(this.c_listAlarms_ItemActivate);
             // 
             // c_contextForm
@@ -239,12 +238,12 @@ namespace DALDARA.Mobile.MainApplication
             // 
             // c_mnuRefresh
             // 
-            this.c_mnuRefresh.Text = "Refresh";
+            resources.ApplyResources(this.c_mnuRefresh, "c_mnuRefresh");
             this.c_mnuRefresh.Click += new EventHandler(this.c_mnuRefresh_Click);
             // 
             // c_mnuNotification
             // 
-            this.c_mnuNotification.Text = "Alarm notification";
+            resources.ApplyResources(this.c_mnuNotification, "c_mnuNotification");
             this.c_mnuNotification.Click += new EventHandler(this.c_mnuNotification_Click);
             // 
             // AlarmListForm
@@ -252,12 +251,11 @@ namespace DALDARA.Mobile.MainApplication
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.BackColor = System.Drawing.Color.Gainsboro;
-            this.ClientSize = new System.Drawing.Size(240, 268);
+            resources.ApplyResources(this, "$this");
             this.Controls.Add(this.c_scrollAlarms);
             this.Controls.Add(this.c_listAlarms);
             this.Menu = this.c_mnuMain;
             this.Name = "AlarmListForm";
-            this.Text = "Alarms";
             this.Controls.SetChildIndex(this.c_listAlarms, 0);
             this.Controls.SetChildIndex(this.c_scrollAlarms, 0);
             this.ResumeLayout(false);

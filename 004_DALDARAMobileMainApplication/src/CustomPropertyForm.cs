@@ -93,6 +93,7 @@ namespace DALDARA.Mobile.MainApplication
 
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CustomPropertyForm));
             this.c_mnuMain = new MainMenu();
             this.c_mnuLeftBlank = new MenuItem();
             this.c_mnuOk = new MenuItem();
@@ -109,47 +110,39 @@ namespace DALDARA.Mobile.MainApplication
             // 
             // c_mnuLeftBlank
             // 
-            this.c_mnuLeftBlank.Text = "";
+            resources.ApplyResources(this.c_mnuLeftBlank, "c_mnuLeftBlank");
             // 
             // c_mnuOk
             // 
-            this.c_mnuOk.Text = "OK";
+            resources.ApplyResources(this.c_mnuOk, "c_mnuOk");
             this.c_mnuOk.Click += new EventHandler(this.c_mnuOk_Click);
             // 
             // c_lblName
             // 
-            this.c_lblName.Location = new System.Drawing.Point(3, 30);
+            resources.ApplyResources(this.c_lblName, "c_lblName");
             this.c_lblName.Name = "c_lblName";
-            this.c_lblName.Size = new System.Drawing.Size(234, 16);
-            this.c_lblName.Text = "Name:";
             // 
             // c_txtName
             // 
-            this.c_txtName.Location = new System.Drawing.Point(3, 49);
+            resources.ApplyResources(this.c_txtName, "c_txtName");
             this.c_txtName.Name = "c_txtName";
-            this.c_txtName.Size = new System.Drawing.Size(234, 21);
-            this.c_txtName.TabIndex = 1;
             // 
             // c_lblValue
             // 
-            this.c_lblValue.Location = new System.Drawing.Point(3, 73);
+            resources.ApplyResources(this.c_lblValue, "c_lblValue");
             this.c_lblValue.Name = "c_lblValue";
-            this.c_lblValue.Size = new System.Drawing.Size(234, 16);
-            this.c_lblValue.Text = "Value:";
             // 
             // c_txtValue
             // 
-            this.c_txtValue.Location = new System.Drawing.Point(3, 92);
+            resources.ApplyResources(this.c_txtValue, "c_txtValue");
             this.c_txtValue.Name = "c_txtValue";
-            this.c_txtValue.Size = new System.Drawing.Size(234, 21);
-            this.c_txtValue.TabIndex = 3;
             // 
             // CustomPropertyForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.BackColor = System.Drawing.Color.Gainsboro;
-            this.ClientSize = new System.Drawing.Size(240, 268);
+            resources.ApplyResources(this, "$this");
             this.Controls.Add(this.c_txtName);
             this.Controls.Add(this.c_txtValue);
             this.Controls.Add(this.c_lblValue);

@@ -380,6 +380,7 @@ namespace DALDARA.Mobile.MainApplication
 
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RackViewForm));
             this.c_mnuMain = new MainMenu();
             this.c_mnuMenu = new MenuItem();
             this.c_rackControl = new RackControl();
@@ -404,34 +405,31 @@ namespace DALDARA.Mobile.MainApplication
             // 
             // c_mnuMenu
             // 
-            this.c_mnuMenu.Text = "Menu";
+            resources.ApplyResources(this.c_mnuMenu, "c_mnuMenu");
             this.c_mnuMenu.Click += new EventHandler(this.c_mnuMenu_Click);
             // 
             // c_rackControl
             // 
             this.c_rackControl.ActivateItems = false;
             this.c_rackControl.HighlightItem = null;
-            this.c_rackControl.Location = new Point(3, 30);
+            resources.ApplyResources(this.c_rackControl, "c_rackControl");
             this.c_rackControl.Name = "c_rackControl";
-            this.c_rackControl.Size = new Size(60, 232);
             this.c_rackControl.TabStop = false;
             // 
             // c_scrollEquipment
             // 
-            this.c_scrollEquipment.Location = new Point(221, 30);
+            resources.ApplyResources(this.c_scrollEquipment, "c_scrollEquipment");
             this.c_scrollEquipment.Name = "c_scrollEquipment";
-            this.c_scrollEquipment.Size = new Size(16, 232);
             this.c_scrollEquipment.TabStop = false;
             this.c_scrollEquipment.Value = 0;
             // 
             // c_listEquipment
             // 
+            resources.ApplyResources(this.c_listEquipment, "c_listEquipment");
             this.c_listEquipment.CheckBoxes = false;
             this.c_listEquipment.ContextMenu = this.c_contextEquipmentList;
-            this.c_listEquipment.Location = new Point(66, 30);
             this.c_listEquipment.Name = "c_listEquipment";
             this.c_listEquipment.SelectedIndex = -1;
-            this.c_listEquipment.Size = new Size(155, 232);
             this.c_listEquipment.TabStop = false;
             this.c_listEquipment.TransparentImageColor = Color.White;
             this.c_listEquipment.VerticalScrollBar = this.c_scrollEquipment;
@@ -451,31 +449,31 @@ namespace DALDARA.Mobile.MainApplication
             // 
             // c_mnuOpen
             // 
-            this.c_mnuOpen.Text = "Open";
+            resources.ApplyResources(this.c_mnuOpen, "c_mnuOpen");
             this.c_mnuOpen.Click += new EventHandler(this.c_listEquipment_ItemActivate);
             // 
             // c_mnuSeperator1
             // 
-            this.c_mnuSeperator1.Text = "-";
+            resources.ApplyResources(this.c_mnuSeperator1, "c_mnuSeperator1");
             // 
             // c_mnuExecuteChange
             // 
-            this.c_mnuExecuteChange.Text = "Execute change";
+            resources.ApplyResources(this.c_mnuExecuteChange, "c_mnuExecuteChange");
             this.c_mnuExecuteChange.Click += new EventHandler(this.c_mnuExecuteChange_Click);
             // 
             // c_mnuCancelChange
             // 
-            this.c_mnuCancelChange.Text = "Cancel change";
+            resources.ApplyResources(this.c_mnuCancelChange, "c_mnuCancelChange");
             this.c_mnuCancelChange.Click += new EventHandler(this.c_mnuCancelChange_Click);
             // 
             // c_mnuMove
             // 
-            this.c_mnuMove.Text = "Move...";
+            resources.ApplyResources(this.c_mnuMove, "c_mnuMove");
             this.c_mnuMove.Click += new EventHandler(this.c_mnuMove_Click);
             // 
             // c_mnuDelete
             // 
-            this.c_mnuDelete.Text = "Delete";
+            resources.ApplyResources(this.c_mnuDelete, "c_mnuDelete");
             this.c_mnuDelete.Click += new EventHandler(this.c_mnuDelete_Click);
             // 
             // c_contextForm
@@ -488,17 +486,17 @@ namespace DALDARA.Mobile.MainApplication
             // 
             // c_mnuDetails
             // 
-            this.c_mnuDetails.Text = "Details";
+            resources.ApplyResources(this.c_mnuDetails, "c_mnuDetails");
             this.c_mnuDetails.Click += new EventHandler(this.c_mnuDetails_Click);
             // 
             // c_mnuAdd
             // 
-            this.c_mnuAdd.Text = "Add...";
+            resources.ApplyResources(this.c_mnuAdd, "c_mnuAdd");
             this.c_mnuAdd.Click += new EventHandler(this.c_mnuAdd_Click);
             // 
             // c_mnuAudit
             // 
-            this.c_mnuAudit.Text = "Audit...";
+            resources.ApplyResources(this.c_mnuAudit, "c_mnuAudit");
             this.c_mnuAudit.Click += new EventHandler(this.c_mnuAudit_Click);
             // 
             // RackViewForm
@@ -506,7 +504,7 @@ namespace DALDARA.Mobile.MainApplication
             this.AutoScaleDimensions = new SizeF(96F, 96F);
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.BackColor = Color.Gainsboro;
-            this.ClientSize = new Size(240, 268);
+            resources.ApplyResources(this, "$this");
             this.Controls.Add(this.c_scrollEquipment);
             this.Controls.Add(this.c_listEquipment);
             this.Controls.Add(this.c_rackControl);
