@@ -76,7 +76,8 @@ namespace DALDARA.Mobile.MainApplication
             c_txtLocation.Text = (m_room == null) ? "" : (floorEquipment == null) ? m_room.DisplayName : m_room.DisplayName + " / " + floorEquipment.DisplayName;
             c_setupRack.Visible = !m_isBlade && floorEquipment != null;
             c_setupContainer.Visible = m_isBlade && floorEquipment != null;
-            c_rackControl.Visible = floorEquipment != null;
+            // The rack picture is never hidden: RackControl makes its window in its constructor, and under Mono
+            // one that is hidden when the form opens keeps that window outside the form.
 
             using (new WaitCursor())
             {
