@@ -165,11 +165,6 @@ namespace System.Data.SqlServerCe
 			get { return m_parameters[index]; }
 		}
 
-		public int Count
-		{
-			get { return m_parameters.Count; }
-		}
-
 		internal SqlCeParameter Find(string name)
 		{
 			return m_parameters.Find(p => string.Equals(p.ParameterName, name, StringComparison.OrdinalIgnoreCase));

@@ -64,17 +64,6 @@ namespace System.Data.SqlServerCe
 			m_connectionString = connectionString;
 		}
 
-		public string ConnectionString
-		{
-			get { return m_connectionString; }
-			set { m_connectionString = value; }
-		}
-
-		public ConnectionState State
-		{
-			get { return m_connection != null ? m_connection.State : ConnectionState.Closed; }
-		}
-
 		internal SqliteConnection Sqlite
 		{
 			get

@@ -10,11 +10,7 @@ namespace System.Data.SqlServerCe
 	[Flags]
 	public enum ResultSetOptions
 	{
-		None = 0,
-		Updatable = 2,
-		Scrollable = 4,
-		Sensitive = 8,
-		Insensitive = 16
+		Updatable = 2
 	}
 
 	/// <summary>
@@ -146,16 +142,6 @@ namespace System.Data.SqlServerCe
 			m_reader = reader;
 		}
 
-		public int FieldCount
-		{
-			get { return m_reader.FieldCount; }
-		}
-
-		public object this[int ordinal]
-		{
-			get { return GetValue(ordinal); }
-		}
-
 		public bool Read()
 		{
 			return SqlCeCommand.Run(() => m_reader.Read());
@@ -187,11 +173,6 @@ namespace System.Data.SqlServerCe
 		public byte GetByte(int ordinal)
 		{
 			return Convert.ToByte(GetValue(ordinal));
-		}
-
-		public short GetInt16(int ordinal)
-		{
-			return Convert.ToInt16(GetValue(ordinal));
 		}
 
 		public int GetInt32(int ordinal)
