@@ -128,7 +128,7 @@ namespace DALDARA.Mobile.StandInServer
 				return Enc(new[] { "G", e.Parent.Name == "category" ? CategoryPath(e.Parent) : "", A(e, "name") });
 			}
 			string properties = Enc(e.Elements("property").SelectMany(p => new[] { A(p, "name"), A(p, "value") }));
-			string[] head = { "I", A(e, "power"), A(e, "code"), A(e, "itemId"), A(e, "id"), A(e, "model"), A(e, "partNumber"), A(e, "manufacturer") };
+			string[] head = { "I", A(e, "power"), A(e, "code"), A(e, "itemId"), A(e, "id"), A(e, "manufacturer"), A(e, "model"), A(e, "partNumber") };
 			switch (ItemKind(A(e, "code")))
 			{
 				case "BL":
@@ -505,8 +505,8 @@ namespace DALDARA.Mobile.StandInServer
 		}
 
 		/// <summary>
-		/// Carries out the pending change of the equipment; a move's destination copy takes the
-		/// identifier of the original, and that pair is returned as "old;new".
+		/// Carries out the pending change of the equipment; a move puts the original in its destination
+		/// copy's place, and that pair of identifiers is returned as "old;new".
 		/// </summary>
 		private string[] Execute(XElement item)
 		{
@@ -528,12 +528,16 @@ namespace DALDARA.Mobile.StandInServer
 					Remove(source, false);
 					XElement parent = destination.Parent;
 					Remove(destination, false);
-					Set(destination, "id", A(source, "id"));
-					Set(destination, "stage", "E");
-					Set(destination, "linked", "");
-					Set(destination, "linkedLocation", "");
-					parent.Add(destination);
-					Added(parent, Encode(destination));
+					// the moved equipment keeps what it had; the placeholder only gives the place
+					foreach (string place in new[] { "mount", "bottomU", "bay", "slot" }.Where(n => destination.Attribute(n) != null))
+					{
+						Set(source, place, A(destination, place));
+					}
+					Set(source, "stage", "E");
+					Set(source, "linked", "");
+					Set(source, "linkedLocation", "");
+					parent.Add(source);
+					Added(parent, Encode(source));
 					return new[] { pair };
 				default:
 					throw new InvalidOperationException("no planned change for " + A(item, "label"));
@@ -635,7 +639,8 @@ namespace DALDARA.Mobile.StandInServer
 				{
 					Set(resolved, "alarmState", "1");
 					Set(resolved, "resolvedTime", now.ToString(CultureInfo.InvariantCulture));
-					Publish(new UpdateEvent { valueObject = AlarmVO(resolved) });
+					// a resolved alarm leaves the active ones: the client applies its final state, then drops it
+					Publish(new DeleteEvent { valueObject = AlarmVO(resolved) });
 					return "resolved " + words[1];
 				}
 				return "commands: alarm <equipment name or barcode> <text> | resolve <alarm id> | quit";

@@ -95,6 +95,13 @@ namespace DALDARA.Mobile.Tests
 					adapter.GetRackEquipmentContainerItem(storeRoom, stored);
 					Assert.Equal("Spare Blade", stored.Single().Label);
 					Assert.Equal("Rack A01", adapter.GetParentFloorEquipment(server).Label);
+
+					// a catalog item reads back with its fields in their places; an executed move keeps the barcode
+					List<CatalogItem> found = new List<CatalogItem>();
+					adapter.GetFilteredCatalogItems("DL380", found);
+					Assert.Equal("ProLiant DL380 DL380-G9 HP", found.Select(c => c.ModelName + " " + c.PartNumber + " " + c.Manufacturer).Single());
+					adapter.ExecuteChange(items.Single(i => i.Label == "DB Server"));
+					Assert.Equal("Rack A02", adapter.GetParentFloorEquipment(adapter.GetRackEquipmentByBarcode("DB1")).Label);
 				}
 				finally
 				{
@@ -107,7 +114,7 @@ namespace DALDARA.Mobile.Tests
 		public void UpdatedLabelIsReadBackAndReachesTheModelAsAnEvent()
 		{
 			LogOnIdentity identity;
-			using (Start(out identity))
+			using (Server server = Start(out identity))
 			{
 				RackEquipment cached = null;
 				Gui.Invoke(delegate { Assert.True(ModelFacade.LogOn(identity, new WebServiceAdapter()).Success); });
@@ -123,6 +130,9 @@ namespace DALDARA.Mobile.Tests
 
 					Assert.Equal("Core switch", ModelFacade.DataSourceAdapter.GetRackEquipment(cached.Identifier).Label);
 					WaitFor(() => cached.Label == "Core switch");
+					// a resolved alarm leaves the list
+					server.Command("resolve A-1");
+					WaitFor(() => ModelFacade.AlarmMonitor.AlarmCount == 0);
 				}
 				finally
 				{
