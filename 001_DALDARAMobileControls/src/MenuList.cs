@@ -276,7 +276,7 @@ namespace DALDARA.Mobile.Controls {
             int startIndex = (m_verticalScrollBar != null) ? m_verticalScrollBar.Value : 0;
             int endIndex = startIndex;
 
-            while (tempHeight < Height) {
+            while (tempHeight < Height && (m_verticalScrollBar != null || endIndex < m_items.Count)) {
                 tempHeight += (m_verticalScrollBar == null && m_items[endIndex].Text == SEPERATOR_STRING) ? ITEM_HEIGHT / 2 : ITEM_HEIGHT;
                 ++endIndex;
             }

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using DALDARA.Mobile.Foundation;
+using DALDARA.Mobile.MainApplication;
 using DALDARA.Mobile.Model;
 using DALDARA.Mobile.SQLCompact;
 using DALDARA.Mobile.StandInServer;
@@ -143,20 +146,34 @@ namespace DALDARA.Mobile.Tests
 				local.UpdateRackEquipment(webServer, "Web Server 1b", "WS1B", webServer.PowerRedundancy, webServer.UHeight);
 				local.UpdateRackEquipment(appServer, "App Server 2b", "AS2B", appServer.PowerRedundancy, appServer.UHeight);
 				Assert.Equal("Web Server 1b", local.GetRackEquipment(webServer.Identifier).Label);
+				List<DALDARA.Mobile.Model.WorkOrder> workOrders = new List<DALDARA.Mobile.Model.WorkOrder>();
+				local.GetFilteredWorkOrders(new WorkOrderFilter(), workOrders);
+				List<DALDARA.Mobile.Model.WorkOrderTask> tasks = new List<DALDARA.Mobile.Model.WorkOrderTask>();
+				local.GetWorkOrderTasks(workOrders.Single(w => w.OrderNumber == 1002), tasks);
+				local.UpdateWorkOrderTask(tasks.Single(t => t.TaskType == WorkOrderTaskType.ConnectCableTask), WorkOrderTaskStatus.Completed);
 				LogOff(local);
 				string[] log = File.ReadAllLines(SQLCompactFiles.ChangeLogFile);
-				Assert.Equal(2, log.Length);
+				Assert.Equal(3, log.Length);
 				Assert.StartsWith("<UpdateRackEquipment>", log[0]);
 
 				WebServiceAdapter online = new WebServiceAdapter();
 				online.LogOn(identity);
 				online.DeleteRackEquipment(online.GetRackEquipmentByBarcode("AS2"));
+				online.DeleteRackEquipment(online.GetRackEquipmentByBarcode("SW1"));
 				List<SyncIssueInfo> issues = Synchronize(identity, result, true);
 
 				Assert.Equal("Web Server 1b", online.GetRackEquipmentByBarcode("WS1B").Label);
 				online.LogOff();
-				Assert.Equal(SyncIssueType.SendUpdateEquipment, Assert.Single(issues).IssueType);
+				Assert.Equal(new[] { SyncIssueType.SendUpdateEquipment, SyncIssueType.SendUpdateWorkOrderTask }, issues.Select(i => i.IssueType).ToArray());
 				Assert.False(File.Exists(SQLCompactFiles.ChangeLogFile));
+				// the issue list names each rejected change
+				Gui.Invoke(delegate
+				{
+					using (SynchronizeIssueForm form = new SynchronizeIssueForm(new Collection<SyncIssueInfo>(issues)))
+					{
+						Assert.Matches("App Server 2b \\(AS2B\\)(.|\\n)*update task", TestSupport.Field<Control>(form, "c_txtIssues").Text);
+					}
+				});
 			}
 		}
 
