@@ -29,6 +29,8 @@ namespace DALDARA.Mobile.MainApplication
 			IDReadController.SymbolInternalReader.Start();
 			Application.Run(new MainForm());
 			IDReadController.StopAllReaders();
+			// the log is closed before exit, so that a finalizer's trace opens it again instead of writing to a finalized file
+			Trace.Close();
 		}
 
 		/// <summary>
