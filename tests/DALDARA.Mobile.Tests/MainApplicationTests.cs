@@ -27,7 +27,7 @@ namespace DALDARA.Mobile.Tests
 		/// <summary>
 		/// Fills in the log-on form and presses its OK soft key.
 		/// </summary>
-		private static void LogOn(LogOnForm form, int port, string password)
+		internal static void LogOn(LogOnForm form, int port, string password)
 		{
 			TestSupport.Field<CheckButton>(form, "c_chkSsl").Checked = false;
 			TestSupport.Field<TextBox>(form, "c_txtServer").Text = "127.0.0.1";
