@@ -78,5 +78,151 @@ namespace DALDARA.Mobile.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void FloorEquipmentEditStoresANewNameAndBarcodeAndRefusesABarcodeInUse()
+		{
+			Dialogs.LoggedOn(delegate
+			{
+				FloorEquipment crac = ModelFacade.GetFloorEquipmentByBarcode("CRAC1");
+				using (FloorEquipmentEditForm form = new FloorEquipmentEditForm(crac))
+				{
+					TestSupport.Field<TextBox>(form, "c_txtName").Text = "CRAC 2";
+					TestSupport.Field<TextBox>(form, "c_txtBarcode").Text = "RA02";
+					Assert.Equal(new[] { string.Format(Resources.StrBarcodeExistsFormat, "RA02") }, Dialogs.Answer(() => Click(form, "c_mnuOk")));
+					Assert.Equal(DialogResult.None, form.DialogResult);
+					TestSupport.Field<TextBox>(form, "c_txtBarcode").Text = "CRAC2";
+					Click(form, "c_mnuOk");
+					Assert.Equal(DialogResult.OK, form.DialogResult);
+				}
+				FloorEquipment stored = ModelFacade.DataSourceAdapter.GetFloorEquipment(crac.Identifier);
+				Assert.Equal("CRAC 2 CRAC2", stored.Label + " " + stored.Barcode);
+			});
+		}
+
+		[Fact]
+		public void BladeEnclosureViewShowsTheBladesInTheirBaysAndBladeEditStoresANewName()
+		{
+			Dialogs.LoggedOn(delegate
+			{
+				RackEquipment enclosure = ModelFacade.GetRackEquipmentByBarcode("BE1");
+				using (RackEquipmentContainerView form = new RackEquipmentContainerView(enclosure, enclosure.GetParentFloorEquipment(), enclosure.GetParentRoom()))
+				{
+					Assert.Equal(new[] { "Blade 1|1", "Blade 2|2" }, Lines(form, "c_listEquipment"));
+					RackEquipmentContainerControl bays = TestSupport.Field<RackEquipmentContainerControl>(form, "c_rackEquipmentContainerControl");
+					Assert.Equal(16, bays.Positions);
+					Assert.Equal(new[] { "1 " + (int)BladeHeight.Full, "2 " + (int)BladeHeight.Half },
+						bays.Items.Select(i => i.RackEquipmentContainerItemPosition + " " + i.RackEquipmentContainerItemHeight));
+				}
+				RackEquipmentContainerItem blade = ModelFacade.GetBladeByBarcode("BL2");
+				using (RackEquipmentEditForm form = new RackEquipmentEditForm(blade))
+				{
+					TestSupport.Field<TextBox>(form, "c_txtName").Text = "Blade 2b";
+					Click(form, "c_mnuOk");
+				}
+				Assert.Equal("Blade 2b", ModelFacade.DataSourceAdapter.GetRackEquipmentContainerItem(blade.Identifier).Label);
+			});
+		}
+
+		[Fact]
+		public void AuditListsTheRacksItemsButAPendingAddAndMarksOneVerified()
+		{
+			Dialogs.LoggedOn(delegate
+			{
+				using (AuditRackForm form = new AuditRackForm(ModelFacade.GetFloorEquipmentByBarcode("RA01")))
+				{
+					Assert.Equal(new[] { "Switch 1|U40 Front", "DB Server|U30 Front", "Enclosure 1|U20 Front", "App Server 2|U14 Front", "Web Server 1|U10 Front", "PDU A01-1|Rear" }, Lines(form, "c_listEquipment"));
+					TestSupport.Field<SelectionList>(form, "c_listEquipment").SelectedIndex = 4;
+					Click(form, "c_mnuVerified");
+					Assert.Equal("WS1: " + Resources.StrVerified, TestSupport.Field<TextBoxEx>(form, "c_txtStatus").Text);
+				}
+			});
+		}
+
+		[Fact]
+		public void PowerConsumerStoresANewPhaseAndRedundancyAndTheDistributorListsItsConsumers()
+		{
+			Dialogs.LoggedOn(delegate
+			{
+				FloorEquipment rack = ModelFacade.GetFloorEquipmentByBarcode("RA01");
+				RackEquipment server = ModelFacade.GetRackEquipmentByBarcode("WS1");
+				using (PowerConsumerForm form = new PowerConsumerForm(server, rack))
+				{
+					Assert.Equal(new[] { "PDU A01-1|" + string.Format(Resources.StrPhaseFormat, "L1") }, Lines(form, "c_listPower"));
+					TestSupport.Field<SelectionList>(form, "c_listPower").SelectedIndex = 0;
+					Click(form, "c_mnuL2");
+					TestSupport.Field<BoxMenu>(form, "c_boxPowerRedundancy").SelectedIndex = 1;
+					Click(form, "c_mnuOk");
+				}
+				Assert.Equal(PowerRedundancy.NPlusOne, ModelFacade.DataSourceAdapter.GetRackEquipment(server.Identifier).PowerRedundancy);
+				List<PowerCable> cables = new List<PowerCable>();
+				ModelFacade.DataSourceAdapter.GetPowerCables(server, cables);
+				Assert.Equal(PowerPhase.L2, cables.Single().PowerPhase);
+				using (PowerDistributorForm form = new PowerDistributorForm(ModelFacade.GetRackEquipmentByBarcode("PDU1"), rack))
+				{
+					Assert.Equal(new[] { "Switch 1|Not connected", "DB Server|Not connected", "Enclosure 1|Phase L2", "App Server 2|Phase L3", "Web Server 1|Phase L2", "Storage 1|Not connected" },
+						Lines(form, "c_listPower"));
+				}
+			});
+		}
+
+		[Fact]
+		public void TagsAreAssignedFromTheCatalogButNotTwiceAndUnassigned()
+		{
+			Dialogs.LoggedOn(delegate
+			{
+				RackEquipment server = ModelFacade.GetRackEquipmentByBarcode("WS1");
+				TagItem service = ModelFacade.TagCatalog.GetTagItems(null).Single(t => t.Name == "Service");
+				using (TagListCatalogForm form = new TagListCatalogForm(service, server))
+				{
+					Assert.Equal(new[] { "Test|Test systems" }, Lines(form, "c_listTagItems"));
+					TestSupport.Field<SelectionList>(form, "c_listTagItems").SelectedIndex = 0;
+					Click(form, "c_mnuAssign");
+				}
+				using (TagListEquipmentForm form = new TagListEquipmentForm(server))
+				{
+					// The list shows the assigned tag once the server's event has come; Production stays first.
+					Assert.Equal("Production|Production systems", Lines(form, "c_listTags")[0]);
+					TestSupport.Field<SelectionList>(form, "c_listTags").SelectedIndex = 0;
+					Assert.Equal(new[] { string.Format(Resources.StrRemoveTagFormat, "Production") },
+						Dialogs.Answer(() => Click(form, "c_mnuUnassign"), box => box.DialogResult = DialogResult.Yes));
+				}
+				List<TagItem> tags = new List<TagItem>();
+				ModelFacade.DataSourceAdapter.GetTagsForEquipment(server, tags);
+				Assert.Equal(new[] { "Test" }, tags.Select(t => t.Name));
+			});
+		}
+
+		[Fact]
+		public void DeviceDetailsShowTheDeviceAndItsLinkNamesItsAddress()
+		{
+			Dialogs.LoggedOn(delegate
+			{
+				using (DeviceDetailsForm form = new DeviceDetailsForm(ModelFacade.GetRackEquipmentByBarcode("WS1").GetDevice()))
+				{
+					Assert.Equal(new[] { "Web Server 1", "Server Room A, Rack A01", "ProLiant DL380", "ws1.example.local", "10.0.0.11", "CZ1234567" },
+						new[] { "c_txtLabel", "c_txtLocation", "c_txtModel", "c_txtHostname", "c_txtIpAddress", "c_txtSerialNumber" }.Select(name => TestSupport.Field<TextBox>(form, name).Text));
+					Assert.Contains("ip=10.0.0.11", Dialogs.Opened(() => Click(form, "c_mnuLanchToDevice")));
+				}
+			});
+		}
+
+		[Fact]
+		public void AlarmDetailsShowTheAlarmAndOpenItsEquipment()
+		{
+			Dialogs.LoggedOn(delegate
+			{
+				ModelFacade.AlarmMonitor.RefreshAllActiveAlarms();
+				Alarm alarm = ModelFacade.AlarmMonitor.GetAlarms(null).Single();
+				using (AlarmDetailsForm form = new AlarmDetailsForm(alarm))
+				{
+					Assert.Equal(new[] { Resources.StrCritical, "temp-1", "Temperature high", "Check the cooling", Resources.StrNotResolved },
+						new[] { "c_txtSeverity", "c_txtSensor", "c_txtDescription", "c_txtRecommendedAction", "c_txtResolved" }.Select(name => TestSupport.Field<Control>(form, name).Text));
+					string opened = null;
+					Assert.Equal(new[] { "RackEquipmentDetailsForm" }, Dialogs.Answer(() => Click(form, "c_mnuEquipment"), details => opened = details.Text));
+					Assert.Contains("Web Server 1", opened);
+				}
+			});
+		}
 	}
 }
