@@ -64,6 +64,8 @@ namespace DALDARA.Mobile.StandInServer
 
 		public void Dispose()
 		{
+			// Stop ends IsListening, so the accept loop ends instead of retrying on a closed listener
+			m_listener.Stop();
 			m_listener.Close();
 		}
 

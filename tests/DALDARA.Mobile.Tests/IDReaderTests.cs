@@ -82,14 +82,14 @@ namespace DALDARA.Mobile.Tests
 				{
 					byte[] command = ReadFrame(fromApp);
 					// Reader.Execute notes its command only after sending it, so a device answers with a delay.
-					Thread.Sleep(50);
+					Thread.Sleep(300);
 					// A scan and the reply to another command come first; neither is the reply.
 					byte[] scan = Encoding.ASCII.GetBytes("SCAN\r\n");
 					device.Write(scan, 0, scan.Length);
 					new CYNENIAPacket(0x01, 0x10, 0x00, new byte[0]).WriteToAndSend(device);
 					new CYNENIAPacket(0x01, 0x01, 0x00, new byte[] { 0x05, 0x02, 0x01, 0x03, 0x00, 0x01 }).WriteToAndSend(device);
 					ReadFrame(fromApp);
-					Thread.Sleep(50);
+					Thread.Sleep(300);
 					new CYNENIAPacket(0x01, 0xB0, 0xFF, new byte[] { 0x03 }).WriteToAndSend(device);
 					return command;
 				});
