@@ -19,7 +19,7 @@ namespace DALDARA.Mobile.Tests
 	{
 		private static string[] Lines(Form form, string list)
 		{
-			return TestSupport.Field<SelectionList>(form, list).Items.Select(i => i.Header + "|" + i.Footer).ToArray();
+			return TestSupport.Lines(TestSupport.Field<SelectionList>(form, list));
 		}
 
 		private static void Click(Form form, string menuItem)

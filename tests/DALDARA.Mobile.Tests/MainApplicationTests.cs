@@ -116,38 +116,21 @@ namespace DALDARA.Mobile.Tests
 				Gui.Invoke(delegate
 				{
 					string opened = null;
-					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-					timer.Tick += delegate
-					{
-						foreach (Form open in Application.OpenForms)
-						{
-							if (open is LogOnForm)
-							{
-								LogOn((LogOnForm)open, port, "admin");
-								return;
-							}
-							if (open is FloorEquipmentDetailsForm)
-							{
-								opened = open.Text;
-								open.Close();
-								return;
-							}
-						}
-					};
-					timer.Start();
 					using (MainForm form = new MainForm())
 					{
 						bool activated = false;
 						form.Activated += delegate { activated = true; };
 						form.Deactivate += delegate { activated = false; };
-						form.Show();
-						// the window manager activates the window once the log-on form has closed
-						for (DateTime end = DateTime.Now.AddSeconds(10); !activated && DateTime.Now < end; Thread.Sleep(10))
+						Dialogs.Answer(delegate
 						{
-							Application.DoEvents();
-						}
-						IDReadController.OnReadId.Fire("CRAC1");
-						timer.Stop();
+							form.Show();
+							// the window manager activates the window once the log-on form has closed
+							for (DateTime end = DateTime.Now.AddSeconds(10); !activated && DateTime.Now < end; Thread.Sleep(10))
+							{
+								Application.DoEvents();
+							}
+							IDReadController.OnReadId.Fire("CRAC1");
+						}, logOn => LogOn((LogOnForm)logOn, port, "admin"), details => opened = details.Text);
 						form.Close();
 					}
 					Assert.Equal("Details: CRAC 1", opened);

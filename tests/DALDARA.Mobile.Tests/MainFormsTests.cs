@@ -47,11 +47,6 @@ namespace DALDARA.Mobile.Tests
 				EquipmentStage.Existing, RackMountPosition.Front, bottomU, 1, PowerRedundancy.None, 0, new[] { RackMountPosition.Front }, null);
 		}
 
-		private static string[] Lines(SelectionList list)
-		{
-			return list.Items.Select(i => i.Header + "|" + i.Footer).ToArray();
-		}
-
 		[Fact]
 		public void AlarmListRefreshShowsTheActiveAlarmsMostSevereFirst()
 		{
@@ -97,7 +92,7 @@ namespace DALDARA.Mobile.Tests
 				using (Form form = UIHelpers.GetDefaultFloorEquipmentForm(rack, null))
 				{
 					Assert.IsType<RackViewForm>(form);
-					Assert.Equal(new[] { "enclosure|U-10 Front", "server|U-2 Front" }, Lines(Field<SelectionList>(form, typeof(RackViewForm), "c_listEquipment")));
+					Assert.Equal(new[] { "enclosure|U-10 Front", "server|U-2 Front" }, TestSupport.Lines(Field<SelectionList>(form, typeof(RackViewForm), "c_listEquipment")));
 					RackControl picture = Field<RackControl>(form, typeof(RackViewForm), "c_rackControl");
 					Assert.Equal(42, picture.UPositions);
 					Assert.Equal(new[] { "10 True", "2 False" }, picture.Items.Select(i => i.BottomUPosition + " " + i.IsBladeEnclosure));
@@ -123,7 +118,7 @@ namespace DALDARA.Mobile.Tests
 			{
 				using (NetworkListForm form = new NetworkListForm(server))
 				{
-					Assert.Equal(new[] { "RJ45 1|Patch panel 3", "RJ45 2|Switch A port 7" }, Lines(Field<SelectionList>(form, typeof(NetworkListForm), "c_listRoutes")));
+					Assert.Equal(new[] { "RJ45 1|Patch panel 3", "RJ45 2|Switch A port 7" }, TestSupport.Lines(Field<SelectionList>(form, typeof(NetworkListForm), "c_listRoutes")));
 				}
 			});
 		}

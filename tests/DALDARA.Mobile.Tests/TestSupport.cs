@@ -1,12 +1,14 @@
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using DALDARA.Mobile.Controls;
 
 namespace DALDARA.Mobile.Tests
 {
 	/// <summary>
-	/// What several test classes need: a free loopback port for the stand-in server, and a form's
-	/// private control by its field name
+	/// What several test classes need: a free loopback port for the stand-in server, a form's
+	/// private control by its field name, and a selection list's lines as "header|footer"
 	/// </summary>
 	internal static class TestSupport
 	{
@@ -22,6 +24,11 @@ namespace DALDARA.Mobile.Tests
 		public static T Field<T>(object form, string name)
 		{
 			return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+		}
+
+		public static string[] Lines(SelectionList list)
+		{
+			return list.Items.Select(i => i.Header + "|" + i.Footer).ToArray();
 		}
 	}
 }
