@@ -19,12 +19,21 @@ namespace DALDARA.Mobile.Tests
 	internal static class Dialogs
 	{
 		/// <summary>
+		/// Starts a fresh stand-in server on a free loopback port.
+		/// </summary>
+		public static Server Start(out int port, string dataFile = null)
+		{
+			port = TestSupport.FreePort();
+			return Server.Start(port, false, dataFile);
+		}
+
+		/// <summary>
 		/// Logs on to a fresh stand-in server, runs the body on the GUI thread and logs off.
 		/// </summary>
 		public static void LoggedOn(Action body, string dataFile = null)
 		{
-			int port = TestSupport.FreePort();
-			using (Server.Start(port, false, dataFile))
+			int port;
+			using (Start(out port, dataFile))
 			{
 				Gui.Invoke(delegate { Assert.True(ModelFacade.LogOn(new LogOnIdentity("127.0.0.1", port.ToString(), "admin", "admin", false), new WebServiceAdapter()).Success); });
 				try

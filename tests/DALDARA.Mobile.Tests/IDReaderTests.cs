@@ -6,7 +6,6 @@ using System.IO.Ports;
 using System.Reflection;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using CYNENIA.Handscanner;
 using CYNENIA.IO;
 using DALDARA.Mobile.IDReader;
@@ -69,7 +68,7 @@ namespace DALDARA.Mobile.Tests
 		}
 
 		[Fact]
-		public async Task ReplyIsMatchedToItsCommandAndErrorReplyThrows()
+		public void ReplyIsMatchedToItsCommandAndErrorReplyThrows()
 		{
 			using (Stream device = new FileStream(DeviceEnd, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1))
 			using (Stream fromApp = new FileStream(DeviceEnd, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1))
@@ -78,31 +77,48 @@ namespace DALDARA.Mobile.Tests
 				BlockingCollection<DataPacket> others = new BlockingCollection<DataPacket>();
 				reader.Received += (sender, e) => others.Add(e.DataPacket);
 				WaitForEventThread(reader);
-				Task<byte[]> deviceSide = Task.Run(() =>
+				Thread caller = Thread.CurrentThread;
+				byte[] command = null;
+				// The device side has a thread of its own, so a busy thread pool doesn't delay its replies.
+				Thread deviceSide = new Thread(delegate ()
 				{
-					byte[] command = ReadFrame(fromApp);
-					// Reader.Execute notes its command only after sending it, so a device answers with a delay.
-					Thread.Sleep(300);
+					command = ReadFrame(fromApp);
+					CYNENIAPacket noted = WaitForReply(reader, caller, null);
 					// A scan and the reply to another command come first; neither is the reply.
 					byte[] scan = Encoding.ASCII.GetBytes("SCAN\r\n");
 					device.Write(scan, 0, scan.Length);
 					new CYNENIAPacket(0x01, 0x10, 0x00, new byte[0]).WriteToAndSend(device);
 					new CYNENIAPacket(0x01, 0x01, 0x00, new byte[] { 0x05, 0x02, 0x01, 0x03, 0x00, 0x01 }).WriteToAndSend(device);
 					ReadFrame(fromApp);
-					Thread.Sleep(300);
+					WaitForReply(reader, caller, noted);
 					new CYNENIAPacket(0x01, 0xB0, 0xFF, new byte[] { 0x03 }).WriteToAndSend(device);
-					return command;
-				});
+				}) { IsBackground = true };
+				deviceSide.Start();
 
 				Assert.Equal("Firmware v01.02,05 Bootloader v01.00.03", reader.Version());
 				CYNENIAResponseException error = Assert.Throws<CYNENIAResponseException>(() => reader.Settings.ReadValue(Settings.ConfigurationParameter.TriggerMode));
 				Assert.Equal("Command Not Recognised", error.Message);
-				Assert.Equal(new byte[] { 0x01, 0x03, 0x00, 0x01, 0x01, 0x00, 0x03 }, await deviceSide);
+				Assert.True(deviceSide.Join(5000));
+				Assert.Equal(new byte[] { 0x01, 0x03, 0x00, 0x01, 0x01, 0x00, 0x03 }, command);
 				Assert.True(others.TryTake(out DataPacket first, 2000));
 				Assert.Equal("SCAN", ((StringPacket)first).StringData);
 				Assert.True(others.TryTake(out DataPacket second, 2000));
 				Assert.Equal(0x10, ((CYNENIAPacket)second).Command);
 			}
+		}
+
+		/// <summary>
+		/// Reader.Execute notes its command only after sending it; a reply is taken once the caller waits for it
+		/// with a command other than the previous one noted. Returns the command noted.
+		/// </summary>
+		private static CYNENIAPacket WaitForReply(Reader reader, Thread caller, CYNENIAPacket previous)
+		{
+			FieldInfo noted = typeof(Reader).GetField("mCommand", BindingFlags.Instance | BindingFlags.NonPublic);
+			while (noted.GetValue(reader) == previous || (caller.ThreadState & System.Threading.ThreadState.WaitSleepJoin) == 0)
+			{
+				Thread.Sleep(1);
+			}
+			return (CYNENIAPacket)noted.GetValue(reader);
 		}
 
 		/// <summary>

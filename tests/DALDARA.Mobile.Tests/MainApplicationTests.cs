@@ -19,12 +19,6 @@ namespace DALDARA.Mobile.Tests
 	[Collection("DataSource")]
 	public class MainApplicationTests
 	{
-		private static Server Start(out int port, string dataFile = null)
-		{
-			port = TestSupport.FreePort();
-			return Server.Start(port, false, dataFile);
-		}
-
 		/// <summary>
 		/// Fills in the log-on form and presses its OK soft key.
 		/// </summary>
@@ -43,7 +37,7 @@ namespace DALDARA.Mobile.Tests
 		{
 			int port;
 			List<DataSourceStatus> errors = new List<DataSourceStatus>();
-			using (Start(out port))
+			using (Dialogs.Start(out port))
 			using (DataSource.OnDataError.Connect(errors.Add))
 			{
 				Gui.Invoke(delegate
@@ -71,28 +65,14 @@ namespace DALDARA.Mobile.Tests
 			File.WriteAllText(data, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "data.xml"))
 				.Replace("<module name=\"change\" version=\"1.0\" />", ""));
 			int port;
-			using (Start(out port, data))
+			using (Dialogs.Start(out port, data))
 			{
 				Gui.Invoke(delegate
 				{
-					// MainForm opens the log-on form as a modal dialog when it loads; a timer fills it in.
-					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-					timer.Tick += delegate
-					{
-						foreach (Form open in Application.OpenForms)
-						{
-							if (open is LogOnForm)
-							{
-								timer.Stop();
-								LogOn((LogOnForm)open, port, "admin");
-								return;
-							}
-						}
-					};
-					timer.Start();
 					using (MainForm form = new MainForm())
 					{
-						form.Show();
+						// MainForm opens the log-on form as a modal dialog when it loads.
+						Dialogs.Answer(form.Show, logOn => LogOn((LogOnForm)logOn, port, "admin"));
 						Assert.False(ModelFacade.LogOnResult.ChangeFeatureEnabled);
 						Assert.False(TestSupport.Field<Control>(form, "c_btnWorkOrders").Visible);
 						Assert.False(TestSupport.Field<Control>(form, "c_btnAudit").Visible);
@@ -111,7 +91,7 @@ namespace DALDARA.Mobile.Tests
 		public void AScanOnTheActivatedMainWindowOpensTheMatchingEquipment()
 		{
 			int port;
-			using (Start(out port))
+			using (Dialogs.Start(out port))
 			{
 				Gui.Invoke(delegate
 				{

@@ -18,9 +18,10 @@ namespace DALDARA.Mobile.Tests
 	{
 		private static Server Start(out LogOnIdentity identity)
 		{
-			int port = TestSupport.FreePort();
+			int port;
+			Server server = Dialogs.Start(out port);
 			identity = new LogOnIdentity("127.0.0.1", port.ToString(), "admin", "admin", false);
-			return Server.Start(port);
+			return server;
 		}
 
 		private static void WaitFor(Func<bool> condition)
