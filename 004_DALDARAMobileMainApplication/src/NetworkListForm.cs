@@ -42,25 +42,24 @@ namespace DALDARA.Mobile.MainApplication
 
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NetworkListForm));
             this.c_scrollRoutes = new VerticalScrollBar();
             this.c_listRoutes = new SelectionList();
             this.SuspendLayout();
             // 
             // c_scrollRoutes
             // 
-            this.c_scrollRoutes.Location = new System.Drawing.Point(221, 30);
+            resources.ApplyResources(this.c_scrollRoutes, "c_scrollRoutes");
             this.c_scrollRoutes.Name = "c_scrollRoutes";
-            this.c_scrollRoutes.Size = new System.Drawing.Size(16, 232);
             this.c_scrollRoutes.TabStop = false;
             this.c_scrollRoutes.Value = 0;
             // 
             // c_listRoutes
             // 
+            resources.ApplyResources(this.c_listRoutes, "c_listRoutes");
             this.c_listRoutes.CheckBoxes = false;
-            this.c_listRoutes.Location = new System.Drawing.Point(3, 30);
             this.c_listRoutes.Name = "c_listRoutes";
             this.c_listRoutes.SelectedIndex = -1;
-            this.c_listRoutes.Size = new System.Drawing.Size(218, 232);
             this.c_listRoutes.TabStop = false;
             this.c_listRoutes.TransparentImageColor = System.Drawing.Color.White;
             this.c_listRoutes.VerticalScrollBar = this.c_scrollRoutes;
@@ -70,7 +69,7 @@ namespace DALDARA.Mobile.MainApplication
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.BackColor = System.Drawing.Color.Gainsboro;
-            this.ClientSize = new System.Drawing.Size(240, 268);
+            resources.ApplyResources(this, "$this");
             this.Controls.Add(this.c_scrollRoutes);
             this.Controls.Add(this.c_listRoutes);
             this.Name = "NetworkListForm";
