@@ -6,6 +6,7 @@ using System.IO.Ports;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using CYNENIA.Handscanner;
 using CYNENIA.IO;
 using DALDARA.Mobile.IDReader;
@@ -78,11 +79,10 @@ namespace DALDARA.Mobile.Tests
 				reader.Received += (sender, e) => others.Add(e.DataPacket);
 				WaitForEventThread(reader);
 				Thread caller = Thread.CurrentThread;
-				byte[] command = null;
-				// The device side has a thread of its own, so a busy thread pool doesn't delay its replies.
-				Thread deviceSide = new Thread(delegate ()
+				// The device side has a thread of its own (LongRunning), so a busy thread pool doesn't delay its replies.
+				Task<byte[]> deviceSide = Task.Factory.StartNew(() =>
 				{
-					command = ReadFrame(fromApp);
+					byte[] command = ReadFrame(fromApp);
 					CYNENIAPacket noted = WaitForReply(reader, caller, null);
 					// A scan and the reply to another command come first; neither is the reply.
 					byte[] scan = Encoding.ASCII.GetBytes("SCAN\r\n");
@@ -92,14 +92,14 @@ namespace DALDARA.Mobile.Tests
 					ReadFrame(fromApp);
 					WaitForReply(reader, caller, noted);
 					new CYNENIAPacket(0x01, 0xB0, 0xFF, new byte[] { 0x03 }).WriteToAndSend(device);
-				}) { IsBackground = true };
-				deviceSide.Start();
+					return command;
+				}, TaskCreationOptions.LongRunning);
 
 				Assert.Equal("Firmware v01.02,05 Bootloader v01.00.03", reader.Version());
 				CYNENIAResponseException error = Assert.Throws<CYNENIAResponseException>(() => reader.Settings.ReadValue(Settings.ConfigurationParameter.TriggerMode));
 				Assert.Equal("Command Not Recognised", error.Message);
-				Assert.True(deviceSide.Join(5000));
-				Assert.Equal(new byte[] { 0x01, 0x03, 0x00, 0x01, 0x01, 0x00, 0x03 }, command);
+				Assert.True(deviceSide.Wait(5000));
+				Assert.Equal(new byte[] { 0x01, 0x03, 0x00, 0x01, 0x01, 0x00, 0x03 }, deviceSide.Result);
 				Assert.True(others.TryTake(out DataPacket first, 2000));
 				Assert.Equal("SCAN", ((StringPacket)first).StringData);
 				Assert.True(others.TryTake(out DataPacket second, 2000));
