@@ -237,7 +237,7 @@ namespace DALDARA.Mobile.Controls {
                                      Math.Min(Control.MousePosition.Y - parentForm.Top, parentForm.Height - menuPopup.Height));
                 case ContextLocation.LowerLeft:
                     // The y value puts the pop-up's bottom edge on the form's bottom edge.
-                    return new Point(parentForm.Left, parentForm.Height - menuPopup.Height);
+                    return new Point(0, parentForm.Height - menuPopup.Height);
                 case ContextLocation.LowerRight:
                     // The pop-up is placed flush against both the right and the bottom edges of
                     // the form.
