@@ -356,8 +356,10 @@ namespace DALDARA.Mobile.Controls
 
             if (!m_active)
             {
-                SHNotificationAdd( ref m_data );
-                m_active = true;
+                if (SHNotificationAdd( ref m_data ) == 0)
+                {
+                    m_active = true;
+                }
             }
         }
 

@@ -102,7 +102,8 @@ typedef struct {
 	const void *pszTodayExec;
 } SHNOTIFICATIONDATA;
 
-/* op: 0 add, 1 update, 2 remove */
+/* op: 0 add, 1 update, 2 remove; like the shell's, each call returns ERROR_SUCCESS (0) once done
+ * and a non-zero error when no shell is there to show the balloon */
 typedef void (*ShellCallback)(int op, int id, void *sink, int duration, const void *title, const void *html,
 	const void *leftTitle, uint32_t leftCmd, uint32_t leftFlags,
 	const void *rightTitle, uint32_t rightCmd, uint32_t rightFlags);
@@ -117,11 +118,11 @@ void device_set_shell(ShellCallback callback)
 static int notify(int op, SHNOTIFICATIONDATA *d)
 {
 	if (shell == NULL)
-		return 0;
+		return 1;
 	shell(op, d->dwID, d->hwndSink, d->csDuration, d->pszTitle, d->pszHTML,
 		d->leftSoftKey.pszTitle, d->leftSoftKey.skc.wpCmd, d->leftSoftKey.skc.grfFlags,
 		d->rightSoftKey.pszTitle, d->rightSoftKey.skc.wpCmd, d->rightSoftKey.skc.grfFlags);
-	return 1;
+	return 0;
 }
 
 int SHNotificationAdd(SHNOTIFICATIONDATA *data)
@@ -137,7 +138,7 @@ int SHNotificationUpdate(int mask, SHNOTIFICATIONDATA *data)
 int SHNotificationRemove(GUID *clsid, int id)
 {
 	if (shell == NULL)
-		return 0;
+		return 1;
 	shell(2, id, NULL, 0, NULL, NULL, NULL, 0, 0, NULL, 0, 0);
-	return 1;
+	return 0;
 }
