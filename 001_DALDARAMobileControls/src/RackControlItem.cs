@@ -79,7 +79,14 @@ namespace DALDARA.Mobile.Controls
         public int BottomUPosition
         {
             get { return m_bottomUPosition; }
-            set { m_bottomUPosition = value; }
+            set
+            {
+                m_bottomUPosition = value;
+                if (m_parent != null)
+                {
+                    m_parent.Refresh();
+                }
+            }
         }
 
         public int UHeight
