@@ -132,9 +132,9 @@ namespace DALDARA.Mobile.Controls {
             base.OnMouseUp(e);
 
             if (m_activateItems && m_highlightItem != null) {
-                // The bay is computed from e.Y, the same axis the stylus-down hook uses, so press
+                // The bay is computed from e.X, the same axis the stylus-down hook uses, so press
                 // and release are compared consistently.
-                int lowerBay = CalculateBayAtLocation(e.Y);
+                int lowerBay = CalculateBayAtLocation(e.X);
 
                 // The release must land in the highlighted unit's range of bays, from Position up
                 // to but not including Position + Width. For example, a unit at position 3 with
@@ -459,13 +459,13 @@ namespace DALDARA.Mobile.Controls {
             return Width;
         }
 
-        private int CalculateBayAtLocation(int y) {
+        private int CalculateBayAtLocation(int x) {
             int bayWidth = CalculateBayWidth();
-            // This maps a coordinate to a 1-based bay counted from the far edge. For example,
-            // Width 241, bayWidth 30 and a 1-pixel border (half of which is 0 in integer division)
-            // give y 10 → 231 / 30 + 1 = 8 and y 200 → 41 / 30 + 1 = 2. It returns -1 when the
-            // result is outside 1..Positions: y 0 gives 9, so -1.
-            int position = (Width - BORDER_THICKNESS / 2 - y) / bayWidth + 1;
+            // This maps a horizontal coordinate to a 1-based bay counted from the left edge. For
+            // example, Width 241, bayWidth 30 and a 1-pixel border (half of which is 0 in integer
+            // division) give x 10 → 10 / 30 + 1 = 1 and x 200 → 200 / 30 + 1 = 7. It returns -1
+            // when the result is outside 1..Positions: x 240 gives 9, so -1.
+            int position = (x - BORDER_THICKNESS / 2) / bayWidth + 1;
 
             if (position <= 0 || position > m_amountOfBays) {
                 return -1;
@@ -503,7 +503,7 @@ namespace DALDARA.Mobile.Controls {
                         // lParam packs the tap position; LParamToPoint unpacks it into client
                         // coordinates.
                         Point point = PlatformInvoke.LParamToPoint(lParam);
-                        int bayPosition = CalculateBayAtLocation(point.Y);
+                        int bayPosition = CalculateBayAtLocation(point.X);
 
                         // Units are checked in insertion order, rear-mounted ones included, and
                         // the first unit whose bay range contains the tap becomes the highlight.
