@@ -325,7 +325,7 @@ namespace DALDARA.Mobile.Controls
 				if (sliceContentWidth > 0)
 				{
 					// move the entire item by the same amount as the mouse
-					m_slideFactor = m_currentItemSlide == 0 ? (float)sliceContentWidth / (float)m_mousePosition.X : m_slideFactor;
+					m_slideFactor = m_currentItemSlide == 0 ? (float)sliceContentWidth / (float)Math.Max(m_mousePosition.X, 1) : m_slideFactor;
 					m_currentItemSlide = Math.Max(Math.Min(m_currentItemSlide + (m_mousePosition.X - e.X) * m_slideFactor, sliceContentWidth), 0);
 
 					// and redraw the row that has been selected
