@@ -34,7 +34,11 @@ namespace DALDARA.Mobile.Controls
 			this[index].Parent = null;
 			base.RemoveItem(index);
 
-			if (m_selectionList.SelectedIndex >= Count)
+			if (index < m_selectionList.SelectedIndex)
+			{
+				m_selectionList.SelectedIndex = m_selectionList.SelectedIndex - 1;
+			}
+			else if (index == m_selectionList.SelectedIndex || m_selectionList.SelectedIndex >= Count)
 			{
 			    	m_selectionList.SelectedIndex = -1;
 			}
