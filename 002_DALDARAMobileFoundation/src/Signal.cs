@@ -52,15 +52,17 @@ namespace DALDARA.Mobile.Foundation
 		/// <param name="data">The data to pass to the subscribers</param>
 		public void Fire(T data)
 		{
+			LinkedList<Action<T>> subscribers;
 			lock (m_subscribers)
 			{
 				// Firing over a copy lets a handler connect or disconnect during Fire without
 				// breaking the enumeration; such changes take effect on the next Fire.
-				LinkedList<Action<T>> subscribers = new LinkedList<Action<T>>(m_subscribers);
-				foreach (Action<T> handler in subscribers)
-				{
-					handler.Invoke(data);
-				}
+				subscribers = new LinkedList<Action<T>>(m_subscribers);
+			}
+
+			foreach (Action<T> handler in subscribers)
+			{
+				handler.Invoke(data);
 			}
 		}
 
