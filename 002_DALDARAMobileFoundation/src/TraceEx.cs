@@ -199,13 +199,13 @@ namespace DALDARA.Mobile.Foundation
 		/// </summary>
 		private static void WriteStackTrace()
 		{
-			// The exception is thrown and caught here only to obtain the current stack as text.
+			// The exception is thrown and caught here; the stack text comes from the current thread's stack.
 			try
 			{
-				//create an exception to generate a stack trace
+				//create an exception
 				throw new ApplicationException();
 			}
-			catch (ApplicationException ex)
+			catch (ApplicationException)
 			{
 				//output all stack trace entries, except for the actual method 
 				//(i.e. any entry that contains TraceEx.)
@@ -215,7 +215,7 @@ namespace DALDARA.Mobile.Foundation
 
 				// The filter below drops every frame whose text contains the TraceEx type name, so
 				// the written stack starts at the code that called TraceEx.
-				stackTraceLines = ex.StackTrace.Split('\r', '\n');
+				stackTraceLines = new StackTrace(true).ToString().Split('\r', '\n');
 
 				foreach (string currentLine in stackTraceLines)
 				{
