@@ -95,7 +95,7 @@ namespace DALDARA.Mobile.IDReader
 				// comma-separated field. The label is that field from its second character up to
 				// two characters before the colon. For a third field "Scan":COM5: this gives
 				// "COM5" and "COM5 [Scan]". A line with fewer than three fields throws, and the
-				// caller's catch then ends reading of the rest of the file.
+				// caller then skips that line and reads on.
 				string[] fields = line.Split(',');
 				m_portName = fields[2].Substring(fields[2].IndexOf(":", StringComparison.OrdinalIgnoreCase) + 1, 4);
 				m_displayName = string.Format(CultureInfo.InvariantCulture, "{0} [{1}]", m_portName, fields[2].Trim().Substring(1, fields[2].IndexOf(":", StringComparison.OrdinalIgnoreCase) - 2));
@@ -146,7 +146,15 @@ namespace DALDARA.Mobile.IDReader
 								String line;
 								while ((line = sr.ReadLine()) != null)
 								{
-									m_favorites.Add(new Favorite(line));
+									try
+									{
+										m_favorites.Add(new Favorite(line));
+									}
+									catch (Exception ex)
+									{
+										TraceEx.WriteException(ex);
+										continue;
+									}
 									if (line != null)
 									{
 										// IndexOf > 0 does not count a match at the very start of
