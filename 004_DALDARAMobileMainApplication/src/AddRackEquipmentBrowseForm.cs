@@ -292,6 +292,10 @@ namespace DALDARA.Mobile.MainApplication
 			{
 				c_mnuOpenSelect.Text = Properties.Resources.StrSelect;
 			}
+			else
+			{
+				c_mnuOpenSelect.Text = Properties.Resources.StrOpen;
+			}
 
 			c_mnuOpenSelect.Enabled = (item != null);
 		}
