@@ -177,7 +177,7 @@ namespace DALDARA.Mobile.MainApplication
                     if (equipmentContainer.GetParentRoom().RoomType == RoomType.StoreRoom)
                     {
                         using (RackEquipmentDetailsForm dialog = 
-                            new RackEquipmentDetailsForm( equipmentContainer, null, null ))
+                            new RackEquipmentDetailsForm( equipmentContainer, null, equipmentContainer.GetParentRoom() ))
                         {
                             ShowDialogForm(dialog);
                         }
