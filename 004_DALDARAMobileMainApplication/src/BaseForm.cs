@@ -140,6 +140,7 @@ namespace DALDARA.Mobile.MainApplication
         /// <param name="e">An <see cref="EventArgs"/> that contains
         ///     the event data.</param>
         protected override void OnTextChanged(EventArgs e) {
+            base.OnTextChanged(e);
             c_headerPanel.Text = this.Text;
         }
 
@@ -286,7 +287,7 @@ namespace DALDARA.Mobile.MainApplication
 
         private void c_disposer_Disposing(bool disposing) {
             if (s_formStack.Count > 0) {
-                s_formStack.Pop();
+                s_formStack = new Stack<BaseForm>(s_formStack.Where(f => f != this).Reverse());
                 if (s_formStack.Count == 0) {
                     if (disposing) {
                         if (s_dataSourceAdapterChangedConnection != null) {
