@@ -42,6 +42,8 @@ namespace DALDARA.Mobile.MainApplication
 		private Label c_lblAlarms;
 		private MenuItem c_mnuConnections;
 		private MenuItem c_mnuSeperator3;
+		private System.Drawing.Point m_synchronizeButtonLocation;
+		private System.Drawing.Point m_synchronizeLabelLocation;
 
 		/// <summary>
 		/// Constructor
@@ -52,6 +54,8 @@ namespace DALDARA.Mobile.MainApplication
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			m_synchronizeButtonLocation = c_btnSynchronize.Location;
+			m_synchronizeLabelLocation = c_lblSynchronize.Location;
 			c_btnWorkOrders.Image = SMR.ImgWorkOrder;
 			c_btnAssetManagment.Image = SMR.ImgAsset;
 			c_btnAdd.Image = SMR.ImgAdd;
@@ -231,8 +235,8 @@ namespace DALDARA.Mobile.MainApplication
 					c_btnWorkOrders.Visible = MG.LogOnResult.ChangeFeatureEnabled;
 					c_lblWorkOrders.Visible = MG.LogOnResult.ChangeFeatureEnabled;
 
-					c_btnSynchronize.Location = MG.LogOnResult.ChangeFeatureEnabled ? c_btnSynchronize.Location : c_btnAudit.Location;
-					c_lblSynchronize.Location = MG.LogOnResult.ChangeFeatureEnabled ? c_lblSynchronize.Location : c_lblAudit.Location;
+					c_btnSynchronize.Location = MG.LogOnResult.ChangeFeatureEnabled ? m_synchronizeButtonLocation : c_btnAudit.Location;
+					c_lblSynchronize.Location = MG.LogOnResult.ChangeFeatureEnabled ? m_synchronizeLabelLocation : c_lblAudit.Location;
 				}
 				else
 				{
