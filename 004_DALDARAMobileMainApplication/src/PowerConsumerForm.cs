@@ -411,7 +411,10 @@ namespace DALDARA.Mobile.MainApplication
                     }
                 }
 
+                List<PowerSelectionListItem> items = new List<PowerSelectionListItem>();
                 foreach (PowerSelectionListItem item in c_listPower.Items)
+                    items.Add(item);
+                foreach (PowerSelectionListItem item in items)
                 {
                     if (item.NewPowerPhase != item.OriginalPowerPhase)
                     {
