@@ -460,7 +460,12 @@ namespace DALDARA.Mobile.MainApplication
 			using (WaitCursor waitCursor = new WaitCursor())
 			{
 				// Update our Power Phases.
+				List<PowerSelectionListItem> listItems = new List<PowerSelectionListItem>();
 				foreach (PowerSelectionListItem listItem in c_listPower.Items)
+				{
+					listItems.Add(listItem);
+				}
+				foreach (PowerSelectionListItem listItem in listItems)
 				{
 					if (listItem.NewPowerPhase != listItem.OriginalPowerPhase)
 					{
