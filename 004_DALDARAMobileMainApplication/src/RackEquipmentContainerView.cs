@@ -546,6 +546,8 @@ namespace DALDARA.Mobile.MainApplication
                     m_floorEquipment = m_rackEquipment.GetParentFloorEquipment();
                     m_parentRoom = m_rackEquipment.GetParentRoom();
                     ConnectEventHandlers();
+                    HandleRackEquipmentContainerUpdated(m_rackEquipment);
+                    HandleRackEquipmentContainerListChanges(null);
                 }
             }
 
