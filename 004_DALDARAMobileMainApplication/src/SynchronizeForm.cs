@@ -211,14 +211,17 @@ namespace DALDARA.Mobile.MainApplication
                     c_advancementBar.Refresh();
 
                     c_mnuOk.Enabled = true;
-                    c_mnuFilter.Enabled = true;
+                    c_mnuFilter.Enabled = ModelFacade.LogOnResult.ChangeFeatureEnabled;
 
-                    c_checkSend.Enabled = m_synchronizeMode == SynchronizeMode.Local || m_synchronizeMode == SynchronizeMode.LocalToServer;
+                    c_checkSend.Enabled = (m_synchronizeMode == SynchronizeMode.Local || m_synchronizeMode == SynchronizeMode.LocalToServer)
+                        && (ModelFacade.LogOnResult != null) && (ModelFacade.LogOnResult.UserRole != UserRole.ReadOnly);
                     c_lblRetrieve.Enabled = m_synchronizeMode == SynchronizeMode.Local || m_synchronizeMode == SynchronizeMode.ServerToLocal;
                     c_checkWorkOrders.Enabled = m_synchronizeMode == SynchronizeMode.Local || m_synchronizeMode == SynchronizeMode.ServerToLocal;
                     c_checkProductCatalog.Enabled = m_synchronizeMode == SynchronizeMode.Local || m_synchronizeMode == SynchronizeMode.ServerToLocal;
                     c_listRooms.Enabled = m_synchronizeMode == SynchronizeMode.Local || m_synchronizeMode == SynchronizeMode.ServerToLocal;
                     c_scrollRooms.Enabled = m_synchronizeMode == SynchronizeMode.Local || m_synchronizeMode == SynchronizeMode.ServerToLocal;
+
+                    PopulateRoomList();
 
                     // if we get any errors, show them
                     ShowErrorInfo();
@@ -234,6 +237,11 @@ namespace DALDARA.Mobile.MainApplication
 
         private void HandleRoomListChanged(Room room)
         {
+            if (m_webSynchronizer.Running)
+            {
+                return;
+            }
+
             SetSynchronizeSelectionsFromUI();
             PopulateRoomList();
         }
