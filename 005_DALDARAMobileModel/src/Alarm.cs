@@ -126,8 +126,10 @@ namespace DALDARA.Mobile.Model
 
         internal void ClearData()
         {
+            m_device = null;
             m_floorEquipment = null;
             m_rackEquipment = null;
+            m_blade = null;
         }
 
         internal void Deleted(Alarm alarm)
@@ -153,6 +155,7 @@ namespace DALDARA.Mobile.Model
                 m_deviceId = alarm.DeviceId;
                 m_alarmEquipmentType = alarm.AlarmEquipmentType;
                 m_equipmentId = alarm.m_equipmentId;
+                ClearData();
 
                 if (m_onUpdated != null)
                 {
@@ -165,6 +168,7 @@ namespace DALDARA.Mobile.Model
         {
             m_alarmEquipmentType = alarmEquipmentType;
             m_equipmentId = equipmentId;
+            ClearData();
 
             if (m_onUpdated != null)
             {
