@@ -68,19 +68,22 @@ namespace DALDARA.Mobile.Model
                     return temp.AsReadOnly();
                 }
 
-                foreach (CatalogItem item in result.Second)
-                {
-                    if (item.RackEquipmentType == rackEquipmentType)
-                    {
-                        m_subCategories = result.First;
-                        m_subItems = result.Second;
-                    }
-                }
+                m_subCategories = result.First;
+                m_subItems = result.Second;
+            }
 
-                if (m_subCategories == null)
+            bool matched = false;
+            foreach (CatalogItem item in m_subItems)
+            {
+                if (item.RackEquipmentType == rackEquipmentType)
                 {
-                    return new List<CatalogCategory>().AsReadOnly();
+                    matched = true;
                 }
+            }
+
+            if (!matched)
+            {
+                return new List<CatalogCategory>().AsReadOnly();
             }
 
             if (comparison != null)
@@ -101,25 +104,23 @@ namespace DALDARA.Mobile.Model
                     return temp.AsReadOnly();
                 }
 
-                if (rackEquipment != null)
+                m_subCategories = result.First;
+                m_subItems = result.Second;
+            }
+
+            if (rackEquipment != null)
+            {
+                bool matched = false;
+                foreach (CatalogItem item in m_subItems)
                 {
-                    foreach (CatalogItem item in result.Second)
+                    CatalogItemBlade blade = (CatalogItemBlade)item;
+                    if (blade.Family== rackEquipment.Family)
                     {
-                        CatalogItemBlade blade = (CatalogItemBlade)item;
-                        if (blade.Family== rackEquipment.Family)
-                        {
-                            m_subCategories = result.First;
-                            m_subItems = result.Second;
-                        }
+                        matched = true;
                     }
                 }
-                else
-                {
-                    m_subCategories = result.First;
-                    m_subItems = result.Second;
-                }
 
-                if (m_subCategories == null)
+                if (!matched)
                 {
                     return new List<CatalogCategory>().AsReadOnly();
                 }
