@@ -135,12 +135,12 @@ namespace DALDARA.Mobile.Model
 			CustomProperty customProperty = identifiable as CustomProperty;
 			return (((customProperty != null) &&
 					  (m_parentIdentifier == customProperty.ParentIdentifier)) &&
-					  ((m_name == customProperty.Name)));
+					  ((Name == customProperty.Name)));
 		}
 
 		public override int GetIdentifierHashCode()
 		{
-			return m_parentIdentifier.GetHashCode() ^ m_name.GetHashCode();
+			return m_parentIdentifier.GetHashCode() ^ Name.GetHashCode();
 		}
 
 		public bool DeleteCustomProperty()
