@@ -177,7 +177,7 @@ namespace DALDARA.Mobile.Model {
         }
 
         internal void RemovedFromRackEquipmentContainer(RackEquipment rackEquipment) {
-            m_parentRackEquipmentContainer = rackEquipment;
+            m_parentRackEquipmentContainer = null;
             IdentifiableRegistryCache.Add(rackEquipment);
             if (m_onRackEquipmentContainerItemRemoved != null) {
                 m_onRackEquipmentContainerItemRemoved.Fire(rackEquipment);
@@ -213,6 +213,8 @@ namespace DALDARA.Mobile.Model {
 
                 m_bladeWidth = rackEquipmentContainerItem.BladeWidth;
                 m_bayPositionNumber = rackEquipmentContainerItem.BayPositionNumber;
+                m_positionInBladeEnclosure = rackEquipmentContainerItem.PositionInBladeEnclosure;
+                m_bladeFamily = rackEquipmentContainerItem.BladeFamily;
                 this.DeviceId = rackEquipmentContainerItem.DeviceId;
 
                 if (m_onUpdated != null) {
