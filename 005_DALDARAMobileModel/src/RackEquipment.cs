@@ -419,7 +419,7 @@ namespace DALDARA.Mobile.Model
 
         public bool UpdateRackEquipmentContainer(PowerRedundancy powerRedundancy)
         {
-            return UpdateEquipment(Label, m_barcode, powerRedundancy, m_uHeight);
+            return UpdateRackEquipmentContainer(Label, m_barcode, powerRedundancy, m_uHeight);
         }
 
         public bool UpdateRackEquipmentContainer(string label, string barcode , PowerRedundancy powerRedundancy , int uHeight)
@@ -581,7 +581,6 @@ namespace DALDARA.Mobile.Model
                 m_parentFloorEquipment.ClearData();
             }
 
-            m_family = null;
             m_powerCables = null;
             m_device = null;
             m_tagItems = null;
