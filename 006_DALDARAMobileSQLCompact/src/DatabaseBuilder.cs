@@ -307,10 +307,11 @@ namespace DALDARA.Mobile.SQLCompact
 					else if( WebServiceDecoder.IsFloorEquipment(encoding) )
 					{
 						// The floor item becomes the parent of the rack items that follow. It also
-						// clears the rack item, the blade and the power type left over from
-						// earlier equipment.
+						// clears the rack item, the container, the blade and the power type left
+						// over from earlier equipment.
 						lastFloorEquipment = InsertFloorEquipment(encoding, lastRoom);
 						lastRackEquipment = Guid.Empty;
+						lastRackEquipmentContainer = Guid.Empty;
 						lastRackEquipmentContainerItem = Guid.Empty;
 						rackEquipmentType = RackEquipmentPowerType.Unspecified;
 					}
@@ -2050,6 +2051,7 @@ namespace DALDARA.Mobile.SQLCompact
 				// GetCatalogItem returns a subtype, and the two as casts pick out blade and blade
 				// enclosure items. Each of these leaves the other's columns at 0.
 				CatalogItem item = m_webServiceDecoder.GetCatalogItem(encoding);
+				modelName = item.ModelName;
 				CatalogItemBlade bladeItem = item as CatalogItemBlade;
 				CatalogItemBladeEnclosure bladeEnclosureItem = item as CatalogItemBladeEnclosure;
 				string family = String.Empty;
