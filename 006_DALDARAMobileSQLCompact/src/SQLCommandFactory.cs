@@ -2170,8 +2170,17 @@ namespace DALDARA.Mobile.SQLCompact
                 if (this.m_selectParentIdentifierForRackEquipmentContainerItem != null)
                     this.m_selectParentIdentifierForRackEquipmentContainerItem.Dispose();
 
-                if (this.m_updateRackEquipmentContainer != null)
-                    this.m_updateRackEquipmentContainer.Dispose();
+                if (this.m_insertRackEquipmentContainer != null)
+                    this.m_insertRackEquipmentContainer.Dispose();
+
+                if (this.m_selectRackEquipmentContainerForParent != null)
+                    this.m_selectRackEquipmentContainerForParent.Dispose();
+
+                if (this.m_selectBladeByBarcode != null)
+                    this.m_selectBladeByBarcode.Dispose();
+
+                if (this.m_selectRackEquipmentContainerItemsInEnclosure != null)
+                    this.m_selectRackEquipmentContainerItemsInEnclosure.Dispose();
 
                 if (this.m_deleteRackEquipmentContainer != null)
                     this.m_deleteRackEquipmentContainer.Dispose();
