@@ -42,7 +42,7 @@ namespace DALDARA.Mobile.SQLCompact
 		{
 			LogOff();
 			m_connection = new SqlCeConnection(string.Format(CultureInfo.InvariantCulture,
-				"DataSource=\"{0}\";password={1}", m_databaseName, logOnIdentity.Password));
+				"DataSource=\"{0}\";password=\"{1}\"", m_databaseName, (logOnIdentity.Password ?? string.Empty).Replace("\"", "\"\"")));
 			try
 			{
 				m_connection.Open();

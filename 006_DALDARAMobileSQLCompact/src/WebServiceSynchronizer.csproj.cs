@@ -217,9 +217,9 @@ namespace DALDARA.Mobile.SQLCompact
 
             string connectionString = string.Format(
                 System.Globalization.CultureInfo.InvariantCulture,
-                "DataSource=\"{0}\";password={1}",
+                "DataSource=\"{0}\";password=\"{1}\"",
                 m_databaseName,
-                m_logOnIdentity.Password);
+                (m_logOnIdentity.Password ?? string.Empty).Replace("\"", "\"\""));
 
             using (SqlCeEngine engine = new SqlCeEngine(connectionString))
             {
