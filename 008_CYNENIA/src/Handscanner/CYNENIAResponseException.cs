@@ -67,7 +67,7 @@ namespace CYNENIA.Handscanner
                     break;
 
                 default:
-                    description = $"Unknown error code {code:X2}";
+                    description = $"Unknown error code {result:X2}";
                     break;
             }
 
