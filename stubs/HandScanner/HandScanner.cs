@@ -2,8 +2,8 @@
  * Stand-in for the Bluetooth CYNENIA hand scanner (barcode and ISO15693 RFID) at the other end of
  * a serial port. It starts a socat pty pair, links the application's end where the port list finds
  * it (default /dev/ttyUSB9), sends each line typed on standard input as a scan ending in CR LF, and
- * answers the reader's commands (version, carrier, settings, inventory, select, read and write
- * block) in CYNENIA frames for two simulated tags.
+ * answers the reader's commands (version, carrier, settings, inventory, select, read one or several
+ * blocks, write block) in CYNENIA frames for two simulated tags.
  * Usage: mono HandScanner.exe [port link]
  */
 using System;
@@ -116,10 +116,10 @@ namespace HandScanner
 				else if (cmd == 0x01) Reply(command, Inventory(p));
 				else if (cmd == 0x25) { s_selected = s_tags.ContainsKey(Hex(p)) ? Hex(p) : null; if (s_selected == null) Error(command, 0x07); else Reply(command, new byte[0]); }
 				else if (s_selected == null) Error(command, 0x07);
-				else if (cmd == 0x20 && p.Length >= 1 && (p[0] + (p.Length > 1 ? p[1] : 0) + 1) * 4 <= 2048)
+				else if ((cmd == 0x20 && p.Length == 1 || cmd == 0x23 && p.Length == 2) && (p[0] + (p.Length > 1 ? p[1] : 0) + 1) * 4 <= 2048)
 					Reply(command, s_tags[s_selected].Skip(p[0] * 4).Take(((p.Length > 1 ? p[1] : 0) + 1) * 4).ToArray());
 				else if (cmd == 0x21 && p.Length == 5) { Array.Copy(p, 1, s_tags[s_selected], p[0] * 4, 4); Reply(command, new byte[0]); }
-				else Error(command, cmd == 0x20 || cmd == 0x21 ? (byte)0x08 : (byte)0x03);
+				else Error(command, cmd == 0x20 || cmd == 0x21 || cmd == 0x23 ? (byte)0x08 : (byte)0x03);
 			}
 			else
 			{

@@ -90,7 +90,7 @@ namespace CYNENIA.Handscanner
                 buffer[1] = (Byte)(count - 1);
             }
 
-            CYNENIAPacket response = this.reader.ExecuteCommand(new CYNENIAPacket(0x04, 0x20, CommandOptions, buffer));
+            CYNENIAPacket response = this.reader.ExecuteCommand(new CYNENIAPacket(0x04, 0x23, CommandOptions, buffer));
 
             Byte[] returnBlock = new Byte[count * this.BlockSize];
             Array.Copy(response.Parameters, (response.ParametersLength - returnBlock.Length), returnBlock, 0, returnBlock.Length);
