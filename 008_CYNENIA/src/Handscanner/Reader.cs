@@ -115,15 +115,14 @@ namespace CYNENIA.Handscanner {
 		/// Runs on a separate thread and raises the data packet event every time it is signalled by the packet receiver thread.
 		/// </summary>
 		protected void WaitEventThread() {
-			// The queue and wait event are created by this thread itself and cleared in the
-			// finally block, so they exist only while the loop runs.
-			mQueue = new Queue();
-			mWaitEvent = new AutoResetEvent(false);
+			// The queue and wait event are created by the constructor and cleared in the
+			// finally block, so they are gone once the loop ends.
+			AutoResetEvent waitEvent = mWaitEvent;
 			try {
 				// Dispose nulls mListener and then sets mWaitEvent, which wakes WaitOne so that
 				// this condition ends the loop.
 				while( mListener != null) {
-					mWaitEvent.WaitOne();
+					waitEvent.WaitOne();
 					// An AutoResetEvent merges several Set calls into one wake-up, so the whole
 					// queue is drained on each pass.
 					while( mQueue.Count > 0) {
@@ -167,6 +166,8 @@ namespace CYNENIA.Handscanner {
         /// </summary>
         public Reader(Stream connection) {
 			mStream = connection;
+			mQueue = new Queue();
+			mWaitEvent = new AutoResetEvent(false);
 			mListener = new PacketReceiver(mStream,new CYNENIATokenReader());
             mListener.AddReader(new PDF417DataPacket(null));
             mListener.AddReader(new StringTokenReader());
@@ -216,15 +217,18 @@ namespace CYNENIA.Handscanner {
 			if(disposedValue) {
 				throw new ObjectDisposedException(String.Empty);;
 			}
-			if(fBusy) {
-				throw new InvalidOperationException("Busy");
+			lock(this) {
+				if(fBusy) {
+					throw new InvalidOperationException("Busy");
+				}
+				fBusy = true;
 			}
 			try {
 				fBusy = true;
-				command.WriteToAndSend(mStream);
 				mCommand = command;
 				mResponse = null;
 				mWait.Reset();
+				command.WriteToAndSend(mStream);
 				// Both a matching reply (mListener_Received) and the timer (Wait_Timeout) set
 				// mWait. After a timeout mResponse is still null, so null is returned.
 				StartTimeout(timeout);
