@@ -64,8 +64,9 @@ namespace DALDARA.Mobile.Tests
 			string data = Path.GetTempFileName();
 			File.WriteAllText(data, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "data.xml"))
 				.Replace("<module name=\"change\" version=\"1.0\" />", ""));
-			int port;
+			int port, full;
 			using (Dialogs.Start(out port, data))
+			using (Dialogs.Start(out full))
 			{
 				Gui.Invoke(delegate
 				{
@@ -80,6 +81,10 @@ namespace DALDARA.Mobile.Tests
 						Assert.True(TestSupport.Field<Control>(form, "c_btnAssetManagment").Visible);
 						Assert.True(TestSupport.Field<Control>(form, "c_btnAdd").Visible);
 						Assert.True(TestSupport.Field<Control>(form, "c_btnAlarms").Visible);
+						// Logged on again to a server with the module, Synchronize leaves Audit's place.
+						Dialogs.Answer(TestSupport.Field<MenuItem>(form, "c_mnuLogOff").PerformClick, logOn => LogOn((LogOnForm)logOn, full, "admin"));
+						Assert.True(TestSupport.Field<Control>(form, "c_btnAudit").Visible);
+						Assert.NotEqual(TestSupport.Field<Control>(form, "c_btnAudit").Location, TestSupport.Field<Control>(form, "c_btnSynchronize").Location);
 						form.Close();
 					}
 				});
