@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using DALDARA.Mobile.Foundation;
 using DALDARA.Mobile.MainApplication;
 using DALDARA.Mobile.Model;
@@ -28,11 +29,11 @@ namespace DALDARA.Mobile.Tests
 		/// <summary>
 		/// Starts a server, logs on online for the log-on result and synchronizes both rooms, the catalogs and the work orders
 		/// </summary>
-		private static Server StartAndSynchronize(out LogOnIdentity identity, out LogOnResult result)
+		private static Server StartAndSynchronize(out LogOnIdentity identity, out LogOnResult result, string dataFile = null, string password = "admin")
 		{
 			int port = TestSupport.FreePort();
-			identity = new LogOnIdentity("127.0.0.1", port.ToString(), "admin", "admin", false);
-			Server server = Server.Start(port);
+			identity = new LogOnIdentity("127.0.0.1", port.ToString(), "admin", password, false);
+			Server server = Server.Start(port, false, dataFile);
 			WebServiceAdapter online = new WebServiceAdapter();
 			result = online.LogOn(identity);
 			online.LogOff();
@@ -130,6 +131,43 @@ namespace DALDARA.Mobile.Tests
 				Assert.Equal(25028, Assert.Throws<SqlCeException>(() => new SQLCompactAdapter().LogOn(identity)).NativeError);
 				Gui.Invoke(() => Assert.False(ModelFacade.LogOn(identity, new SQLCompactAdapter()).Success));
 			}
+		}
+
+		[Fact]
+		public void SynchronizationTakesAPasswordWithASemicolonAndFilesAFloorItemsPropertyUnderIt()
+		{
+			// Enclosure 1 becomes Rack A01's last item, so Rack A02 and a property of its own follow it.
+			XDocument xml = XDocument.Load(Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "data.xml"));
+			XElement enclosure = xml.Descendants("item").Single(i => (string)i.Attribute("barcode") == "BE1");
+			XElement rackA01 = enclosure.Parent;
+			enclosure.Remove();
+			rackA01.Add(enclosure);
+			xml.Descendants("floor").Single(f => (string)f.Attribute("barcode") == "RA02").AddFirst(
+				new XElement("property", new XAttribute("name", "Owner"), new XAttribute("value", "Network")));
+			xml.Descendants("user").Single(u => (string)u.Attribute("name") == "admin").SetAttributeValue("password", "ad;min");
+			string data = Path.GetTempFileName();
+			xml.Save(data);
+			LogOnIdentity identity;
+			LogOnResult result;
+			using (StartAndSynchronize(out identity, out result, data, "ad;min"))
+			{
+				SQLCompactAdapter local = new SQLCompactAdapter();
+				Assert.True(local.LogOn(identity).Success);
+				try
+				{
+					List<CustomProperty> properties = new List<CustomProperty>();
+					local.GetCustomProperties(local.GetFloorEquipmentByBarcode("RA02"), properties);
+					Assert.Equal(new[] { "Owner=Network" }, properties.Select(p => p.Name + "=" + p.Value));
+					properties.Clear();
+					local.GetCustomProperties(local.GetRackEquipmentByBarcode("BE1"), properties);
+					Assert.Empty(properties);
+				}
+				finally
+				{
+					LogOff(local);
+				}
+			}
+			File.Delete(data);
 		}
 
 		[Fact]
