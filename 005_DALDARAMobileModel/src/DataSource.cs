@@ -63,7 +63,7 @@ namespace DALDARA.Mobile.Model
 				throw new ArgumentNullException("dataSourceAdapter");
 			}
 
-			bool isNetworkError = false;
+			bool connectionAvailable = false;
 			try
 			{
                 LogOnResult logOnResult = dataSourceAdapter.LogOn(logOnIdentity);
@@ -87,7 +87,7 @@ namespace DALDARA.Mobile.Model
 
 				if (exception.Status != WebExceptionStatus.ConnectFailure)
 				{
-					isNetworkError = true;
+					connectionAvailable = true;
 				}
 			}
 			catch (Exception exception)
@@ -95,7 +95,7 @@ namespace DALDARA.Mobile.Model
 				FilterException(exception);
 			}
 
-			return new LogOnResult(false, UserRole.ReadOnly, string.Empty, string.Empty, string.Empty, isNetworkError);
+			return new LogOnResult(false, UserRole.ReadOnly, string.Empty, string.Empty, string.Empty, connectionAvailable);
 		}
 
 		internal static void LogOff()
