@@ -7,7 +7,7 @@ PORT=8080
 if [[ "$1" =~ ^[0-9]+$ ]]; then PORT=$1; shift; fi
 # Help pages and device links open through xdg-open in a small browser (xdg-utils, dillo).
 command -v xdg-open >/dev/null && command -v dillo >/dev/null || ./install-packages.sh xdg-utils dillo
-APP=004_DALDARAMobileMainApplication/bin/Debug/net48/DALDARA.Mobile.MainApplication.exe
+APP=DALDARA.Mobile.MainApplication/bin/Debug/net48/DALDARA.Mobile.MainApplication.exe
 SERVER=stubs/Server/bin/Debug/net48/DALDARA.Mobile.StandInServer.exe
 if [ ! -f "$APP" ] || [ ! -f "$SERVER" ] || [ -n "$(find 00?_* stubs \( -name '*.cs' -o -name '*.resx' \) -newer "$APP" -not -path '*/obj/*' -print -quit)" ]; then
 	dotnet build DALDARA.Mobile.slnx

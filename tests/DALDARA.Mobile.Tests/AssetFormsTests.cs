@@ -11,7 +11,7 @@ using Xunit;
 namespace DALDARA.Mobile.Tests
 {
 	/// <summary>
-	/// The asset management forms of 004 on the stand-in server's data: rooms, floor equipment, blades,
+	/// The asset management forms of DALDARA.Mobile.MainApplication on the stand-in server's data: rooms, floor equipment, blades,
 	/// audit, power, tags, devices and alarms.
 	/// </summary>
 	[Collection("DataSource")]

@@ -11,7 +11,7 @@ using Xunit;
 namespace DALDARA.Mobile.Tests
 {
 	/// <summary>
-	/// The forms of 004 that list alarms, racks and network routes, edit custom properties and place equipment,
+	/// The forms of DALDARA.Mobile.MainApplication that list alarms, racks and network routes, edit custom properties and place equipment,
 	/// run on the GUI thread against an adapter that records the Model's calls.
 	/// </summary>
 	[Collection("DataSource")]
