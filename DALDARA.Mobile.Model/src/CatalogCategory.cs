@@ -95,7 +95,7 @@ namespace DALDARA.Mobile.Model
 
         public IList<CatalogCategory> GetCatalogCategories(RackEquipment rackEquipment, IComparer<CatalogCategory> comparison)
         {
-            if (m_subCategories == null && m_subCategories == null)
+            if (m_subCategories == null)
             {
                 ValuePair<List<CatalogCategory>, List<CatalogItem>> result = DataSource.GetCatalogItems(this);
                 if (result == null)
