@@ -215,7 +215,7 @@ namespace CYNENIA.Handscanner {
 		public CYNENIAPacket Execute(CYNENIAPacket command,int timeout) {
             if (command == null) throw new ArgumentNullException("command");
 			if(disposedValue) {
-				throw new ObjectDisposedException(String.Empty);;
+				throw new ObjectDisposedException(String.Empty);
 			}
 			lock(this) {
 				if(fBusy) {
@@ -224,7 +224,6 @@ namespace CYNENIA.Handscanner {
 				fBusy = true;
 			}
 			try {
-				fBusy = true;
 				mCommand = command;
 				mResponse = null;
 				mWait.Reset();
