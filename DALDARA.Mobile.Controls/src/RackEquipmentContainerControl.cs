@@ -242,7 +242,7 @@ namespace DALDARA.Mobile.Controls {
         private void DrawRackEquipmentContainerFullHeightFrame(Graphics graphics, int bayWidth, int rackContainerWidth, int rackLeft) {
             // The frame covers the full control height, from the top-left corner out to the rack
             // width.
-            Rectangle rackRectangle = new System.Drawing.Rectangle(rackLeft - rackLeft, rackLeft - rackLeft, rackContainerWidth, Height);
+            Rectangle rackRectangle = new System.Drawing.Rectangle(0, 0, rackContainerWidth, Height);
             graphics.FillRectangle(Painter.GetSolidBrush(Theme.LightestColor), rackRectangle);
 
             Pen borderPen = Painter.GetPen(Theme.BorderColor);
@@ -273,10 +273,10 @@ namespace DALDARA.Mobile.Controls {
         private void DrawRackEquipmentContainerHalfHeightFrame(Graphics graphics, int bayWidth, int rackContainerWidth, int rackLeft) {
             // Only the top half is framed; for example, Height 60 gives a 30-pixel frame, and the
             // lower half keeps the enclosure background.
-            Rectangle rackRectangle = new System.Drawing.Rectangle(rackLeft - rackLeft, rackLeft - rackLeft, rackContainerWidth, Height / 2);
+            Rectangle rackRectangle = new System.Drawing.Rectangle(0, 0, rackContainerWidth, Height / 2);
             graphics.FillRectangle(Painter.GetSolidBrush(Theme.LightestColor), rackRectangle);
 
-            rackRectangle = new System.Drawing.Rectangle(rackLeft - rackLeft, rackLeft - rackLeft, rackContainerWidth, Height / 2);
+            rackRectangle = new System.Drawing.Rectangle(0, 0, rackContainerWidth, Height / 2);
             Pen borderPen = Painter.GetPen(Theme.BorderColor);
 
             // draw the bays
@@ -374,7 +374,7 @@ namespace DALDARA.Mobile.Controls {
         private void DrawFullHeightEquipmentContainerItem(Graphics graphics, Pen pen, Brush brush, RackEquipmentContainerControlItem item, int bayWidth, int rackLeft) {
             if (item.RackEquipmentContainerItemWidth == 1) {
                 // single width full height
-                Rectangle itemRectangle = new System.Drawing.Rectangle((item.RackEquipmentContainerItemPosition - 1) * bayWidth + 3, rackLeft - rackLeft + 3, bayWidth - BORDER_THICKNESS - 3, Height - BORDER_THICKNESS - BORDER_THICKNESS - BORDER_THICKNESS - 2);
+                Rectangle itemRectangle = new System.Drawing.Rectangle((item.RackEquipmentContainerItemPosition - 1) * bayWidth + 3, 3, bayWidth - BORDER_THICKNESS - 3, Height - BORDER_THICKNESS - BORDER_THICKNESS - BORDER_THICKNESS - 2);
                 graphics.FillRectangle(brush, itemRectangle);
 
                 for (int loop = 0; loop < BORDER_THICKNESS; ++loop) {
@@ -389,7 +389,7 @@ namespace DALDARA.Mobile.Controls {
             }
             if (item.RackEquipmentContainerItemWidth == 2) {
                 // double width full height
-                Rectangle itemRectangle = new System.Drawing.Rectangle((item.RackEquipmentContainerItemPosition - 1) * bayWidth, rackLeft - rackLeft, bayWidth * 2 - BORDER_THICKNESS, Height - BORDER_THICKNESS - BORDER_THICKNESS - BORDER_THICKNESS);
+                Rectangle itemRectangle = new System.Drawing.Rectangle((item.RackEquipmentContainerItemPosition - 1) * bayWidth, 0, bayWidth * 2 - BORDER_THICKNESS, Height - BORDER_THICKNESS - BORDER_THICKNESS - BORDER_THICKNESS);
                 graphics.FillRectangle(brush, itemRectangle);
 
                 for (int loop = 0; loop < BORDER_THICKNESS; ++loop) {
@@ -409,7 +409,7 @@ namespace DALDARA.Mobile.Controls {
                 // gives slot 2 a top of 30 and a height of 28.
                 if (item.RackEquipmentContainerItemSlot == 1) {
                     //single width half height first slot
-                    Rectangle itemRectangle = new System.Drawing.Rectangle((item.RackEquipmentContainerItemPosition - 1) * bayWidth, rackLeft - rackLeft, bayWidth - BORDER_THICKNESS, Height / 2 - BORDER_THICKNESS - BORDER_THICKNESS);
+                    Rectangle itemRectangle = new System.Drawing.Rectangle((item.RackEquipmentContainerItemPosition - 1) * bayWidth, 0, bayWidth - BORDER_THICKNESS, Height / 2 - BORDER_THICKNESS - BORDER_THICKNESS);
                     graphics.FillRectangle(brush, itemRectangle);
 
                     for (int loop = 0; loop < BORDER_THICKNESS; ++loop) {
@@ -431,7 +431,7 @@ namespace DALDARA.Mobile.Controls {
             if (item.RackEquipmentContainerItemWidth == 2) {
                 if (item.RackEquipmentContainerItemSlot == 1) {
                     //double width half height first slot
-                    Rectangle itemRectangle = new System.Drawing.Rectangle((item.RackEquipmentContainerItemPosition - 1) * bayWidth, rackLeft - rackLeft, bayWidth * 2 - BORDER_THICKNESS, Height / 2 - BORDER_THICKNESS - BORDER_THICKNESS);
+                    Rectangle itemRectangle = new System.Drawing.Rectangle((item.RackEquipmentContainerItemPosition - 1) * bayWidth, 0, bayWidth * 2 - BORDER_THICKNESS, Height / 2 - BORDER_THICKNESS - BORDER_THICKNESS);
                     graphics.FillRectangle(brush, itemRectangle);
 
                     for (int loop = 0; loop < BORDER_THICKNESS; ++loop) {
