@@ -41,8 +41,7 @@ namespace DALDARA.Mobile.SQLCompact
 		public LogOnResult LogOn(LogOnIdentity logOnIdentity)
 		{
 			LogOff();
-			m_connection = new SqlCeConnection(string.Format(CultureInfo.InvariantCulture,
-				"DataSource=\"{0}\";password=\"{1}\"", m_databaseName, (logOnIdentity.Password ?? string.Empty).Replace("\"", "\"\"")));
+			m_connection = new SqlCeConnection(SQLCompactFiles.ConnectionString(m_databaseName, logOnIdentity.Password));
 			try
 			{
 				m_connection.Open();

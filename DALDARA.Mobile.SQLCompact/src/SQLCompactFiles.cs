@@ -23,5 +23,14 @@ namespace DALDARA.Mobile.SQLCompact
 		{
 			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalChanges.xml"); }
 		}
+
+		/// <summary>
+		/// The connection string of a local database and its password, quoted so that any character may stand in it
+		/// </summary>
+		internal static string ConnectionString(string databaseFile, string password)
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "DataSource=\"{0}\";password=\"{1}\"",
+				databaseFile, (password ?? string.Empty).Replace("\"", "\"\""));
+		}
 	}
 }

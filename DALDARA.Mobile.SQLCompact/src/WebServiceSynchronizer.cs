@@ -215,11 +215,7 @@ namespace DALDARA.Mobile.SQLCompact
                 File.Delete(m_databaseName);
             }
 
-            string connectionString = string.Format(
-                System.Globalization.CultureInfo.InvariantCulture,
-                "DataSource=\"{0}\";password=\"{1}\"",
-                m_databaseName,
-                (m_logOnIdentity.Password ?? string.Empty).Replace("\"", "\"\""));
+            string connectionString = SQLCompactFiles.ConnectionString(m_databaseName, m_logOnIdentity.Password);
 
             using (SqlCeEngine engine = new SqlCeEngine(connectionString))
             {
