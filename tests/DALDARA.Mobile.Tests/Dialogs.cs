@@ -19,6 +19,14 @@ namespace DALDARA.Mobile.Tests
 	internal static class Dialogs
 	{
 		/// <summary>
+		/// The stand-in server's own data file, for tests that start it on a changed copy.
+		/// </summary>
+		public static string ServerData
+		{
+			get { return Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "data.xml"); }
+		}
+
+		/// <summary>
 		/// Starts a fresh stand-in server on a free loopback port.
 		/// </summary>
 		public static Server Start(out int port, string dataFile = null)

@@ -8,7 +8,6 @@ using DALDARA.Mobile.IDReader;
 using DALDARA.Mobile.MainApplication;
 using DALDARA.Mobile.MainApplication.Properties;
 using DALDARA.Mobile.Model;
-using DALDARA.Mobile.StandInServer;
 using Xunit;
 
 namespace DALDARA.Mobile.Tests
@@ -62,7 +61,7 @@ namespace DALDARA.Mobile.Tests
 		public void MainFormHidesWorkOrdersAndAuditWithoutTheChangeModule()
 		{
 			string data = Path.GetTempFileName();
-			File.WriteAllText(data, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "data.xml"))
+			File.WriteAllText(data, File.ReadAllText(Dialogs.ServerData)
 				.Replace("<module name=\"change\" version=\"1.0\" />", ""));
 			int port, full;
 			using (Dialogs.Start(out port, data))

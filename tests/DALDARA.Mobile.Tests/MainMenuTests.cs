@@ -22,7 +22,7 @@ namespace DALDARA.Mobile.Tests
 		public void AboutShowsTheVersionsAndAMissingModuleAsNotLicensed()
 		{
 			string data = Path.GetTempFileName();
-			File.WriteAllText(data, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "data.xml"))
+			File.WriteAllText(data, File.ReadAllText(Dialogs.ServerData)
 				.Replace("<module name=\"capacity\" version=\"1.0\" />", ""));
 			Dialogs.LoggedOn(delegate
 			{

@@ -31,9 +31,9 @@ namespace DALDARA.Mobile.Tests
 		/// </summary>
 		private static Server StartAndSynchronize(out LogOnIdentity identity, out LogOnResult result, string dataFile = null, string password = "admin")
 		{
-			int port = TestSupport.FreePort();
+			int port;
+			Server server = Dialogs.Start(out port, dataFile);
 			identity = new LogOnIdentity("127.0.0.1", port.ToString(), "admin", password, false);
-			Server server = Server.Start(port, false, dataFile);
 			WebServiceAdapter online = new WebServiceAdapter();
 			result = online.LogOn(identity);
 			online.LogOff();
@@ -137,7 +137,7 @@ namespace DALDARA.Mobile.Tests
 		public void SynchronizationTakesAPasswordWithASemicolonAndFilesAFloorItemsPropertyUnderIt()
 		{
 			// Enclosure 1 becomes Rack A01's last item, so Rack A02 and a property of its own follow it.
-			XDocument xml = XDocument.Load(Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "data.xml"));
+			XDocument xml = XDocument.Load(Dialogs.ServerData);
 			XElement enclosure = xml.Descendants("item").Single(i => (string)i.Attribute("barcode") == "BE1");
 			XElement rackA01 = enclosure.Parent;
 			enclosure.Remove();
