@@ -32,10 +32,10 @@ namespace HandScanner
 		private static Dictionary<byte, byte[]> s_user = new Dictionary<byte, byte[]>(Factory);
 		private static Dictionary<byte, byte[]> s_settings = new Dictionary<byte, byte[]>(Factory);
 		private static bool s_carrier;
-		// Tags by UID, least significant byte first (as sent in an inventory), each with 512 blocks of 4 bytes.
+		// Tags by UID, least significant byte first (as sent in an inventory), each with 64 blocks of 4 bytes (2048 bits).
 		private static readonly Dictionary<string, byte[]> s_tags = new Dictionary<string, byte[]>
 		{
-			{ "07F0CA11000104E0", new byte[2048] }, { "17F0CA11000104E0", new byte[2048] },
+			{ "07F0CA11000104E0", new byte[256] }, { "17F0CA11000104E0", new byte[256] },
 		};
 		private static string s_selected;
 		private static Stream s_out;
@@ -116,9 +116,9 @@ namespace HandScanner
 				else if (cmd == 0x01) Reply(command, Inventory(p));
 				else if (cmd == 0x25) { s_selected = s_tags.ContainsKey(Hex(p)) ? Hex(p) : null; if (s_selected == null) Error(command, 0x07); else Reply(command, new byte[0]); }
 				else if (s_selected == null) Error(command, 0x07);
-				else if ((cmd == 0x20 && p.Length == 1 || cmd == 0x23 && p.Length == 2) && (p[0] + (p.Length > 1 ? p[1] : 0) + 1) * 4 <= 2048)
+				else if ((cmd == 0x20 && p.Length == 1 || cmd == 0x23 && p.Length == 2) && (p[0] + (p.Length > 1 ? p[1] : 0) + 1) * 4 <= 256)
 					Reply(command, s_tags[s_selected].Skip(p[0] * 4).Take(((p.Length > 1 ? p[1] : 0) + 1) * 4).ToArray());
-				else if (cmd == 0x21 && p.Length == 5) { Array.Copy(p, 1, s_tags[s_selected], p[0] * 4, 4); Reply(command, new byte[0]); }
+				else if (cmd == 0x21 && p.Length == 5 && p[0] < 64) { Array.Copy(p, 1, s_tags[s_selected], p[0] * 4, 4); Reply(command, new byte[0]); }
 				else Error(command, cmd == 0x20 || cmd == 0x21 || cmd == 0x23 ? (byte)0x08 : (byte)0x03);
 			}
 			else

@@ -104,6 +104,8 @@ namespace DALDARA.Mobile.Tests
 				Assert.Equal("SCAN", ((StringPacket)first).StringData);
 				Assert.True(others.TryTake(out DataPacket second, 2000));
 				Assert.Equal(0x10, ((CYNENIAPacket)second).Command);
+				// an ISO15693 tag's 2048 bits are 64 blocks of 4 bytes
+				Assert.Equal(64, new ISO15693Transponder(new byte[8]).BlockCount);
 			}
 		}
 

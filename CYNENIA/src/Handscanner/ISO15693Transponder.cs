@@ -151,7 +151,7 @@ namespace CYNENIA.Handscanner
 
         public Byte BlockSize => 4;
 
-        public Byte BlockCount => (Byte)(this.Size / this.BlockSize);
+        public Byte BlockCount => (Byte)(this.Size / 8 / this.BlockSize);
 
         public bool CanRead => true;
 
