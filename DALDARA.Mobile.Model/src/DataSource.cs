@@ -389,7 +389,7 @@ namespace DALDARA.Mobile.Model
 
 		            return;
 		        }
-		        s_dataSourceAdapter.UpdateRackEquipmentContainer(rackEquipmentContainer, label, barcode);
+		        s_dataSourceAdapter.UpdateRackEquipment(rackEquipmentContainer, label, barcode, powerRedundancy, uHeight);
 		    }
 		    catch (Exception exception)
 		    {
