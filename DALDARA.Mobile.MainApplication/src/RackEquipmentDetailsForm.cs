@@ -561,6 +561,15 @@ namespace DALDARA.Mobile.MainApplication
                 c_txtHeight.Text = UIHelpers.RackEquipmentContainerHeightToString(m_rackEquipment.BladeEnclosureHeight);
                 c_txtFamily.Text = m_rackEquipment.Family;
             }
+            else
+            {
+                c_lblBaysNumber.Visible = false;
+                c_txtBaysNumber.Visible = false;
+                c_lbHeight.Visible = false;
+                c_txtHeight.Visible = false;
+                c_lbFamily.Visible = false;
+                c_txtFamily.Visible = false;
+            }
             switch (m_rackEquipment.Stage)
 			{
 				case EquipmentStage.New:
