@@ -172,6 +172,7 @@ namespace DALDARA.Mobile.MainApplication
                     m_floorEquipment = floorEquipment;
                     m_parentRoom = m_floorEquipment.GetParentRoom();
                     ConnectEventHandlers();
+                    HandleRackEquipmentContainerListChanges(null);
                 }
                 else
                 {

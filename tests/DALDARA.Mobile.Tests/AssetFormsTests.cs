@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DALDARA.Mobile.Controls;
 using DALDARA.Mobile.MainApplication;
@@ -25,6 +26,11 @@ namespace DALDARA.Mobile.Tests
 		private static void Click(Form form, string menuItem)
 		{
 			TestSupport.Field<MenuItem>(form, menuItem).PerformClick();
+		}
+
+		private static void ReadId(Form form, string barcode)
+		{
+			form.GetType().GetMethod("OnReadId", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { barcode });
 		}
 
 		[Fact]
@@ -113,14 +119,27 @@ namespace DALDARA.Mobile.Tests
 					Assert.Equal(16, bays.Positions);
 					Assert.Equal(new[] { "1 " + (int)BladeHeight.Full, "2 " + (int)BladeHeight.Half },
 						bays.Items.Select(i => i.RackEquipmentContainerItemPosition + " " + i.RackEquipmentContainerItemHeight));
+					// after a scanned rack, the list still follows its blades' updates
+					ReadId(form, "RA01");
+					RackEquipmentContainerItem blade = ModelFacade.GetBladeByBarcode("BL2");
+					using (RackEquipmentEditForm edit = new RackEquipmentEditForm(blade))
+					{
+						TestSupport.Field<TextBox>(edit, "c_txtName").Text = "Blade 2b";
+						Click(edit, "c_mnuOk");
+					}
+					RackEquipmentContainerItem stored = ModelFacade.DataSourceAdapter.GetRackEquipmentContainerItem(blade.Identifier);
+					Assert.Equal("Blade 2b", stored.Label);
+					new RackEquipmentContainerItemUpdatedEvent(stored).DoAccomplish();
+					Assert.Equal(new[] { "Blade 1|1", "Blade 2b|2" }, Lines(form, "c_listEquipment"));
 				}
-				RackEquipmentContainerItem blade = ModelFacade.GetBladeByBarcode("BL2");
-				using (RackEquipmentEditForm form = new RackEquipmentEditForm(blade))
+				using (RackEquipmentDetailsForm form = new RackEquipmentDetailsForm(enclosure, enclosure.GetParentFloorEquipment(), enclosure.GetParentRoom()))
 				{
-					TestSupport.Field<TextBox>(form, "c_txtName").Text = "Blade 2b";
-					Click(form, "c_mnuOk");
+					form.Show();
+					Click(form, "c_mnuMore");
+					Assert.True(TestSupport.Field<TextBox>(form, "c_txtFamily").Visible);
+					ReadId(form, "WS1");
+					Assert.False(TestSupport.Field<TextBox>(form, "c_txtFamily").Visible);
 				}
-				Assert.Equal("Blade 2b", ModelFacade.DataSourceAdapter.GetRackEquipmentContainerItem(blade.Identifier).Label);
 			});
 		}
 
@@ -155,6 +174,13 @@ namespace DALDARA.Mobile.Tests
 					Click(form, "c_mnuOk");
 				}
 				Assert.Equal(PowerRedundancy.NPlusOne, ModelFacade.DataSourceAdapter.GetRackEquipment(server.Identifier).PowerRedundancy);
+				RackEquipment enclosure = ModelFacade.GetRackEquipmentByBarcode("BE1");
+				using (PowerConsumerForm form = new PowerConsumerForm(enclosure, rack))
+				{
+					TestSupport.Field<BoxMenu>(form, "c_boxPowerRedundancy").SelectedIndex = 1;
+					Click(form, "c_mnuOk");
+				}
+				Assert.Equal(PowerRedundancy.NPlusOne, ModelFacade.DataSourceAdapter.GetRackEquipment(enclosure.Identifier).PowerRedundancy);
 				List<PowerCable> cables = new List<PowerCable>();
 				ModelFacade.DataSourceAdapter.GetPowerCables(server, cables);
 				Assert.Equal(PowerPhase.L2, cables.Single().PowerPhase);
