@@ -55,6 +55,14 @@ namespace DALDARA.Mobile.MainApplication
 
         private void c_mnuNext_Click_Click( object sender, EventArgs e )
         {
+            CatalogItemBlade blade = m_addEquipmentRecord.CatalogItemToAdd as CatalogItemBlade;
+            if ( blade != null )
+            {
+                blade.Height = ( c_boxBladeHeight.SelectedIndex + 1 ).AsBladeHeight();
+                blade.Width = ( c_boxBladeWidth.SelectedIndex + 1 ).AsBladeWidth();
+                blade.Family = c_textBoxExFamily.Text;
+            }
+
             using (
                 var addLocationForm = new AddRackEquipmentLocationForm( m_addEquipmentRecord ) )
             {
