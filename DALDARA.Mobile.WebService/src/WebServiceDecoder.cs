@@ -402,9 +402,9 @@ namespace DALDARA.Mobile.WebService
             switch (encoding)
             {
                 case "DW":
-                    return BladeWidth.Single;
-                case "SW":
                     return BladeWidth.Double;
+                case "SW":
+                    return BladeWidth.Single;
                 default:
                     TraceEx.WriteLine("Unknown Rack equipment item width");
                     return BladeWidth.Unspecified;
