@@ -9,7 +9,7 @@ if [[ "$1" =~ ^[0-9]+$ ]]; then PORT=$1; shift; fi
 command -v xdg-open >/dev/null && command -v dillo >/dev/null || ./install-packages.sh xdg-utils dillo
 APP=DALDARA.Mobile.MainApplication/bin/Debug/net48/DALDARA.Mobile.MainApplication.exe
 SERVER=stubs/Server/bin/Debug/net48/DALDARA.Mobile.StandInServer.exe
-if [ ! -f "$APP" ] || [ ! -f "$SERVER" ] || [ -n "$(find 00?_* stubs \( -name '*.cs' -o -name '*.resx' \) -newer "$APP" -not -path '*/obj/*' -print -quit)" ]; then
+if [ ! -f "$APP" ] || [ ! -f "$SERVER" ] || [ -n "$(find DALDARA.Mobile.* CYNENIA stubs \( -name '*.cs' -o -name '*.resx' \) -newer "$APP" -not -path '*/obj/*' -print -quit)" ]; then
 	dotnet build DALDARA.Mobile.slnx
 fi
 export MONO_XMLSERIALIZER_THS=no
