@@ -116,9 +116,9 @@ namespace HandScanner
 				else if (cmd == 0x01) Reply(command, Inventory(p));
 				else if (cmd == 0x25) { s_selected = s_tags.ContainsKey(Hex(p)) ? Hex(p) : null; if (s_selected == null) Error(command, 0x07); else Reply(command, new byte[0]); }
 				else if (s_selected == null) Error(command, 0x07);
-				else if ((cmd == 0x20 && p.Length == 1 || cmd == 0x23 && p.Length == 2) && (p[0] + (p.Length > 1 ? p[1] : 0) + 1) * 4 <= 256)
+				else if ((cmd == 0x20 && p.Length == 1 || cmd == 0x23 && p.Length == 2) && (p[0] + (p.Length > 1 ? p[1] : 0) + 1) * 4 <= s_tags[s_selected].Length)
 					Reply(command, s_tags[s_selected].Skip(p[0] * 4).Take(((p.Length > 1 ? p[1] : 0) + 1) * 4).ToArray());
-				else if (cmd == 0x21 && p.Length == 5 && p[0] < 64) { Array.Copy(p, 1, s_tags[s_selected], p[0] * 4, 4); Reply(command, new byte[0]); }
+				else if (cmd == 0x21 && p.Length == 5 && (p[0] + 1) * 4 <= s_tags[s_selected].Length) { Array.Copy(p, 1, s_tags[s_selected], p[0] * 4, 4); Reply(command, new byte[0]); }
 				else Error(command, cmd == 0x20 || cmd == 0x21 || cmd == 0x23 ? (byte)0x08 : (byte)0x03);
 			}
 			else
