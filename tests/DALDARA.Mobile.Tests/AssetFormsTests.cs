@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DALDARA.Mobile.Controls;
 using DALDARA.Mobile.MainApplication;
@@ -26,11 +25,6 @@ namespace DALDARA.Mobile.Tests
 		private static void Click(Form form, string menuItem)
 		{
 			TestSupport.Field<MenuItem>(form, menuItem).PerformClick();
-		}
-
-		private static void ReadId(Form form, string barcode)
-		{
-			form.GetType().GetMethod("OnReadId", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { barcode });
 		}
 
 		[Fact]
@@ -120,7 +114,7 @@ namespace DALDARA.Mobile.Tests
 					Assert.Equal(new[] { "1 " + (int)BladeHeight.Full, "2 " + (int)BladeHeight.Half },
 						bays.Items.Select(i => i.RackEquipmentContainerItemPosition + " " + i.RackEquipmentContainerItemHeight));
 					// after a scanned rack, the list still follows its blades' updates
-					ReadId(form, "RA01");
+					TestSupport.ReadId(form, "RA01");
 					RackEquipmentContainerItem blade = ModelFacade.GetBladeByBarcode("BL2");
 					using (RackEquipmentEditForm edit = new RackEquipmentEditForm(blade))
 					{
@@ -137,7 +131,7 @@ namespace DALDARA.Mobile.Tests
 					form.Show();
 					Click(form, "c_mnuMore");
 					Assert.True(TestSupport.Field<TextBox>(form, "c_txtFamily").Visible);
-					ReadId(form, "WS1");
+					TestSupport.ReadId(form, "WS1");
 					Assert.False(TestSupport.Field<TextBox>(form, "c_txtFamily").Visible);
 				}
 			});

@@ -204,7 +204,7 @@ namespace DALDARA.Mobile.Tests
 			{
 				using (RackEquipmentMoveForm form = new RackEquipmentMoveForm(server, from, null))
 				{
-					typeof(AddRackEquipmentLocationForm).GetMethod("OnReadId", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { "B-R2" });
+					TestSupport.ReadId(form, "B-R2");
 					Field<MenuItem>(form, typeof(AddRackEquipmentLocationForm), "c_mnuOk").PerformClick();
 				}
 			});

@@ -8,7 +8,7 @@ namespace DALDARA.Mobile.Tests
 {
 	/// <summary>
 	/// What several test classes need: a free loopback port for the stand-in server, a form's
-	/// private control by its field name, and a selection list's lines as "header|footer"
+	/// private control by its field name, a scan handed to a form, and a selection list's lines as "header|footer"
 	/// </summary>
 	internal static class TestSupport
 	{
@@ -24,6 +24,14 @@ namespace DALDARA.Mobile.Tests
 		public static T Field<T>(object form, string name)
 		{
 			return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+		}
+
+		/// <summary>
+		/// Hands a barcode to the form as a scan does.
+		/// </summary>
+		public static void ReadId(object form, string barcode)
+		{
+			form.GetType().GetMethod("OnReadId", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { barcode });
 		}
 
 		public static string[] Lines(SelectionList list)
